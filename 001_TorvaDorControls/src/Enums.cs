@@ -5,7 +5,7 @@ namespace TorvaDor.Controls
     /// </summary>
     public enum EntryKeyboardButtonType
     {
-        Search=0,Save=1, Done=2
+        Search=0,Save=1, Done=2, Next=3
     }
 
     public enum EntrySubmitActionType
@@ -14,21 +14,20 @@ namespace TorvaDor.Controls
     }
 
     /// <summary>
-    /// Unlike the Entry and Autocomplete enums, these have no Done or None member and no explicit
-    /// values.
+    /// Unlike the Entry and Autocomplete enums, these have no explicit values.
     /// </summary>
     public enum KeyboardButtonType
     {
-        Search,Save
+        Search,Save,Done
     }
     public enum SubmitActionType
     {
-        OnlyButtonTap, OnComplete
+        OnlyButtonTap, OnComplete, None
     }
 
     public enum AutocompleteKeyboardButtonType
     {
-        Search = 0, Save = 1, Done = 2
+        Search = 0, Save = 1, Done = 2, Next = 3
     }
 
     public enum AutocompleteSubmitActionType

@@ -223,9 +223,9 @@ namespace TorvaDor.Manager
         private void HandleShowDispatchContext()
         {
             //Setup the single back context
-            DispatchManager.Instance.BackContext = Settings.Settings.Context.Bookmark;
+            DispatchManager.Instance.BackContext = Settings.Settings.Context.PreferredPage;
             // The dispatch screen reads these two values to come back to the bookmarks screen.
-            DispatchManager.Instance.AndroidBackContext = AndroidContext.Bookmark;
+            DispatchManager.Instance.AndroidBackContext = AndroidContext.PreferitiPage;
 
             DispatchManager.Instance.EnterContext();
         }
@@ -339,8 +339,8 @@ namespace TorvaDor.Manager
                             {
                                 //Go to the medication page
 
-                                MedicationDetailManager.Instance.BackContext = Settings.Settings.Context.Bookmark;
-                                MedicationDetailManager.Instance.AndroidBackContext = AndroidContext.Bookmark;
+                                MedicationDetailManager.Instance.BackContext = Settings.Settings.Context.PreferredPage;
+                                MedicationDetailManager.Instance.AndroidBackContext = AndroidContext.PreferitiPage;
 
                                 MedicationDetailManager.Instance.EnterContext(res);
                             });

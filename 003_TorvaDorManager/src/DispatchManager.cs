@@ -68,19 +68,19 @@ namespace TorvaDor.Manager
 			else {
 				this.ExitContext();
 				switch (this.AndroidBackContext) {
-				case Settings.Settings.AndroidContext.Search:
+				case Settings.Settings.AndroidContext.HomePage:
 					SearchHomeManager.Instance.ResumeContext();
 					break;
-				case Settings.Settings.AndroidContext.Profile:
+				case Settings.Settings.AndroidContext.ProfilePage:
 					UserProfileManager.Instance.ResumeContext();
 					break;
-				case Settings.Settings.AndroidContext.Note:
+				case Settings.Settings.AndroidContext.NotesPage:
 					NoteManager.Instance.ResumeContext();
 					break;
-				case Settings.Settings.AndroidContext.Bookmark:
+				case Settings.Settings.AndroidContext.PreferitiPage:
 					BookmarkManager.Instance.ResumeContext ();
 					break;
-				case Settings.Settings.AndroidContext.FarmaWorld:
+				case Settings.Settings.AndroidContext.FarmaWorldPage:
 					FarmaWorldManager.Instance.ResumeContext ();
 					break;
 				}	
@@ -187,19 +187,19 @@ namespace TorvaDor.Manager
 			// neither is resumed afterwards.
 			this.ExitContext ();
 			switch (this.BackContext) {
-			case Settings.Settings.Context.Search:
+			case Settings.Settings.Context.HomePage:
 				SearchHomeManager.Instance.ExitContext();
 				break;
-			case Settings.Settings.Context.User:
+			case Settings.Settings.Context.ProfilePage:
 				UserProfileManager.Instance.ExitContext();
 				break;
-			case Settings.Settings.Context.Note:
+			case Settings.Settings.Context.NotesPage:
 				NoteManager.Instance.ExitContext();
 				break;
-			case Settings.Settings.Context.Bookmark:
+			case Settings.Settings.Context.PreferredPage:
 				BookmarkManager.Instance.ExitContext ();
 				break;
-			case Settings.Settings.Context.FarmaWorld:
+			case Settings.Settings.Context.FarmaWorldPage:
 				FarmaWorldManager.Instance.ExitContext ();
 				break;
 			}
@@ -216,19 +216,19 @@ namespace TorvaDor.Manager
 		private void HandleCloseDispatchContext(){
 			this.ExitContext ();
 			switch (this.BackContext) {
-			case Settings.Settings.Context.Search:
+			case Settings.Settings.Context.HomePage:
 				SearchHomeManager.Instance.ResumeContext();
 				break;
-			case Settings.Settings.Context.User:
+			case Settings.Settings.Context.ProfilePage:
 				UserProfileManager.Instance.ResumeContext();
 				break;
-			case Settings.Settings.Context.Note:
+			case Settings.Settings.Context.NotesPage:
 				NoteManager.Instance.ResumeContext();
 				break;
-			case Settings.Settings.Context.Bookmark:
+			case Settings.Settings.Context.PreferredPage:
 				BookmarkManager.Instance.ResumeContext ();
 				break;
-			case Settings.Settings.Context.FarmaWorld:
+			case Settings.Settings.Context.FarmaWorldPage:
 				FarmaWorldManager.Instance.ResumeContext ();
 				break;
 			}

@@ -310,8 +310,8 @@ namespace TorvaDor.Manager
 		/// </summary>
 		private void HandleShowDispatchContext ()
 		{
-			DispatchManager.Instance.BackContext = Settings.Settings.Context.User_Notes;
-			DispatchManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.User_Notes;
+			DispatchManager.Instance.BackContext = Settings.Settings.Context.FarmaWorldPage;
+			DispatchManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.FarmaWorldPage;
 			DispatchManager.Instance.EnterContext ();
 		}
 
@@ -413,7 +413,7 @@ namespace TorvaDor.Manager
 							// foreign-drug branch it is validated before, because the provider
 							// needs the enum. An unknown country also queues the "not implemented"
 							// notice.
-							if (InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name) != Settings.Settings.Paesi.None) 
+							if (InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name) != Settings.Settings.Paesi.NotImplemented) 
 							{
 								VmFarmaWorld vmFarmaWorld = xfm.TransformToViewModel(fw, InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name));
 								OwnedViewModel.TitleRisultatoFarmaco = OwnedViewModel.SelectedFarmaIta.Name + " in " + OwnedViewModel.PaeseInputText.Name;
@@ -446,7 +446,7 @@ namespace TorvaDor.Manager
 					ContextPage.MessageError.Text = string.Empty;
 					ContextPage.MessageError.IsVisible = false;
 
-					if (InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name) != Settings.Settings.Paesi.None) 
+					if (InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name) != Settings.Settings.Paesi.NotImplemented) 
 					{
 						FarmaWorldProvider.Instance.RetrieveInfoFarmaWorldByNomeFarmacoEstero(OwnedViewModel.FarmacoEsteroInputText, InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name)).ContinueWith(result => {
 							FarmaWorld fw = result.Result;
@@ -490,7 +490,7 @@ namespace TorvaDor.Manager
 						Disturbo dish = result.Result;
 						if (dish.id > -1) 
 						{
-							if (InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name) != Settings.Settings.Paesi.None) 
+							if (InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name) != Settings.Settings.Paesi.NotImplemented) 
 							{
 								VmFarmaWorld vmS = xfmD.TransformToViewModel(dish, InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name));
 								OwnedViewModel.DisturboIta = vmS.DisturboIta;
@@ -556,7 +556,7 @@ namespace TorvaDor.Manager
 					paeseEnum = Settings.Settings.Paesi.Germania;
 					break;
 				case "gran bretagna":
-					paeseEnum = Settings.Settings.Paesi.GranBretagna;
+					paeseEnum = Settings.Settings.Paesi.Gran_Bretagna;
 					break;
 				case "spagna":
 					paeseEnum = Settings.Settings.Paesi.Spagna;
@@ -571,7 +571,7 @@ namespace TorvaDor.Manager
 					paeseEnum = Settings.Settings.Paesi.Cuba;
 					break;
 				default:
-					paeseEnum = Settings.Settings.Paesi.None;
+					paeseEnum = Settings.Settings.Paesi.NotImplemented;
 					Xamarin.Forms.Device.BeginInvokeOnMainThread(() => {
 						ContextPage.DisplayCountryNotImplemented();
 					});

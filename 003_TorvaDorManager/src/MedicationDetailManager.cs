@@ -194,28 +194,28 @@ namespace TorvaDor.Manager
                 // uses BackContext, so the two settings can send the user to different screens.
                 switch (AndroidBackContext)
                 {
-                    case Settings.Settings.AndroidContext.FARMAWORLD:
+                    case Settings.Settings.AndroidContext.FarmaWorldPage:
                         FarmaWorldManager.Instance.EnterContext();
                         break;
-                    case Settings.Settings.AndroidContext.HOME:
+                    case Settings.Settings.AndroidContext.HomePage:
                         SearchHomeManager.Instance.EnterContext(false, true);
                     break;
-                    case Settings.Settings.AndroidContext.NOTES:
+                    case Settings.Settings.AndroidContext.NotesPage:
                         NoteManager.Instance.EnterContext();
                         break;
-                    case Settings.Settings.AndroidContext.BOOKMARK:
+                    case Settings.Settings.AndroidContext.PreferitiPage:
                         BookmarkManager.Instance.EnterContext();
                         break;
-                    case Settings.Settings.AndroidContext.USER:
+                    case Settings.Settings.AndroidContext.ProfilePage:
                         UserProfileManager.Instance.EnterContext();
                         break;
-                    case Settings.Settings.AndroidContext.MEDICATIONS_BY_TYPE:
+                    case Settings.Settings.AndroidContext.MedicationsResultList:
                         MedicationsManager.Instance.ResumeContext();
                         break;  
-                    case Settings.Settings.AndroidContext.MOLECULES_COLLECTION:
+                    case Settings.Settings.AndroidContext.MoleculeResultList:
                         MolecolaCollectionManager.Instance.ResumeContext();
                         break;
-                    case Settings.Settings.AndroidContext.DRUG_TYPE_COLLECTION:
+                    case Settings.Settings.AndroidContext.MedicationtTypesResultList:
                         TipoFarmacoCollectionManager.Instance.ResumeContext();
                         break;
                 }
@@ -247,28 +247,28 @@ namespace TorvaDor.Manager
 
             switch (BackContext)
             {
-                case Settings.Settings.Context.FARMAWORLD:
+                case Settings.Settings.Context.FarmaWorldPage:
                     FarmaWorldManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.Context.HOME:
+                case Settings.Settings.Context.HomePage:
                     SearchHomeManager.Instance.EnterContext(false, true);
                     break;
-                case Settings.Settings.Context.NOTES:
+                case Settings.Settings.Context.NotesPage:
                     NoteManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.Context.BOOKMARK:
+                case Settings.Settings.Context.PreferredPage:
                     BookmarkManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.Context.USER:
+                case Settings.Settings.Context.ProfilePage:
                     UserProfileManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.Context.MEDICATIONS_BY_TYPE:
+                case Settings.Settings.Context.ReturnMedicationResultList:
                     MedicationsManager.Instance.ResumeContext();
                     break;
-                case Settings.Settings.Context.MOLECULES_COLLECTION:
+                case Settings.Settings.Context.ReturnMolecoleResultList:
                     MolecolaCollectionManager.Instance.ResumeContext();
                     break;
-                case Settings.Settings.Context.DRUG_TYPE_COLLECTION:
+                case Settings.Settings.Context.ReturnTipiFarmacoResultList:
                     TipoFarmacoCollectionManager.Instance.ResumeContext();
                     break;
             }

@@ -170,8 +170,8 @@ namespace TorvaDor.Manager
             FarmacoTransformer transformer = new FarmacoTransformer();
             // The detail's return targets are set before its EnterContext. This page is not
             // exited, so ResumeContext can show it again.
-            MedicationDetailManager.Instance.BackContext = Settings.Settings.Context.Medications;
-            MedicationDetailManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.Medicines;
+            MedicationDetailManager.Instance.BackContext = Settings.Settings.Context.ReturnMedicationResultList;
+            MedicationDetailManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.MedicationsResultList;
             MedicationDetailManager.Instance.EnterContext(transformer.TransformFromViewModel(farmacoSelezionato));
         }
 
@@ -182,27 +182,27 @@ namespace TorvaDor.Manager
             // An AndroidBackContext value with no case here leaves MainPage unchanged.
             switch (AndroidBackContext)
             {
-                case Settings.Settings.AndroidContext.Farmaworld:
+                case Settings.Settings.AndroidContext.FarmaWorldPage:
                     FarmaWorldManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.AndroidContext.Home:
+                case Settings.Settings.AndroidContext.HomePage:
                     SearchHomeManager.Instance.EnterContext(false, true);
                     break;
-                case Settings.Settings.AndroidContext.Notebook:
+                case Settings.Settings.AndroidContext.NotesPage:
                     NoteManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.AndroidContext.Bookmark:
+                case Settings.Settings.AndroidContext.PreferitiPage:
                     BookmarkManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.AndroidContext.Profilo:
+                case Settings.Settings.AndroidContext.ProfilePage:
                     UserProfileManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.AndroidContext.Molecules:
+                case Settings.Settings.AndroidContext.MoleculeResultList:
                     // The molecule and category lists are resumed rather than rebuilt, so they
                     // keep their previous items and commands.
                     MolecolaCollectionManager.Instance.ResumeContext();
                     break;
-                case Settings.Settings.AndroidContext.MedicineType:
+                case Settings.Settings.AndroidContext.MedicationtTypesResultList:
                     TipoFarmacoCollectionManager.Instance.ResumeContext();
                     break;
             }
@@ -214,25 +214,25 @@ namespace TorvaDor.Manager
 
             switch (BackContext)
             {
-                case Settings.Settings.Context.Farmaworld:
+                case Settings.Settings.Context.FarmaWorldPage:
                     FarmaWorldManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.Context.Home:
+                case Settings.Settings.Context.HomePage:
                     SearchHomeManager.Instance.EnterContext(false, true);
                     break;
-                case Settings.Settings.Context.Notebook:
+                case Settings.Settings.Context.NotesPage:
                     NoteManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.Context.Bookmark:
+                case Settings.Settings.Context.PreferredPage:
                     BookmarkManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.Context.Profilo:
+                case Settings.Settings.Context.ProfilePage:
                     UserProfileManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.Context.Molecule:
+                case Settings.Settings.Context.ReturnMolecoleResultList:
                     MolecolaCollectionManager.Instance.ResumeContext();
                     break;
-                case Settings.Settings.Context.TipologiaFarmaco:
+                case Settings.Settings.Context.ReturnTipiFarmacoResultList:
                     TipoFarmacoCollectionManager.Instance.ResumeContext();
                     break;
             }

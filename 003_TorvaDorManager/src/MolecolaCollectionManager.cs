@@ -141,19 +141,19 @@ namespace TorvaDor.Manager
 
             switch (AndroidBackContext)
             {
-                case Settings.Settings.AndroidContext.Farmaworld:
+                case Settings.Settings.AndroidContext.FarmaWorldPage:
                     FarmaWorldManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.AndroidContext.Home:
+                case Settings.Settings.AndroidContext.HomePage:
                     SearchHomeManager.Instance.EnterContext(false, true);
                     break;
-                case Settings.Settings.AndroidContext.Notebook:
+                case Settings.Settings.AndroidContext.NotesPage:
                     NoteManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.AndroidContext.Bookmark:
+                case Settings.Settings.AndroidContext.PreferitiPage:
                     BookmarkManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.AndroidContext.Profilo:
+                case Settings.Settings.AndroidContext.ProfilePage:
                     UserProfileManager.Instance.EnterContext();
                     break;
                 default:
@@ -179,8 +179,8 @@ namespace TorvaDor.Manager
                         // These back targets make back and home on the next page call
                         // ResumeContext here. This page is not exited first, so its handlers stay
                         // attached.
-                        MedicationsManager.Instance.BackContext = Settings.Settings.Context.Molecule;
-                        MedicationsManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.Molecules;
+                        MedicationsManager.Instance.BackContext = Settings.Settings.Context.ReturnMolecoleResultList;
+                        MedicationsManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.MoleculeResultList;
                         // A null list builds the empty page, with the molecule name shown as the
                         // search key.
                         MedicationsManager.Instance.EnterContext(null, molecolaSelezionata.Nome);
@@ -190,8 +190,8 @@ namespace TorvaDor.Manager
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
-                        MedicationDetailManager.Instance.BackContext = Settings.Settings.Context.Molecule;
-                        MedicationDetailManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.Molecules;
+                        MedicationDetailManager.Instance.BackContext = Settings.Settings.Context.ReturnMolecoleResultList;
+                        MedicationDetailManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.MoleculeResultList;
                         // A single match skips the list and opens the detail directly.
                         MedicationDetailManager.Instance.EnterContext(res[0]);
                     });
@@ -200,8 +200,8 @@ namespace TorvaDor.Manager
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
-                        MedicationsManager.Instance.BackContext = Settings.Settings.Context.Molecule;
-                        MedicationsManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.Molecules;
+                        MedicationsManager.Instance.BackContext = Settings.Settings.Context.ReturnMolecoleResultList;
+                        MedicationsManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.MoleculeResultList;
                         // Passing true with the molecule makes MedicationsManager store it as
                         // MolecolaSelezionata.
                         MedicationsManager.Instance.EnterContext(res, molecolaSelezionata.Nome, true, molecolaSelezionata);
@@ -220,19 +220,19 @@ namespace TorvaDor.Manager
 
             switch (BackContext)
             {
-                case Settings.Settings.Context.Farmaworld:
+                case Settings.Settings.Context.FarmaWorldPage:
                     FarmaWorldManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.Context.Home:
+                case Settings.Settings.Context.HomePage:
                     SearchHomeManager.Instance.EnterContext(false, true);
                     break;
-                case Settings.Settings.Context.Notebook:
+                case Settings.Settings.Context.NotesPage:
                     NoteManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.Context.Bookmark:
+                case Settings.Settings.Context.PreferredPage:
                     BookmarkManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.Context.Profilo:
+                case Settings.Settings.Context.ProfilePage:
                     UserProfileManager.Instance.EnterContext();
                     break;
                 default:

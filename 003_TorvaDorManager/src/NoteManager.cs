@@ -224,17 +224,17 @@ namespace TorvaDor.Manager
 
             switch (this.AndroidBackContext)
             {
-                case AndroidContext.FarmaWorld:
+                case AndroidContext.FarmaWorldPage:
 
                     FarmaWorldManager.Instance.EnterContext();
                     break;
 
-                case AndroidContext.ReservedHome:
+                case AndroidContext.HomePage:
 
                     SearchHomeManager.Instance.EnterContext(false, true);
                     break;
 
-                case AndroidContext.MedicationDispatch:
+                case AndroidContext.NotesPage:
 
                     //Remove responder
                     if (!ReferenceEquals(this.ResultPage, null))
@@ -249,12 +249,12 @@ namespace TorvaDor.Manager
                     Instance.EnterContext();
                     break;
 
-                case AndroidContext.Bookmark:
+                case AndroidContext.PreferitiPage:
 
                     BookmarkManager.Instance.EnterContext();
                     break;
 
-                case AndroidContext.Profile:
+                case AndroidContext.ProfilePage:
 
                     UserProfileManager.Instance.EnterContext();
                     break;
@@ -267,9 +267,9 @@ namespace TorvaDor.Manager
         private void HandleShowDispatchContext()
         {
             //Setup the single back context
-            DispatchManager.Instance.BackContext = Settings.Settings.Context.UserNotes;
+            DispatchManager.Instance.BackContext = Settings.Settings.Context.NotesPage;
             // The dispatch screen reads these two values to come back to the notes screen.
-            DispatchManager.Instance.AndroidBackContext = AndroidContext.MedicationDispatch;
+            DispatchManager.Instance.AndroidBackContext = AndroidContext.NotesPage;
 
             DispatchManager.Instance.EnterContext();
         }
@@ -335,17 +335,17 @@ namespace TorvaDor.Manager
             this.ExitContext();
             switch (this.BackContext)
             {
-                case Settings.Settings.Context.FarmaWorld:
+                case Settings.Settings.Context.FarmaWorldPage:
 
                     FarmaWorldManager.Instance.EnterContext();
                     break;
 
-                case Settings.Settings.Context.ReservedHome:
+                case Settings.Settings.Context.HomePage:
 
                     SearchHomeManager.Instance.EnterContext(false, true);
                     break;
 
-                case Settings.Settings.Context.UserNotes:
+                case Settings.Settings.Context.NotesPage:
 
                     //Remove responder
                     if (!ReferenceEquals(this.ResultPage, null))
@@ -356,12 +356,12 @@ namespace TorvaDor.Manager
                     Instance.EnterContext();
                     break;
 
-                case Settings.Settings.Context.Bookmark:
+                case Settings.Settings.Context.PreferredPage:
 
                     BookmarkManager.Instance.EnterContext();
                     break;
 
-                case Settings.Settings.Context.Profile:
+                case Settings.Settings.Context.ProfilePage:
 
                     UserProfileManager.Instance.EnterContext();
                     break;
@@ -403,9 +403,9 @@ namespace TorvaDor.Manager
                                       {
                                           // UserNotes and MedicationDispatch send both back paths
                                           // from the result list to a new search page.
-                                          Instance.BackContext = Settings.Settings.Context.UserNotes;
+                                          Instance.BackContext = Settings.Settings.Context.NotesPage;
                                           //Setup the back context for android devices
-                                          Instance.AndroidBackContext = AndroidContext.MedicationDispatch;
+                                          Instance.AndroidBackContext = AndroidContext.NotesPage;
 
                                           // Each result list gets its own new page, and this
                                           // manager subscribes to that page's back button.
@@ -482,8 +482,8 @@ namespace TorvaDor.Manager
 
                                               // The detail page returns to the notes screen
                                               // through these values.
-                                              MedicationDetailManager.Instance.BackContext = Settings.Settings.Context.UserNotes;
-                                              MedicationDetailManager.Instance.AndroidBackContext = AndroidContext.MedicationDispatch;
+                                              MedicationDetailManager.Instance.BackContext = Settings.Settings.Context.NotesPage;
+                                              MedicationDetailManager.Instance.AndroidBackContext = AndroidContext.NotesPage;
 
                                               MedicationDetailManager.Instance.EnterContext(resultFarmaco);
                                           });
@@ -544,9 +544,9 @@ namespace TorvaDor.Manager
                                           // These are the same back targets as in
                                           // HandleShowAllNotes, so both kinds of result list go
                                           // back to the same place.
-                                          Instance.BackContext = Settings.Settings.Context.UserNotes;
+                                          Instance.BackContext = Settings.Settings.Context.NotesPage;
                                           //Setup the back context for android devices
-                                          Instance.AndroidBackContext = AndroidContext.MedicationDispatch;
+                                          Instance.AndroidBackContext = AndroidContext.NotesPage;
 
                                           this.ResultPage = new Ux.Pages.RisultatoRicercaNote();
                                           this.ResultPage.BindingContext = this.OwnedViewModel;

@@ -325,10 +325,10 @@ namespace TorvaDor.Manager
         private void HandleShowDispatchContext()
         {
             // The dispatch page returns to the home search context when it is left.
-            DispatchManager.Instance.BackContext = Settings.Context.HomeSearch;
+            DispatchManager.Instance.BackContext = Settings.Context.HomePage;
             // Every search on this page sets ListByNome as the Android back context, whichever
             // field was used.
-            DispatchManager.Instance.AndroidBackContext = Settings.AndroidContext.ListByNome;
+            DispatchManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
             DispatchManager.Instance.EnterContext();
 
         }
@@ -451,8 +451,8 @@ namespace TorvaDor.Manager
                         this.ExitContext();
 
                         // Enables MedicationsManager context
-                        MedicationsManager.Instance.BackContext = Settings.Context.HomeSearch;
-                        MedicationsManager.Instance.AndroidBackContext = Settings.AndroidContext.ListByNome;
+                        MedicationsManager.Instance.BackContext = Settings.Context.HomePage;
+                        MedicationsManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
                         // The third argument is false for every list opened from this manager
                         // except the molecule search that finds several medications.
                         MedicationsManager.Instance.EnterContext(null, this.OwnedViewModel.TextForSearchByName, false);
@@ -467,8 +467,8 @@ namespace TorvaDor.Manager
                         this.ExitContext();
 
                         // Enables the MedicationDetailManager context
-                        MedicationDetailManager.Instance.BackContext = Settings.Context.HomeSearch;
-                        MedicationDetailManager.Instance.AndroidBackContext = Settings.AndroidContext.ListByNome;
+                        MedicationDetailManager.Instance.BackContext = Settings.Context.HomePage;
+                        MedicationDetailManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
                         MedicationDetailManager.Instance.EnterContext(tResult[0]);
                         this.Dispose();
                     });
@@ -481,8 +481,8 @@ namespace TorvaDor.Manager
                         this.ExitContext();
 
                         // Enables the MedicationsManager context
-                        MedicationsManager.Instance.BackContext = Settings.Context.HomeSearch;
-                        MedicationsManager.Instance.AndroidBackContext = Settings.AndroidContext.ListByNome;
+                        MedicationsManager.Instance.BackContext = Settings.Context.HomePage;
+                        MedicationsManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
                         MedicationsManager.Instance.EnterContext(tResult, this.OwnedViewModel.TextForSearchByName, false);
                         this.Dispose();
                     });
@@ -522,8 +522,8 @@ namespace TorvaDor.Manager
                         this.ExitContext();
 
                         // Enables the TipoFarmacoCollectionManager context
-                        TipoFarmacoCollectionManager.Instance.BackContext = Settings.Context.HomeSearch;
-                        TipoFarmacoCollectionManager.Instance.AndroidBackContext = Settings.AndroidContext.ListByNome;
+                        TipoFarmacoCollectionManager.Instance.BackContext = Settings.Context.HomePage;
+                        TipoFarmacoCollectionManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
                         // With no matching type, the category list opens with null and the typed
                         // text.
                         TipoFarmacoCollectionManager.Instance.EnterContext(null, this.OwnedViewModel.TextForSearchByType);
@@ -547,8 +547,8 @@ namespace TorvaDor.Manager
                                 this.ExitContext();
 
                                 // Enables the MedicationsManager context
-                                MedicationsManager.Instance.BackContext = Settings.Context.HomeSearch;
-                                MedicationsManager.Instance.AndroidBackContext = Settings.AndroidContext.ListByNome;
+                                MedicationsManager.Instance.BackContext = Settings.Context.HomePage;
+                                MedicationsManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
                                 MedicationsManager.Instance.EnterContext(null, this.OwnedViewModel.TextForSearchByType, false);
                                 this.Dispose();
                             });
@@ -561,8 +561,8 @@ namespace TorvaDor.Manager
                                 this.ExitContext();
 
                                 // Enables the MedicationDetailManager context
-                                MedicationDetailManager.Instance.BackContext = Settings.Context.HomeSearch;
-                                MedicationDetailManager.Instance.AndroidBackContext = Settings.AndroidContext.ListByNome;
+                                MedicationDetailManager.Instance.BackContext = Settings.Context.HomePage;
+                                MedicationDetailManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
                                 MedicationDetailManager.Instance.EnterContext(farmacoResult[0]);
                                 this.Dispose();
                             });
@@ -575,8 +575,8 @@ namespace TorvaDor.Manager
                                 this.ExitContext();
 
                                 // Enables the MedicationsManager context
-                                MedicationsManager.Instance.BackContext = Settings.Context.HomeSearch;
-                                MedicationsManager.Instance.AndroidBackContext = Settings.AndroidContext.ListByNome;
+                                MedicationsManager.Instance.BackContext = Settings.Context.HomePage;
+                                MedicationsManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
                                 MedicationsManager.Instance.EnterContext(farmacoResult, this.OwnedViewModel.TextForSearchByType, false);
                                 this.Dispose();
                             });
@@ -594,8 +594,8 @@ namespace TorvaDor.Manager
                         this.ExitContext();
 
                         // Enables the TipoFarmacoCollectionManager context
-                        TipoFarmacoCollectionManager.Instance.BackContext = Settings.Context.HomeSearch;
-                        TipoFarmacoCollectionManager.Instance.AndroidBackContext = Settings.AndroidContext.ListByNome;
+                        TipoFarmacoCollectionManager.Instance.BackContext = Settings.Context.HomePage;
+                        TipoFarmacoCollectionManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
                         TipoFarmacoCollectionManager.Instance.EnterContext(tipoFarmacoResult, this.OwnedViewModel.TextForSearchByType);
                         this.Dispose();
                     });
@@ -633,8 +633,8 @@ namespace TorvaDor.Manager
                         this.ExitContext();
 
                         // Enables the MolecolaCollectionManager context
-                        MolecolaCollectionManager.Instance.BackContext = Settings.Context.HomeSearch;
-                        MolecolaCollectionManager.Instance.AndroidBackContext = Settings.AndroidContext.ListByNome;
+                        MolecolaCollectionManager.Instance.BackContext = Settings.Context.HomePage;
+                        MolecolaCollectionManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
                         // With no matching molecule, the molecule list opens with null and the
                         // typed text.
                         MolecolaCollectionManager.Instance.EnterContext(null, this.OwnedViewModel.TextForSearchByMolecola);
@@ -657,8 +657,8 @@ namespace TorvaDor.Manager
                                 this.ExitContext();
 
                                 // Enables the MedicationsManager context
-                                MedicationsManager.Instance.BackContext = Settings.Context.HomeSearch;
-                                MedicationsManager.Instance.AndroidBackContext = Settings.AndroidContext.ListByNome;
+                                MedicationsManager.Instance.BackContext = Settings.Context.HomePage;
+                                MedicationsManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
                                 MedicationsManager.Instance.EnterContext(null, this.OwnedViewModel.TextForSearchByMolecola, false);
                                 this.Dispose();
                             });
@@ -671,8 +671,8 @@ namespace TorvaDor.Manager
                                 this.ExitContext();
 
                                 // Enables the MedicationDetailManager context
-                                MedicationDetailManager.Instance.BackContext = Settings.Context.HomeSearch;
-                                MedicationDetailManager.Instance.AndroidBackContext = Settings.AndroidContext.ListByNome;
+                                MedicationDetailManager.Instance.BackContext = Settings.Context.HomePage;
+                                MedicationDetailManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
                                 MedicationDetailManager.Instance.EnterContext(res[0]);
                                 this.Dispose();
                             });
@@ -685,8 +685,8 @@ namespace TorvaDor.Manager
                                 this.ExitContext();
 
                                 // Enables the MedicationsManager context
-                                MedicationsManager.Instance.BackContext = Settings.Context.HomeSearch;
-                                MedicationsManager.Instance.AndroidBackContext = Settings.AndroidContext.ListByNome;
+                                MedicationsManager.Instance.BackContext = Settings.Context.HomePage;
+                                MedicationsManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
                                 MolecolaTransformer transformer = new MolecolaTransformer();
                                 // Only this branch passes true and a molecule view model.
                                 // molecolaResult[0] is the single match guaranteed by the
@@ -707,8 +707,8 @@ namespace TorvaDor.Manager
                         this.ExitContext();
 
                         // Enables the MolecolaCollectionManager context
-                        MolecolaCollectionManager.Instance.BackContext = Settings.Context.HomeSearch;
-                        MolecolaCollectionManager.Instance.AndroidBackContext = Settings.AndroidContext.ListByNome;
+                        MolecolaCollectionManager.Instance.BackContext = Settings.Context.HomePage;
+                        MolecolaCollectionManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
                         MolecolaCollectionManager.Instance.EnterContext(molecolaResult, this.OwnedViewModel.TextForSearchByMolecola);
                         this.Dispose();
                     });

@@ -176,7 +176,7 @@ namespace TorvaDor.Manager
         /// </summary>
         private async void SyncFarmaci()
         {
-            List<Farmaco> localList, extRemoteList, newFarm, farmUpdatetTemp, farmacoToUpdateTemp;
+            List<Farmaco> localList, extRemoteList, newFarm;
             // farmacoToUpdate holds the server versions of rows whose id exists locally with a
             // different nomeFarmacoInter. farmacoToInsert collects everything to write after the
             // delete.
@@ -186,10 +186,10 @@ namespace TorvaDor.Manager
             farmacoToUpdate = new List<Farmaco>();
 
             //Richiamo i farmaci memorizzati in locale
-            localList = await FarmacoProvider.Instance.RetrieveAllFarmaci();
+            localList = await FarmacoProvider.Instance.RetrieveMedications();
 
             //Richiamo i farmaci compredenti di quelli eliminati in remoto
-            extRemoteList = await FarmacoRemoteProvider.Instance.RetrieveAllRemoteFarmaci();
+            extRemoteList = await FarmacoRemoteProvider.Instance.RetrieveFarmaci();
 
             /*
 			 * A questo punto occorre controllare se i farmaci remoti sono gli stessi locali e capire se dovrò eliminarli anche in locale per tenere
@@ -198,8 +198,9 @@ namespace TorvaDor.Manager
 
             ChangeSyncInfo("BribeNor: Reperimento farmaci...");
 
-            // The comparison runs only when both the local and the server list hold rows.
-            if (!ReferenceEquals(localList, null) && localList.Count > 0 && extRemoteList.Count > 0)
+            // The comparison runs when the server list holds rows; on an empty local table every
+            // server row is new.
+            if (!ReferenceEquals(localList, null) && extRemoteList.Count > 0)
             {
                 //Scorro la lista remota e vedo cosa manca in quella locale
                 foreach (var extremoteFarm in extRemoteList)
@@ -236,30 +237,26 @@ namespace TorvaDor.Manager
                 //cotrollo se ci sono farmaci da aggiornare
                 if (farmacoToUpdate.Count > 0)
                 {
-                    // From here localList is the set to delete: every local row except those whose
-                    // id is in farmacoToUpdate. The local rows carrying those ids are taken out
-                    // and appended to farmacoToInsert.
-                    farmUpdatetTemp = localList.FindAll(f => !farmacoToUpdate.Exists(p => p.id == f.id));
-                    farmacoToUpdateTemp = localList.FindAll(f => farmacoToUpdate.Exists(p => p.id == f.id));
-                    localList = farmUpdatetTemp;
-                    farmacoToInsert.AddRange(farmacoToUpdateTemp);
+                    farmacoToInsert.AddRange(farmacoToUpdate);
                 }
             }
 
-            // Delete runs before insert because unchanged server rows are in both localList and
-            // farmacoToInsert. Deleting first removes the old copy before the same id is written
-            // again. With an empty server list the block above is skipped, so every local row is
+            // Every local row is deleted and farmacoToInsert holds every server row, changed ones in
+            // their server version. Deleting first removes the old copy before the same id is
+            // written again. With an empty server list the block above is skipped, so every local row is
             // still in localList and is deleted here.
             if (localList.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Pulizia farmaci...");
-                await FarmacoProvider.Instance.DeleteFarmaco(localList);
+                foreach (var item in localList)
+                    await FarmacoProvider.Instance.DeleteFarmaco(item);
             }
 
             if (farmacoToInsert.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Inserimento farmaci...");
-                await FarmacoProvider.Instance.InserFarmaciList(farmacoToInsert);
+                foreach (var item in farmacoToInsert)
+                    await FarmacoProvider.Instance.UpdateFarmaco(null, item);
             }
 
             //Eseguo la sync dei disturbi
@@ -271,21 +268,21 @@ namespace TorvaDor.Manager
         /// </summary>
         private async void SyncDisturbo()
         {
-            List<Disturbo> localList, extRemoteList, newDisturbo, disturboUpdatetTemp, disturboToUpdateTemp;
+            List<Disturbo> localList, extRemoteList, newDisturbo;
             List<Disturbo> disturbiToInsert, disturbiToUpdate;
 
             disturbiToInsert = new List<Disturbo>();
             disturbiToUpdate = new List<Disturbo>();
 
             //Richiamo i disturbi memorizzati in locale
-            localList = await DisturboProvider.Instance.RetrieveAllDisturbo();
+            localList = await DisturboProvider.Instance.RetrieveDisturbi();
 
             //Richiamo i disturbi compredenti di quelli eliminati in remoto
-            extRemoteList = await DisturboRemoteProvider.Instance.RetrieveAllRemoteDisturbo();
+            extRemoteList = await DisturboRemoteProvider.Instance.RetrieveDisturbi();
 
             ChangeSyncInfo("BribeNor: Reperimento disturbi...");
 
-            if (!ReferenceEquals(localList, null) && localList.Count > 0 && extRemoteList.Count > 0)
+            if (!ReferenceEquals(localList, null) && extRemoteList.Count > 0)
             {
                 //Scorro la lista remota e vedo cosa manca in quella locale
                 foreach (var extremoteDisturbo in extRemoteList)
@@ -315,23 +312,22 @@ namespace TorvaDor.Manager
                 //cotrollo se ci sono disturbi da aggiornare
                 if (disturbiToUpdate.Count > 0)
                 {
-                    disturboUpdatetTemp = localList.FindAll(d => !disturbiToUpdate.Exists(p => p.id == d.id));
-                    disturboToUpdateTemp = localList.FindAll(d => disturbiToUpdate.Exists(p => p.id == d.id));
-                    localList = disturboUpdatetTemp;
-                    disturbiToInsert.AddRange(disturboToUpdateTemp);
+                    disturbiToInsert.AddRange(disturbiToUpdate);
                 }
             }
 
             if (localList.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Pulizia disturbi...");
-                await DisturboProvider.Instance.DeleteDisturbo(localList);
+                foreach (var item in localList)
+                    await DisturboProvider.Instance.DeleteDisturbo(item);
             }
 
             if (disturbiToInsert.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Inserimento disturbi...");
-                await DisturboProvider.Instance.InserDisturboList(disturbiToInsert);
+                foreach (var item in disturbiToInsert)
+                    await DisturboProvider.Instance.UpdateDisturbo(null, item);
             }
 
             //Eseguo la sync delle molecole
@@ -343,21 +339,21 @@ namespace TorvaDor.Manager
         /// </summary>
         private async void SyncMolecola()
         {
-            List<Molecola> localList, extRemoteList, newMolecola, molecolaUpdatetTemp, molecolaToUpdateTemp;
+            List<Molecola> localList, extRemoteList, newMolecola;
             List<Molecola> molecolaToInsert, molecolaToUpdate;
 
             molecolaToInsert = new List<Molecola>();
             molecolaToUpdate = new List<Molecola>();
 
             //Richiamo le molecole memorizzati in locale
-            localList = await MolecolaProvider.Instance.RetrieveAllMolecola();
+            localList = await MolecolaProvider.Instance.RetrieveMolecole();
 
             //Richiamo le molecole compredenti di quelli eliminati in remoto
-            extRemoteList = await MolecolaRemoteProvider.Instance.RetrieveAllRemoteMolecola();
+            extRemoteList = await MolecolaRemoteProvider.Instance.RetrieveMolecole();
 
             ChangeSyncInfo("BribeNor: Reperimento molecole...");
 
-            if (!ReferenceEquals(localList, null) && localList.Count > 0 && extRemoteList.Count > 0)
+            if (!ReferenceEquals(localList, null) && extRemoteList.Count > 0)
             {
                 //Scorro la lista remota e vedo cosa manca in quella locale
                 foreach (var extremoteMolecola in extRemoteList)
@@ -386,23 +382,22 @@ namespace TorvaDor.Manager
                 //cotrollo se ci sono molecole da aggiornare
                 if (molecolaToUpdate.Count > 0)
                 {
-                    molecolaUpdatetTemp = localList.FindAll(m => !molecolaToUpdate.Exists(p => p.id == m.id));
-                    molecolaToUpdateTemp = localList.FindAll(m => molecolaToUpdate.Exists(p => p.id == m.id));
-                    localList = molecolaUpdatetTemp;
-                    molecolaToInsert.AddRange(molecolaToUpdateTemp);
+                    molecolaToInsert.AddRange(molecolaToUpdate);
                 }
             }
 
             if (localList.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Pulizia molecole...");
-                await MolecolaProvider.Instance.DeleteMolecola(localList);
+                foreach (var item in localList)
+                    await MolecolaProvider.Instance.DeleteMolecola(item);
             }
 
             if (molecolaToInsert.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Inserimento molecole...");
-                await MolecolaProvider.Instance.InserMolecolaList(molecolaToInsert);
+                foreach (var item in molecolaToInsert)
+                    await MolecolaProvider.Instance.UpdateMolecola(null, item);
             }
 
             SyncFarmaWorld();
@@ -413,21 +408,21 @@ namespace TorvaDor.Manager
         /// </summary>
         private async void SyncFarmaWorld()
         {
-            List<FarmaWorld> localList, extRemoteList, newFarmaWorld, farmaWorldUpdatetTemp, farmaWorldToUpdateTemp;
+            List<FarmaWorld> localList, extRemoteList, newFarmaWorld;
             List<FarmaWorld> farmaWorldToInsert, farmaWorldToUpdate;
 
             farmaWorldToInsert = new List<FarmaWorld>();
             farmaWorldToUpdate = new List<FarmaWorld>();
 
             //Richiamo i farmaWorld memorizzati in locale
-            localList = await FarmaWorldProvider.Instance.RetrieveAllFarmaWorld();
+            localList = await FarmaWorldProvider.Instance.RetrieveInfoFarmaWorld();
 
             //Richiamo i farmaWorld compredenti di quelli eliminati in remoto
-            extRemoteList = await FarmaWorldRemoteProvider.Instance.RetrieveAllRemoteFarmaWorld();
+            extRemoteList = await FarmaWorldRemoteProvider.Instance.RetrieveFarmaWorld();
 
             ChangeSyncInfo("BribeNor: Reperimento altri farmaci...");
 
-            if (!ReferenceEquals(localList, null) && localList.Count > 0 && extRemoteList.Count > 0)
+            if (!ReferenceEquals(localList, null) && extRemoteList.Count > 0)
             {
                 //Scorro la lista remota e vedo cosa manca in quella locale
                 foreach (var extremoteFarmaWorld in extRemoteList)
@@ -457,23 +452,22 @@ namespace TorvaDor.Manager
                 //cotrollo se ci sono farmaWorld da aggiornare
                 if (farmaWorldToUpdate.Count > 0)
                 {
-                    farmaWorldUpdatetTemp = localList.FindAll(f => !farmaWorldToUpdate.Exists(p => p.guid == f.guid));
-                    farmaWorldToUpdateTemp = localList.FindAll(f => farmaWorldToUpdate.Exists(p => p.guid == f.guid));
-                    localList = farmaWorldUpdatetTemp;
-                    farmaWorldToInsert.AddRange(farmaWorldToUpdateTemp);
+                    farmaWorldToInsert.AddRange(farmaWorldToUpdate);
                 }
             }
 
             if (localList.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Pulizia altri farmaci...");
-                await FarmaWorldProvider.Instance.DeleteFarmaWorld(localList);
+                foreach (var item in localList)
+                    await FarmaWorldProvider.Instance.DeleteFarmaWorld(item);
             }
 
             if (farmaWorldToInsert.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Inserimento altri farmaci...");
-                await FarmaWorldProvider.Instance.InserFarmaWorldList(farmaWorldToInsert);
+                foreach (var item in farmaWorldToInsert)
+                    await FarmaWorldProvider.Instance.UpdateFarmaWorld(null, item);
             }
 
             SyncSintomatologie();
@@ -486,21 +480,21 @@ namespace TorvaDor.Manager
         /// </summary>
         private async void SyncSintomatologie()
         {
-            List<Sintomatologia> localList, extRemoteList, newSintomatologia, sintomatologiaUpdatetTemp, sintomatologiaToUpdateTemp;
+            List<Sintomatologia> localList, extRemoteList, newSintomatologia;
             List<Sintomatologia> sintomatologiaToInsert, sintomatologiaToUpdate;
 
             sintomatologiaToInsert = new List<Sintomatologia>();
             sintomatologiaToUpdate = new List<Sintomatologia>();
 
             //Richiamo le sintomatologie memorizzate in locale
-            localList = await SintomatologiaProvider.Instance.RetrieveAllSintomatologia();
+            localList = await SintomatologieProvider.Instance.RetrieveSintomatologie();
 
             //Richiamo le sintomatologie comprendenti di quelle eliminate in remoto
-            extRemoteList = await SintomatologiaRemoteProvider.Instance.RetrieveAllRemoteSintomatologia();
+            extRemoteList = await SintomatologieRemoteProvider.Instance.RetrieveSintomatologie();
 
             ChangeSyncInfo("BribeNor: Reperimento sintomatologie...");
 
-            if (!ReferenceEquals(localList, null) && localList.Count > 0 && extRemoteList.Count > 0)
+            if (!ReferenceEquals(localList, null) && extRemoteList.Count > 0)
             {
                 //Scorro la lista remota e vedo cosa manca in quella locale
                 foreach (var extremoteSintomatologia in extRemoteList)
@@ -531,23 +525,22 @@ namespace TorvaDor.Manager
                 //cotrollo se ci sono sintomatologie da aggiornare
                 if (sintomatologiaToUpdate.Count > 0)
                 {
-                    sintomatologiaUpdatetTemp = localList.FindAll(s => !sintomatologiaToUpdate.Exists(p => p.id == s.id));
-                    sintomatologiaToUpdateTemp = localList.FindAll(s => sintomatologiaToUpdate.Exists(p => p.id == s.id));
-                    localList = sintomatologiaUpdatetTemp;
-                    sintomatologiaToInsert.AddRange(sintomatologiaToUpdateTemp);
+                    sintomatologiaToInsert.AddRange(sintomatologiaToUpdate);
                 }
             }
 
             if (localList.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Pulizia sintomatologie...");
-                await SintomatologiaProvider.Instance.DeleteSintomatologia(localList);
+                foreach (var item in localList)
+                    await SintomatologieProvider.Instance.DeleteSintomatologia(item);
             }
 
             if (sintomatologiaToInsert.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Inserimento sintomatologie...");
-                await SintomatologiaProvider.Instance.InserSintomatologiaList(sintomatologiaToInsert);
+                foreach (var item in sintomatologiaToInsert)
+                    await SintomatologieProvider.Instance.UpdateSintomatologia(null, item);
             }
 
             SyncSostanzeAllergizzanti();
@@ -558,21 +551,21 @@ namespace TorvaDor.Manager
         /// </summary>
         private async void SyncSostanzeAllergizzanti()
         {
-            List<SostanzaAllergizzante> localList, extRemoteList, newSostanzaAllergizzante, sostanzaAllergizzanteUpdatetTemp, sostanzaAllergizzanteToUpdateTemp;
+            List<SostanzaAllergizzante> localList, extRemoteList, newSostanzaAllergizzante;
             List<SostanzaAllergizzante> sostanzaAllergizzanteToInsert, sostanzaAllergizzanteToUpdate;
 
             sostanzaAllergizzanteToInsert = new List<SostanzaAllergizzante>();
             sostanzaAllergizzanteToUpdate = new List<SostanzaAllergizzante>();
 
             //Richiamo le sostanze allergizzanti memorizzate in locale
-            localList = await SostanzaAllergizzanteProvider.Instance.RetrieveAllSostanzaAllergizzante();
+            localList = await SostanzeAllergizzantiProvider.Instance.RetrieveSostanzeAllergizzanti();
 
             //Richiamo le sostanze allergizzanti comprendenti di quelle eliminate in remoto
-            extRemoteList = await SostanzaAllergizzanteRemoteProvider.Instance.RetrieveAllRemoteSostanzaAllergizzante();
+            extRemoteList = await SostanzeAllergizzantiRemoteProvider.Instance.RetrieveSostanzeAllergizzanti();
 
             ChangeSyncInfo("BribeNor: Reperimento allergizzanti...");
 
-            if (!ReferenceEquals(localList, null) && localList.Count > 0 && extRemoteList.Count > 0)
+            if (!ReferenceEquals(localList, null) && extRemoteList.Count > 0)
             {
                 //Scorro la lista remota e vedo cosa manca in quella locale
                 foreach (var extremoteSostanzaAllergizzante in extRemoteList)
@@ -603,23 +596,22 @@ namespace TorvaDor.Manager
                 //cotrollo se ci sono SostanzaAllergizzante da aggiornare
                 if (sostanzaAllergizzanteToUpdate.Count > 0)
                 {
-                    sostanzaAllergizzanteUpdatetTemp = localList.FindAll(s => !sostanzaAllergizzanteToUpdate.Exists(p => p.id == s.id));
-                    sostanzaAllergizzanteToUpdateTemp = localList.FindAll(s => sostanzaAllergizzanteToUpdate.Exists(p => p.id == s.id));
-                    localList = sostanzaAllergizzanteUpdatetTemp;
-                    sostanzaAllergizzanteToInsert.AddRange(sostanzaAllergizzanteToUpdateTemp);
+                    sostanzaAllergizzanteToInsert.AddRange(sostanzaAllergizzanteToUpdate);
                 }
             }
 
             if (localList.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Pulizia allergizzanti...");
-                await SostanzaAllergizzanteProvider.Instance.DeleteSostanzaAllergizzante(localList);
+                foreach (var item in localList)
+                    await SostanzeAllergizzantiProvider.Instance.DeleteSostanzaAllergizzante(item);
             }
 
             if (sostanzaAllergizzanteToInsert.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Inserimento allergizzanti...");
-                await SostanzaAllergizzanteProvider.Instance.InserSostanzaAllergizzanteList(sostanzaAllergizzanteToInsert);
+                foreach (var item in sostanzaAllergizzanteToInsert)
+                    await SostanzeAllergizzantiProvider.Instance.UpdateSostanzaAllergizzante(null, item);
             }
 
             //Eseguo la sync dei tipi farmaco
@@ -631,21 +623,21 @@ namespace TorvaDor.Manager
         /// </summary>
         private async void SyncTipiFarmaco()
         {
-            List<TipoFarmaco> localList, extRemoteList, newTipoFarmaco, tipofarmacoUpdatetTemp, tipofarmacoToUpdateTemp;
+            List<TipoFarmaco> localList, extRemoteList, newTipoFarmaco;
             List<TipoFarmaco> tipofarmacoToInsert, tipofarmacoToUpdate;
 
             tipofarmacoToInsert = new List<TipoFarmaco>();
             tipofarmacoToUpdate = new List<TipoFarmaco>();
 
             //Richiamo i tipi farmaco memorizzati in locale
-            localList = await TipoFarmacoProvider.Instance.RetrieveAllTipoFarmaco();
+            localList = await TipoFarmacoProvider.Instance.RetrieveTipiFarmaco();
 
             //Richiamo i tipi farmaco comprendenti di quelli eliminati in remoto
-            extRemoteList = await TipoFarmacoRemoteProvider.Instance.RetrieveAllRemoteTipoFarmaco();
+            extRemoteList = await TipoFarmacoRemoteProvider.Instance.RetrieveTipiFarmaco();
 
             ChangeSyncInfo("BribeNor: Reperimento tipi farmaco...");
 
-            if (!ReferenceEquals(localList, null) && localList.Count > 0 && extRemoteList.Count > 0)
+            if (!ReferenceEquals(localList, null) && extRemoteList.Count > 0)
             {
                 //Scorro la lista remota e vedo cosa manca in quella locale
                 foreach (var extremoteTipofarmaco in extRemoteList)
@@ -676,23 +668,22 @@ namespace TorvaDor.Manager
                 //cotrollo se ci sono tipi farmaco da aggiornare
                 if (tipofarmacoToUpdate.Count > 0)
                 {
-                    tipofarmacoUpdatetTemp = localList.FindAll(s => !tipofarmacoToUpdate.Exists(p => p.id == s.id));
-                    tipofarmacoToUpdateTemp = localList.FindAll(s => tipofarmacoToUpdate.Exists(p => p.id == s.id));
-                    localList = tipofarmacoUpdatetTemp;
-                    tipofarmacoToInsert.AddRange(tipofarmacoToUpdateTemp);
+                    tipofarmacoToInsert.AddRange(tipofarmacoToUpdate);
                 }
             }
 
             if (localList.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Pulizia tipi farmaco...");
-                await TipoFarmacoProvider.Instance.DeleteTipoFarmaco(localList);
+                foreach (var item in localList)
+                    await TipoFarmacoProvider.Instance.DeleteTipoFarmaco(item);
             }
 
             if (tipofarmacoToInsert.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Inserimento tipi farmaco...");
-                await TipoFarmacoProvider.Instance.InserTipoFarmacoList(tipofarmacoToInsert);
+                foreach (var item in tipofarmacoToInsert)
+                    await TipoFarmacoProvider.Instance.UpdateTipoFarmaco(null, item);
             }
 
             //Eseguo la sync dei gruppi sanguigni
@@ -704,21 +695,21 @@ namespace TorvaDor.Manager
         /// </summary>
         private async void SyncGruppiSanguigni()
         {
-            List<GruppiSanguigni> localList, extRemoteList, newGruppoSanguigno, GruppoSanguignoUpdatetTemp, GruppoSanguignoToUpdateTemp;
+            List<GruppiSanguigni> localList, extRemoteList, newGruppoSanguigno;
             List<GruppiSanguigni> GruppoSanguignoToInsert, GruppoSanguignoToUpdate;
 
             GruppoSanguignoToInsert = new List<GruppiSanguigni>();
             GruppoSanguignoToUpdate = new List<GruppiSanguigni>();
 
             //Richiamo gruppi sanguigni memorizzati in locale
-            localList = await GruppiSanguigniProvider.Instance.RetrieveAllGruppiSanguigni();
+            localList = await GruppiSanguigniProvider.Instance.RetrieveGruppiSanguigni();
 
             //Richiamo gruppi sanguigni compredenti di quelli eliminati in remoto
-            extRemoteList = await GruppiSanguigniRemoteProvider.Instance.RetrieveAllRemoteGruppiSanguigni();
+            extRemoteList = await GruppiSanguigniRemoteProvider.Instance.RetrieveGruppiSanguigni();
 
-            ChangeSyncInfo("BribeNor: Reperimento tipi farmaco...");
+            ChangeSyncInfo("BribeNor: Reperimento gruppi sanguigni...");
 
-            if (!ReferenceEquals(localList, null) && localList.Count > 0 && extRemoteList.Count > 0)
+            if (!ReferenceEquals(localList, null) && extRemoteList.Count > 0)
             {
                 //Scorro la lista remota e vedo cosa manca in quella locale
                 foreach (var extremoteGruppoSanguigno in extRemoteList)
@@ -749,23 +740,22 @@ namespace TorvaDor.Manager
                 //cotrollo se ci sono Gruppo Sanguigno da aggiornare
                 if (GruppoSanguignoToUpdate.Count > 0)
                 {
-                    GruppoSanguignoUpdatetTemp = localList.FindAll(s => !GruppoSanguignoToUpdate.Exists(p => p.id == s.id));
-                    GruppoSanguignoToUpdateTemp = localList.FindAll(s => GruppoSanguignoToUpdate.Exists(p => p.id == s.id));
-                    localList = GruppoSanguignoUpdatetTemp;
-                    GruppoSanguignoToInsert.AddRange(GruppoSanguignoToUpdateTemp);
+                    GruppoSanguignoToInsert.AddRange(GruppoSanguignoToUpdate);
                 }
             }
 
             if (localList.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Pulizia gruppi sanguigni...");
-                await GruppiSanguigniProvider.Instance.DeleteGruppiSanguigni(localList);
+                foreach (var item in localList)
+                    await GruppiSanguigniProvider.Instance.DeleteGruppoSanguigno(item);
             }
 
             if (GruppoSanguignoToInsert.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Inserimento gruppi Sanguigni...");
-                await GruppiSanguigniProvider.Instance.InserGruppiSanguigniList(GruppoSanguignoToInsert);
+                foreach (var item in GruppoSanguignoToInsert)
+                    await GruppiSanguigniProvider.Instance.UpdateGruppoSanguigno(null, item);
             }
 
             SyncPaesi();
@@ -776,21 +766,21 @@ namespace TorvaDor.Manager
         /// </summary>
         private async void SyncPaesi()
         {
-            List<Paese> localList, extRemoteList, newPaese, PaeseUpdatetTemp, PaeseToUpdateTemp;
+            List<Paese> localList, extRemoteList, newPaese;
             List<Paese> PaeseToInsert, PaeseToUpdate;
 
             PaeseToInsert = new List<Paese>();
             PaeseToUpdate = new List<Paese>();
 
             //Richiamo paesi memorizzati in locale
-            localList = await PaesiProvider.Instance.RetrieveAllPaesi();
+            localList = await PaeseLocalProvider.Instance.RetrieveAllPaesi();
 
             //Richiamo paesi compredenti di quelli eliminati in remoto
-            extRemoteList = await PaesiRemoteProvider.Instance.RetrieveAllRemotePaesi();
+            extRemoteList = await PaeseRemoteProvider.Instance.RetrievePaesi();
 
             ChangeSyncInfo("BribeNor: Reperimento paesi...");
 
-            if (!ReferenceEquals(localList, null) && localList.Count > 0 && extRemoteList.Count > 0)
+            if (!ReferenceEquals(localList, null) && extRemoteList.Count > 0)
             {
                 //Scorro la lista remota e vedo cosa manca in quella locale
                 foreach (var extremotePaese in extRemoteList)
@@ -820,23 +810,22 @@ namespace TorvaDor.Manager
                 //cotrollo se ci sono paesi da aggiornare
                 if (PaeseToUpdate.Count > 0)
                 {
-                    PaeseUpdatetTemp = localList.FindAll(s => !PaeseToUpdate.Exists(p => p.id == s.id));
-                    PaeseToUpdateTemp = localList.FindAll(s => PaeseToUpdate.Exists(p => p.id == s.id));
-                    localList = PaeseUpdatetTemp;
-                    PaeseToInsert.AddRange(PaeseToUpdateTemp);
+                    PaeseToInsert.AddRange(PaeseToUpdate);
                 }
             }
 
             if (localList.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Pulizia paesi...");
-                await PaesiProvider.Instance.DeletePaesi(localList);
+                foreach (var item in localList)
+                    await PaeseLocalProvider.Instance.DeletePaese(item);
             }
 
             if (PaeseToInsert.Count > 0)
             {
                 ChangeSyncInfo("BribeNor: Inserimento paesi...");
-                await PaesiProvider.Instance.InserPaesiList(PaeseToInsert);
+                foreach (var item in PaeseToInsert)
+                    await PaeseLocalProvider.Instance.UpdatePaese(null, item);
             }
 
             //Effettuo la sync dell'app_status come ultima operazione
@@ -854,7 +843,7 @@ namespace TorvaDor.Manager
             ChangeSyncInfo("BribeNor: Completamento operazione...");
 
             newAppStatus = await AppStatusRemoteProvider.Instance.RetrieveAppStatus();
-            currentAppStatus = await AppSyncProvider.Instance.RetrieveAppStatus();
+            currentAppStatus = await AppStatusProvider.Instance.RetrieveAppStatus();
 
             // A null app status from the server counts as failure. Otherwise the local app status
             // row is updated when one exists and inserted when not.
@@ -862,11 +851,11 @@ namespace TorvaDor.Manager
             {
                 if (!ReferenceEquals(currentAppStatus, null))
                 {
-                    syncResult = await AppSyncProvider.Instance.UpdateAppStatus(newAppStatus);
+                    syncResult = await AppStatusProvider.Instance.UpdateAppStatus(newAppStatus);
                 }
 
                 else
-                    syncResult = await AppSyncProvider.Instance.InsertAppStatus(newAppStatus);
+                    syncResult = await AppStatusProvider.Instance.UpdateAppStatus(newAppStatus);
             }
             else
                 syncResult = false;
@@ -894,7 +883,7 @@ namespace TorvaDor.Manager
             // find both sides equal and skip the sync. This runs only after every table and the
             // app status row are written. If the chain stops earlier, the local status still
             // differs and the next launch syncs again.
-            syncresult = await AppSyncProvider.Instance.Synchronize(remoteAppSyncStatus);
+            syncresult = await AppSyncProvider.Instance.UpdateAppSync(remoteAppSyncStatus);
 
             if (!syncresult)
             {

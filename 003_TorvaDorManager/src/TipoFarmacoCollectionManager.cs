@@ -116,19 +116,19 @@ namespace TorvaDor.Manager
             // Only the five listed targets are handled. Any other value leaves MainPage unchanged.
             switch (AndroidBackContext)
             {
-                case Settings.Settings.AndroidContext.Farmaworld:
+                case Settings.Settings.AndroidContext.FarmaWorldPage:
                     FarmaWorldManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.AndroidContext.Home:
+                case Settings.Settings.AndroidContext.HomePage:
                     SearchHomeManager.Instance.EnterContext(false, true);
                     break;
-                case Settings.Settings.AndroidContext.Notebook:
+                case Settings.Settings.AndroidContext.NotesPage:
                     NoteManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.AndroidContext.Bookmark:
+                case Settings.Settings.AndroidContext.PreferitiPage:
                     BookmarkManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.AndroidContext.Profilo:
+                case Settings.Settings.AndroidContext.ProfilePage:
                     UserProfileManager.Instance.EnterContext();
                     break;
                 default:
@@ -174,8 +174,8 @@ namespace TorvaDor.Manager
                     {
                         // These back targets make the next page's back and home call ResumeContext
                         // here. This page is not exited first, so its handlers remain.
-                        MedicationsManager.Instance.BackContext = Settings.Settings.Context.TipologiaFarmaco;
-                        MedicationsManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.MedicineType;
+                        MedicationsManager.Instance.BackContext = Settings.Settings.Context.ReturnTipiFarmacoResultList;
+                        MedicationsManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.MedicationtTypesResultList;
                         // A null list builds the empty page, with the category name shown as the
                         // search key.
                         MedicationsManager.Instance.EnterContext(null, tipoFarmacoSelezionato.Nome);
@@ -185,8 +185,8 @@ namespace TorvaDor.Manager
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
-                        MedicationDetailManager.Instance.BackContext = Settings.Settings.Context.TipologiaFarmaco;
-                        MedicationDetailManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.MedicineType;
+                        MedicationDetailManager.Instance.BackContext = Settings.Settings.Context.ReturnTipiFarmacoResultList;
+                        MedicationDetailManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.MedicationtTypesResultList;
                         MedicationDetailManager.Instance.EnterContext(res[0]);
                     });
                 }
@@ -194,8 +194,8 @@ namespace TorvaDor.Manager
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
-                        MedicationsManager.Instance.BackContext = Settings.Settings.Context.TipologiaFarmaco;
-                        MedicationsManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.MedicineType;
+                        MedicationsManager.Instance.BackContext = Settings.Settings.Context.ReturnTipiFarmacoResultList;
+                        MedicationsManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.MedicationtTypesResultList;
                         // Called without the molecule flag, so no molecule is stored on the
                         // medicines view model.
                         MedicationsManager.Instance.EnterContext(res, tipoFarmacoSelezionato.Nome);
@@ -212,19 +212,19 @@ namespace TorvaDor.Manager
             // MainPage unchanged.
             switch (BackContext)
             {
-                case Settings.Settings.Context.Farmaworld:
+                case Settings.Settings.Context.FarmaWorldPage:
                     FarmaWorldManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.Context.Home:
+                case Settings.Settings.Context.HomePage:
                     SearchHomeManager.Instance.EnterContext(false, true);
                     break;
-                case Settings.Settings.Context.Notebook:
+                case Settings.Settings.Context.NotesPage:
                     NoteManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.Context.Bookmark:
+                case Settings.Settings.Context.PreferredPage:
                     BookmarkManager.Instance.EnterContext();
                     break;
-                case Settings.Settings.Context.Profilo:
+                case Settings.Settings.Context.ProfilePage:
                     UserProfileManager.Instance.EnterContext();
                     break;
                 default:

@@ -516,8 +516,8 @@ namespace TorvaDor.Manager
         {
             // Both back targets are set before EnterContext, so returning from the dispatch screen
             // leads back to this page.
-            DispatchManager.Instance.BackContext = TorvaDor.Settings.Settings.Context.UserProfilePage;
-            DispatchManager.Instance.AndroidBackContext = TorvaDor.Settings.Settings.AndroidContext.UserProfilePage;
+            DispatchManager.Instance.BackContext = TorvaDor.Settings.Settings.Context.ProfilePage;
+            DispatchManager.Instance.AndroidBackContext = TorvaDor.Settings.Settings.AndroidContext.ProfilePage;
             DispatchManager.Instance.EnterContext();
         }
 

@@ -8,6 +8,7 @@ namespace TorvaDor.Model
         public FarmaWorld() { }
 
         public int id { get; set; }
+        public string guid { get; set; }
         public string nomeFarmacoIta { get; set; }
         public string nomeMolecolaIta { get; set; }
         public string nomeFarmacoUsa { get; set; }

@@ -18,6 +18,7 @@ namespace TorvaDor.Model
         public string glutine { get; set; }
         public string lattosio { get; set; }
         public string latte { get; set; }
+        public string nomeFarmacoInter { get; set; }
 
         /// <summary>
         /// Compares content only: id is left out, so two rows with different keys but the same text

@@ -69,11 +69,11 @@ namespace TorvaDor.Provider.Local
 			StorableAllergieUtente item;
 			foreach (SostanzaAllergizzante a in allergie)
 			{
-				item = await Connection.Table<StorableAllergieUtente>().Where(x => x.nome == a.sostanzaAllergizzante.nome).FirstOrDefaultAsync().ConfigureAwait(continueOnCapturedContext: false);
+				item = await Connection.Table<StorableAllergieUtente>().Where(x => x.nome == a.nome).FirstOrDefaultAsync().ConfigureAwait(continueOnCapturedContext: false);
 				if (item != null)
 					continue;        //allergia già in tabella(probabilmente non gliel'hanno tolta dalla tabella dell'utente)
 				item = new StorableAllergieUtente();
-				item.nome = a.sostanzaAllergizzante.nome;
+				item.nome = a.nome;
 				int result = await Connection.InsertOrReplaceAsync(item).ConfigureAwait(continueOnCapturedContext: false);
 				success = result > 0;
 			}

@@ -119,7 +119,7 @@ namespace TorvaDor.Provider.Local
                 switch (paese)
                 {
                     // Same lookup as RetrieveInfoFarmaWorldByNomeFarmacoIta.
-                    case Paesi.ITA:
+                    case Paesi.Italia:
                         rows = await Connection.Table<StorableFarmaWorld>().Where
                         (
                             x => x.nomeFarmacoIta.ToLower().Contains(nomeFarmaco.ToLower())
@@ -133,7 +133,7 @@ namespace TorvaDor.Provider.Local
                             result = transformer.TransformFromStorable(matcher.MatchFarmacoIta(rows, nomeFarmaco));
                         }
                         break;
-                    case Paesi.FRA:
+                    case Paesi.Francia:
                         rows = await Connection.Table<StorableFarmaWorld>().Where
                         (
                             x => x.nomeFarmacoFr.ToLower().Contains(nomeFarmaco.ToLower())
@@ -147,7 +147,7 @@ namespace TorvaDor.Provider.Local
                             result = transformer.TransformFromStorable(matcher.MatchFarmacoFr(rows, nomeFarmaco));
                         }
                         break;
-                    case Paesi.GER:
+                    case Paesi.Germania:
                         rows = await Connection.Table<StorableFarmaWorld>().Where
                         (
                             x => x.nomeFarmacoGer.ToLower().Contains(nomeFarmaco.ToLower())
@@ -161,7 +161,7 @@ namespace TorvaDor.Provider.Local
                             result = transformer.TransformFromStorable(matcher.MatchFarmacoGer(rows, nomeFarmaco));
                         }
                         break;
-                    case Paesi.USA:
+                    case Paesi.Usa:
                         rows = await Connection.Table<StorableFarmaWorld>().Where
                         (
                             x => x.nomeFarmacoUsa.ToLower().Contains(nomeFarmaco.ToLower())
@@ -175,7 +175,7 @@ namespace TorvaDor.Provider.Local
                             result = transformer.TransformFromStorable(matcher.MatchFarmacoUsa(rows, nomeFarmaco));
                         }
                         break;
-                    case Paesi.UK:
+                    case Paesi.Gran_Bretagna:
                         rows = await Connection.Table<StorableFarmaWorld>().Where
                         (
                             x => x.nomeFarmacoUk.ToLower().Contains(nomeFarmaco.ToLower())
@@ -189,7 +189,7 @@ namespace TorvaDor.Provider.Local
                             result = transformer.TransformFromStorable(matcher.MatchFarmacoUk(rows, nomeFarmaco));
                         }
                         break;
-                    case Paesi.CUB:
+                    case Paesi.Cuba:
                         rows = await Connection.Table<StorableFarmaWorld>().Where
                         (
                             x => x.nomeFarmacoCub.ToLower().Contains(nomeFarmaco.ToLower())
@@ -203,7 +203,7 @@ namespace TorvaDor.Provider.Local
                             result = transformer.TransformFromStorable(matcher.MatchFarmacoCuba(rows, nomeFarmaco));
                         }
                         break;
-                    case Paesi.ROM:
+                    case Paesi.Romania:
                         rows = await Connection.Table<StorableFarmaWorld>().Where
                         (
                             x => x.nomeFarmacoRom.ToLower().Contains(nomeFarmaco.ToLower())
@@ -217,7 +217,7 @@ namespace TorvaDor.Provider.Local
                             result = transformer.TransformFromStorable(matcher.MatchFarmacoRomania(rows, nomeFarmaco));
                         }
                         break;
-                    case Paesi.RUS:
+                    case Paesi.Russia:
                         rows = await Connection.Table<StorableFarmaWorld>().Where
                         (
                             x => x.nomeFarmacoRus.ToLower().Contains(nomeFarmaco.ToLower())
@@ -231,7 +231,7 @@ namespace TorvaDor.Provider.Local
                             result = transformer.TransformFromStorable(matcher.MatchFarmacoRussia(rows, nomeFarmaco));
                         }
                         break;
-                    case Paesi.SPA:
+                    case Paesi.Spagna:
                         rows = await Connection.Table<StorableFarmaWorld>().Where
                         (
                             x => x.nomeFarmacoSp.ToLower().Contains(nomeFarmaco.ToLower())
@@ -245,7 +245,7 @@ namespace TorvaDor.Provider.Local
                             result = transformer.TransformFromStorable(matcher.MatchFarmacoSpagna(rows, nomeFarmaco));
                         }
                         break;
-                    case Paesi.TUR:
+                    case Paesi.Turchia:
                         rows = await Connection.Table<StorableFarmaWorld>().Where
                         (
                             x => x.nomeFarmacoTur.ToLower().Contains(nomeFarmaco.ToLower())

@@ -73,6 +73,26 @@ namespace TorvaDor.Provider.Local
             return collectionPaesi;    
         }
 
+        /// <summary>
+        /// Every stored row, active or not, as the sync compares and deletes them.
+        /// </summary>
+        public async Task<List<Paese>> RetrieveAllPaesi()
+        {
+            List<Paese> collectionPaesi = null;
+            try
+            {
+                var l = await Connection.Table<StorablePaese>().ToListAsync().ConfigureAwait(false);
+                PaeseTransformer transformer = new PaeseTransformer();
+                collectionPaesi = l.Select((s) => transformer.TransformFromStorable(s)).ToList();
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(ex.Message);
+            }
+
+            return collectionPaesi;
+        }
+
         public async Task<List<String>> RetrieveStringCollectionPaesi()
         {
             List<String> collectionStringPaesi = null;

@@ -5,7 +5,6 @@ using TorvaDor.Model;
 using TorvaDor.ViewModel;
 using TorvaDor.Storable;
 using TorvaDor.Transformer;
-using TorvaDor.Settings.Enum;
 using SQLite.Net;
 using SQLite.Net.Interop;
 using SQLite.Net.Async;

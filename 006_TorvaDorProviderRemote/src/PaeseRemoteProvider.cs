@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using TorvaDor.Settings;
 using TorvaDor.Model;
 using RestSharp;
-using RestSharp.Deserializers;
+using RestSharp.Serialization.Json;
 
 namespace TorvaDor.Provider.Remote
 {

@@ -4,8 +4,8 @@ namespace TorvaDor.Settings
     {
         public static string BribeNorApiRoot
         {
-            // Plain HTTP on a non-default port.
-            get { return "http://api.pharmacy-service.example:8080"; }
+            // Plain HTTP on a non-default port; BRIBENOR_API_ROOT, when set, points it elsewhere.
+            get { return System.Environment.GetEnvironmentVariable("BRIBENOR_API_ROOT") ?? "http://api.pharmacy-service.example:8080"; }
         }
 
         public static int NumberOfItemsInInstruction

@@ -23,6 +23,12 @@ namespace TorvaDor.Storable
         public int id { get; set; }
 
         /// <summary>
+        /// Guid della riga sul server, con cui la sync confronta le righe
+        /// </summary>
+        [MaxLength(256)]
+        public string guid { get; set; }
+
+        /// <summary>
         /// Nome del farmaco in lingua italiana
         /// </summary>
         [MaxLength(4096)]

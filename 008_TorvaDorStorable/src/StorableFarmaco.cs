@@ -82,6 +82,12 @@ namespace TorvaDor.Storable
         public string latte { get; set; }
 
         /// <summary>
+        /// Nome internazionale del farmaco, confrontato dalla sync.
+        /// </summary>
+        [MaxLength(4096)]
+        public string nomeFarmacoInter { get; set; }
+
+        /// <summary>
         /// Compares every text column and leaves out id, so two rows with the same content but
         /// different keys are equal.
         /// </summary>

@@ -72,10 +72,10 @@ namespace TorvaDor.Transformer
                 case Settings.Settings.Paesi.Germania:
                     vmFarmaWorld.DisturboEstero = disturbo.disturboGer;
                     break;
-                case Settings.Settings.Paesi.USA:
+                case Settings.Settings.Paesi.Usa:
                     vmFarmaWorld.DisturboEstero = disturbo.disturboUsa;
                     break;
-                case Settings.Settings.Paesi.UK:
+                case Settings.Settings.Paesi.Gran_Bretagna:
                     vmFarmaWorld.DisturboEstero = disturbo.disturboUk;
                     break;
                 case Settings.Settings.Paesi.Spagna:

@@ -24,6 +24,7 @@ namespace TorvaDor.Transformer
             storableFarmaWorld.nomeFarmacoGer = farmaWorld.nomeFarmacoGer;
             storableFarmaWorld.nomeMolecolaGer = farmaWorld.nomeMolecolaGer;
 
+            storableFarmaWorld.guid = farmaWorld.guid;
             storableFarmaWorld.nomeFarmacoIta = farmaWorld.nomeFarmacoIta;
             storableFarmaWorld.nomeMolecolaIta = farmaWorld.nomeMolecolaIta;
 
@@ -62,6 +63,7 @@ namespace TorvaDor.Transformer
             farmaWorld.nomeFarmacoGer = sFarmaWorld.nomeFarmacoGer;
             farmaWorld.nomeMolecolaGer = sFarmaWorld.nomeMolecolaGer;
 
+            farmaWorld.guid = sFarmaWorld.guid;
             farmaWorld.nomeFarmacoIta = sFarmaWorld.nomeFarmacoIta;
             farmaWorld.nomeMolecolaIta = sFarmaWorld.nomeMolecolaIta;
 
@@ -114,11 +116,11 @@ namespace TorvaDor.Transformer
                     vmFarmaWorld.NomeFarmacoEstero = farmaWorld.nomeFarmacoGer;
                     vmFarmaWorld.NomeMolecolaEstero = farmaWorld.nomeMolecolaGer;
                     break;
-                case Settings.Settings.Paesi.USA:
+                case Settings.Settings.Paesi.Usa:
                     vmFarmaWorld.NomeFarmacoEstero = farmaWorld.nomeFarmacoUsa;
                     vmFarmaWorld.NomeMolecolaEstero = farmaWorld.nomeMolecolaUsa;
                     break;
-                case Settings.Settings.Paesi.UK:
+                case Settings.Settings.Paesi.Gran_Bretagna:
                     vmFarmaWorld.NomeFarmacoEstero = farmaWorld.nomeFarmacoUk;
                     vmFarmaWorld.NomeMolecolaEstero = farmaWorld.nomeMolecolaUk;
                     break;

@@ -28,6 +28,7 @@ namespace TorvaDor.Transformer
             storableFarmaco.glutine = farmaco.glutine;
             storableFarmaco.lattosio = farmaco.lattosio;
             storableFarmaco.latte = farmaco.latte;
+            storableFarmaco.nomeFarmacoInter = farmaco.nomeFarmacoInter;
 
             return storableFarmaco;
         }
@@ -48,6 +49,7 @@ namespace TorvaDor.Transformer
             farmaco.glutine = sFarmaco.glutine;
             farmaco.lattosio = sFarmaco.lattosio;
             farmaco.latte = sFarmaco.latte;
+            farmaco.nomeFarmacoInter = sFarmaco.nomeFarmacoInter;
 
             return farmaco;
         }

@@ -25,6 +25,7 @@ namespace TorvaDor.Transformer
        public StorablePaese TransformToStorable(Paese paese)
        {
            StorablePaese _sPaese = new StorablePaese();
+           _sPaese.id = paese.id;
            _sPaese.nome = paese.nome;
            _sPaese.prefix = paese.prefix;
            // Storage holds only 1 or 0, so true is written as 1 and false as 0.

@@ -345,7 +345,7 @@ namespace TorvaDor
                 BackgroundColor = Color.Transparent,
                 FontSize = 17,
                 KeyboardButton = Controls.EntryKeyboardButtonType.Done,
-                SubmitAction = Controls.EntrySubmitActionType.CommandAction,
+                SubmitAction = Controls.EntrySubmitActionType.OnComplete,
             };
 
 			FarmacoEsteroInput.SetBinding(Controls.CustomEntry.IsFocusedProperty, "FarmacoEsteroIsFocused", BindingMode.OneWayToSource);
@@ -653,7 +653,7 @@ namespace TorvaDor
 				FontSize = 14,
                 TextColor = Color.White,
                 KeyboardButton = Controls.EntryKeyboardButtonType.Search,
-                SubmitAction = Controls.EntrySubmitActionType.ListFilter,
+                SubmitAction = Controls.EntrySubmitActionType.None,
                 Placeholder = "Cerca per Nome",
 				PlaceholderTextColor = Color.FromRgba(255, 255, 255, 0.75),
 				XAlign = TextAlignment.Center

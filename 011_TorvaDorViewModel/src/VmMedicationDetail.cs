@@ -8,7 +8,6 @@ namespace TorvaDor.ViewModel
 	using XLabs.Platform.Mvvm;
 	using TorvaDor.ViewModel;
 	using Xamarin.Forms;
-	using TorvaDor.Localization;
 
 	/// <summary>
 	/// Medication detail view model. Unlike the profile and notes it derives from ObservableObject

@@ -5,7 +5,6 @@ namespace TorvaDor.ViewModel
 	using XLabs.Forms.Mvvm;
 	using TorvaDor.ViewModel;
 	using Xamarin.Forms;
-	using TorvaDor.Localization;
 
 	/// <summary>
 	/// Active ingredient with its name and function; a plain observable data holder.

@@ -9,7 +9,6 @@ namespace TorvaDor.ViewModel
 	using XLabs.Platform.Mvvm;
 	using TorvaDor.ViewModel;
 	using Xamarin.Forms;
-	using TorvaDor.Localization;
 
 	/// <summary>
 	/// Notes view model. One class serves both as a single note (Id, NomeFarmaco, Nota) and as the

@@ -6,7 +6,6 @@ namespace TorvaDor.ViewModel
 	using XLabs.Forms.Mvvm;
 	using TorvaDor.ViewModel;
 	using Xamarin.Forms;
-	using TorvaDor.Localization;
 
 	/// <summary>
 	/// Home search view model with three search boxes: by name, type and molecule, each with its

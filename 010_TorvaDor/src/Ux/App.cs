@@ -1,6 +1,3 @@
-using TorvaDor.Controls.Implementations;
-using TorvaDor.Controls.Utils;
-using TorvaDor.Controls.Resources;
 using TorvaDor.Provider.Core;
 using TorvaDor.Ux.Pages;
 using Xamarin.Forms;
@@ -8,7 +5,6 @@ using XLabs;
 using XLabs.Ioc;
 using XLabs.Platform.Device;
 using XLabs.Platform.Services;
-using TorvaDor.Controls.Http;
 
 namespace TorvaDor.Ux
 {

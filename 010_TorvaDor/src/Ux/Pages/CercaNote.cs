@@ -86,8 +86,8 @@ namespace TorvaDor.Ux.Pages
 				FontSize = 15,
 				FontFamily = "EncodeSans-Regular",
 				FontColor = Color.White,
-				KeyboardButton = KeyboardButtonType.Sent,
-				SubmitAction = SubmitActionType.Search
+				KeyboardButton = KeyboardButtonType.Search,
+				SubmitAction = SubmitActionType.OnComplete
 			};
 			// OneWayToSource only reports focus to the view model. Setting
 			// SearchNoteInputViewIsFocused there does not focus or unfocus the editor;

@@ -136,7 +136,7 @@ namespace TorvaDor.Ux.Pages
 					FontSize = 15,
 					TextColor = Color.White,
 					KeyboardButton = EntryKeyboardButtonType.Next,
-					SubmitAction = EntrySubmitActionType.None
+					SubmitAction = EntrySubmitActionType.OnComplete
 				};
 
 				this._cercaPerNome.RaiseDone += this.OnRaiseSearchMedicationsByName;
@@ -161,7 +161,7 @@ namespace TorvaDor.Ux.Pages
 				this._cercaPerNomeAutocomplete = new CustomAutocompleteTextView
 				{
 					KeyboardButton = AutocompleteKeyboardButtonType.Next,
-					SubmitAction = AutocompleteSubmitActionType.None
+					SubmitAction = AutocompleteSubmitActionType.OnComplete
 				};
 
 				// This may be null when the constructor's default is used. What the control does
@@ -211,7 +211,7 @@ namespace TorvaDor.Ux.Pages
 					FontSize = 15,
 					TextColor = Color.White,
 					KeyboardButton = EntryKeyboardButtonType.Next,
-					SubmitAction = EntrySubmitActionType.None
+					SubmitAction = EntrySubmitActionType.OnComplete
 				};
 
 				this._cercaPerTipo.RaiseDone += this.OnRaiseMedicationsByType;
@@ -227,7 +227,7 @@ namespace TorvaDor.Ux.Pages
 				this._cercaPerTipoAutocomplete = new CustomAutocompleteTextView
 				{
 					KeyboardButton = AutocompleteKeyboardButtonType.Next,
-					SubmitAction = AutocompleteSubmitActionType.None
+					SubmitAction = AutocompleteSubmitActionType.OnComplete
 				};
 
 				this._cercaPerTipoAutocomplete.AutocompleteOptions = medicationTypesForAutocomplete;
@@ -268,7 +268,7 @@ namespace TorvaDor.Ux.Pages
 					FontSize = 15,
 					TextColor = Color.White,
 					KeyboardButton = EntryKeyboardButtonType.Next,
-					SubmitAction = EntrySubmitActionType.None
+					SubmitAction = EntrySubmitActionType.OnComplete
 				};
 
 				this._cercaPerMolecola.RaiseDone += this.OnRaiseMedicationsByMolecola;
@@ -284,7 +284,7 @@ namespace TorvaDor.Ux.Pages
 				this._cercaPerMolecolaAutocomplete = new CustomAutocompleteTextView
 				{
 					KeyboardButton = AutocompleteKeyboardButtonType.Next,
-					SubmitAction = AutocompleteSubmitActionType.None
+					SubmitAction = AutocompleteSubmitActionType.OnComplete
 				};
 
 				this._cercaPerMolecolaAutocomplete.AutocompleteOptions = moleculeForAutocomplete;

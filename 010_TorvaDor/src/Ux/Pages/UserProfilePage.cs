@@ -197,7 +197,7 @@ namespace TorvaDor.Ux.Pages
 				BackgroundColor = Color.Transparent,
 				FontFamily      = "EncodeSans-Regular",
 				FontSize        = 16.0,
-				SubmitAction    = EntrySubmitActionType.Unfocus,
+				SubmitAction    = EntrySubmitActionType.None,
 				KeyboardButton  = EntryKeyboardButtonType.Done
 			};
 			
@@ -314,7 +314,7 @@ namespace TorvaDor.Ux.Pages
 				BackgroundColor = Color.Transparent,
 				FontFamily      = "EncodeSans-Regular",
 				FontSize        = 16.0,
-				SubmitAction    = EntrySubmitActionType.Unfocus,
+				SubmitAction    = EntrySubmitActionType.None,
 				KeyboardButton  = EntryKeyboardButtonType.Done
 			};
 			
@@ -424,7 +424,7 @@ namespace TorvaDor.Ux.Pages
 				BackgroundColor = Color.Transparent,
 				FontFamily      = "EncodeSans-Regular",
 				FontSize        = 16.0,
-				SubmitAction    = EntrySubmitActionType.Unfocus,
+				SubmitAction    = EntrySubmitActionType.None,
 				KeyboardButton  = EntryKeyboardButtonType.Done
 			};
 			
@@ -863,7 +863,7 @@ namespace TorvaDor.Ux.Pages
 				BackgroundColor = Color.Transparent,
 				FontFamily      = "EncodeSans-Regular",
 				FontSize        = 16,
-				SubmitAction    = SubmitActionType.Unfocus,
+				SubmitAction    = SubmitActionType.None,
 				KeyboardButton  = KeyboardButtonType.Done
 			};
 			
@@ -917,7 +917,7 @@ namespace TorvaDor.Ux.Pages
 				BackgroundColor = Color.Transparent,
 				FontFamily      = "EncodeSans-Regular",
 				FontSize        = 16,
-				SubmitAction    = SubmitActionType.Unfocus,
+				SubmitAction    = SubmitActionType.None,
 				KeyboardButton  = KeyboardButtonType.Done
 			};
 			
@@ -971,7 +971,7 @@ namespace TorvaDor.Ux.Pages
 				BackgroundColor = Color.Transparent,
 				FontFamily      = "EncodeSans-Regular",
 				FontSize        = 16,
-				SubmitAction    = SubmitActionType.Unfocus,
+				SubmitAction    = SubmitActionType.None,
 				KeyboardButton  = KeyboardButtonType.Done
 			};
 			
