@@ -534,7 +534,7 @@ namespace TorvaDor.Manager
 
 		/// <summary>
 		/// Matches the Italian country names exactly, ignoring case. For example, "Gran Bretagna"
-		/// and "gran bretagna" both give GranBretagna, but "Inghilterra" gives None. The notice for
+		/// and "gran bretagna" both give Gran_Bretagna, but "Inghilterra" gives NotImplemented. The notice for
 		/// an unknown name is posted to the main thread, so the background continuations in
 		/// SearchInFarmaWorld can call this.
 		/// </summary>

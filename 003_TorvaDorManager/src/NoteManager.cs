@@ -215,7 +215,7 @@ namespace TorvaDor.Manager
 
         /// <summary>
         /// Hardware back on the result page leaves this context, then goes to the screen that
-        /// AndroidBackContext names. The search and show-all flows set it to MedicationDispatch,
+        /// AndroidBackContext names. The search and show-all flows set it to NotesPage,
         /// which means back from the results lands on a new search page.
         /// </summary>
         private void OnRaiseResultPageBackButtonPressed(object sender, EventArgs e)
@@ -401,7 +401,7 @@ namespace TorvaDor.Manager
                                   Device.BeginInvokeOnMainThread(
                                       () =>
                                       {
-                                          // UserNotes and MedicationDispatch send both back paths
+                                          // NotesPage sends both back paths
                                           // from the result list to a new search page.
                                           Instance.BackContext = Settings.Settings.Context.NotesPage;
                                           //Setup the back context for android devices

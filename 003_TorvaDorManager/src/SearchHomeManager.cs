@@ -326,7 +326,7 @@ namespace TorvaDor.Manager
         {
             // The dispatch page returns to the home search context when it is left.
             DispatchManager.Instance.BackContext = Settings.Context.HomePage;
-            // Every search on this page sets ListByNome as the Android back context, whichever
+            // Every search on this page sets HomePage as the Android back context, whichever
             // field was used.
             DispatchManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
             DispatchManager.Instance.EnterContext();
@@ -341,10 +341,10 @@ namespace TorvaDor.Manager
             // Leaves the page and enters home again on the singleton, which rebuilds the page and
             // clears the search texts.
             this.ExitContext();
+            this.Dispose();
 
             //First entry for push and gestion of main page
             Instance.EnterContext();
-            this.Dispose();
         }
 
         /// <summary>
@@ -394,10 +394,10 @@ namespace TorvaDor.Manager
         private void HandleGoDirectlyToHome()
         {
             this.ExitContext();
+            this.Dispose();
 
             //First entry for push and gestion of main page
             Instance.EnterContext();
-            this.Dispose();
         }
 
         /// <summary>
