@@ -121,16 +121,16 @@ namespace TorvaDor.Droid
 				rebuildBribeNorLocalDb = true;
 			}
 
-			await FarmacoProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath, rebuildBribeNorLocalDb: rebuildBribeNorLocalDb);
-			await FarmaWorldProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath, rebuildBribeNorLocalDb: rebuildBribeNorLocalDb);
+			await FarmacoProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath, needToRebuild: rebuildBribeNorLocalDb);
+			await FarmaWorldProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath, needToRebuild: rebuildBribeNorLocalDb);
 
-			await MolecolaProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath, rebuildBribeNorLocalDb: rebuildBribeNorLocalDb);
+			await MolecolaProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath, needToRebuild: rebuildBribeNorLocalDb);
 			// These providers take no rebuild flag, so their tables in the shared database are
 			// left as they are when the marker changes.
 			await SintomatologieProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath);
 			await SostanzeAllergizzantiProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath);
-			await DisturboProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath, rebuildBribeNorLocalDb: rebuildBribeNorLocalDb);
-			await TipoFarmacoProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath, rebuildBribeNorLocalDb: rebuildBribeNorLocalDb);
+			await DisturboProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath, needToRebuild: rebuildBribeNorLocalDb);
+			await TipoFarmacoProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath, needToRebuild: rebuildBribeNorLocalDb);
 
 			await AppStatusProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath);
 			await AppSyncProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath);

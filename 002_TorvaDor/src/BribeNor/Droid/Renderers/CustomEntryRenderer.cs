@@ -65,13 +65,13 @@ namespace BribeNor.Droid.Renderers
                         break;
                 }
                 this.Control.SetTextColor(this._element.TextColor.ToAndroid());
-                // With SubmitAction Done, a handler raises Done only when the key's action id
+                // With SubmitAction OnComplete, a handler raises Done only when the key's action id
                 // matches the button set here.
                 switch (this._element.KeyboardButton)
                 {
                     case EntryKeyboardButtonType.Done:
                         this.Control.ImeOptions = ImeAction.Done;
-                        if (this._element.SubmitAction == EntrySubmitActionType.Done)
+                        if (this._element.SubmitAction == EntrySubmitActionType.OnComplete)
                             this.Control.EditorAction += (object sender, TextView.EditorActionEventArgs e2) =>
                             {
                                 if (e2.ActionId == ImeAction.Done)
@@ -83,7 +83,7 @@ namespace BribeNor.Droid.Renderers
 
                     case EntryKeyboardButtonType.Search:
                         this.Control.ImeOptions = ImeAction.Search;
-                        if (this._element.SubmitAction == EntrySubmitActionType.Done)
+                        if (this._element.SubmitAction == EntrySubmitActionType.OnComplete)
                             this.Control.EditorAction += (object sender, TextView.EditorActionEventArgs e2) =>
                             {
                                 if (e2.ActionId == ImeAction.Search)
@@ -96,7 +96,7 @@ namespace BribeNor.Droid.Renderers
                     // Unknown button types fall back to the Done key.
                     default:
                         this.Control.ImeOptions = ImeAction.Done;
-                        if (this._element.SubmitAction == EntrySubmitActionType.Done)
+                        if (this._element.SubmitAction == EntrySubmitActionType.OnComplete)
                             this.Control.EditorAction += (object sender, TextView.EditorActionEventArgs e2) =>
                             {
                                 if (e2.ActionId == ImeAction.Done)

@@ -67,7 +67,7 @@ namespace TorvaDor.Droid.Renderers
                         // The Next button type sets the Done action; the handler below tests for
                         // Done, so the two must be changed together or the handler never fires.
                         _nativeControl.ImeOptions = ImeAction.Done;
-                        if (_element.SubmitAction==AutocompleteSubmitActionType.Completed)
+                        if (_element.SubmitAction==AutocompleteSubmitActionType.OnComplete)
                         {
                             _nativeControl.EditorAction += (sender, e2) =>
                             {
@@ -89,7 +89,7 @@ namespace TorvaDor.Droid.Renderers
                         // The Done button type sets the Go action, and the handler tests for Go to
                         // match.
                         _nativeControl.ImeOptions = ImeAction.Go;
-                        if (_element.SubmitAction == AutocompleteSubmitActionType.Completed)
+                        if (_element.SubmitAction == AutocompleteSubmitActionType.OnComplete)
                         {
                             _nativeControl.EditorAction += (sender, e2) =>
                             {
@@ -104,7 +104,7 @@ namespace TorvaDor.Droid.Renderers
                         break;
                     default:
                         _nativeControl.ImeOptions = ImeAction.Done;
-                        if (_element.SubmitAction == AutocompleteSubmitActionType.Completed)
+                        if (_element.SubmitAction == AutocompleteSubmitActionType.OnComplete)
                         {
                             _nativeControl.EditorAction += (sender, e2) =>
                             {

@@ -38,14 +38,14 @@ namespace TorvaDor.Droid.Renderers
                 // FontFamily must match a bundled file name exactly, without extension.
                 var bf = Android.Graphics.Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, this._element.FontFamily + ".ttf");
                 this.Control.Typeface = bf;
-                // Each case sets the keyboard button and, when SubmitAction is Done, hooks a
+                // Each case sets the keyboard button and, when SubmitAction is OnComplete, hooks a
                 // handler that raises Done only for the matching action id; any other key action
                 // is ignored.
                 switch (this._element.KeyboardButton)
                 {
-                    case KeyboardButtonType.Return:
+                    case KeyboardButtonType.Done:
                         this.Control.ImeOptions = ImeAction.Done;
-                        if (this._element.SubmitAction == SubmitActionType.Done)
+                        if (this._element.SubmitAction == SubmitActionType.OnComplete)
                             this.Control.EditorAction += (object sender, TextView.EditorActionEventArgs e2) =>
                             {
                                 if (e2.ActionId == ImeAction.Done)
@@ -57,7 +57,7 @@ namespace TorvaDor.Droid.Renderers
 
                     case KeyboardButtonType.Search:
                         this.Control.ImeOptions = ImeAction.Search;
-                        if (this._element.SubmitAction == SubmitActionType.Done)
+                        if (this._element.SubmitAction == SubmitActionType.OnComplete)
                             this.Control.EditorAction += (object sender, TextView.EditorActionEventArgs e2) =>
                             {
                                 if (e2.ActionId == ImeAction.Search)
@@ -67,10 +67,10 @@ namespace TorvaDor.Droid.Renderers
                             };
                         break;
 
-                    // Any other button type falls back to the Done key, like Return.
+                    // Any other button type falls back to the Done key, like the Done button.
                     default:
                         this.Control.ImeOptions = ImeAction.Done;
-                        if (this._element.SubmitAction == SubmitActionType.Done)
+                        if (this._element.SubmitAction == SubmitActionType.OnComplete)
                             this.Control.EditorAction += (object sender, TextView.EditorActionEventArgs e2) =>
                             {
                                 if (e2.ActionId == ImeAction.Done)
