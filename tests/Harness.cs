@@ -75,6 +75,9 @@ namespace TorvaDor.Tests
         /// <summary>The Personal folder of the last start, where the databases are.</summary>
         public static string Personal { get; private set; }
 
+        /// <summary>The activity of the last start.</summary>
+        public static MainActivity Activity { get; private set; }
+
         public static MainActivity Start(Api api, string home = null)
         {
             home = home ?? NewFolder();
@@ -83,9 +86,9 @@ namespace TorvaDor.Tests
             Environment.SetEnvironmentVariable("HOME", home);
             Environment.SetEnvironmentVariable("BRIBENOR_API_ROOT", api.Root);
             Looper.PrepareMainLooper();
-            var activity = new MainActivity();
-            activity.PerformCreate(new Bundle());
-            return activity;
+            Activity = new MainActivity();
+            Activity.PerformCreate(new Bundle());
+            return Activity;
         }
 
         /// <summary>Starts the app on its own data and waits for the first page after the sync.</summary>
@@ -118,6 +121,19 @@ namespace TorvaDor.Tests
         public static void Settle(int millis = 300)
         {
             Looper.RunUntil(() => false, TimeSpan.FromMilliseconds(millis));
+        }
+
+        /// <summary>The views of this type on a page, in the order the page holds them.</summary>
+        public static List<T> Find<T>(Element element) where T : Element
+        {
+            var found = new List<T>();
+            foreach (Element child in ((IElementController)element).LogicalChildren)
+            {
+                if (child is T view)
+                    found.Add(view);
+                found.AddRange(Find<T>(child));
+            }
+            return found;
         }
 
         /// <summary>Reads a value from one of the app's databases.</summary>
