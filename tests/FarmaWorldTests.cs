@@ -1,0 +1,196 @@
+using System.Collections.Generic;
+using System.Linq;
+using TorvaDor.Controls;
+using TorvaDor.Manager;
+using TorvaDor.Ux.Pages;
+using TorvaDor.ViewModel;
+using TorvaDor.Walkthrough;
+using Xamarin.Forms;
+using Xunit;
+
+namespace TorvaDor.Tests
+{
+    public class FarmaWorldTests
+    {
+        /// <summary>Starts the app on the tests' rows and opens FarmaWorld from the home page's tab.</summary>
+        private static FarmaWorldPage Open(Api api)
+        {
+            Run.Started<WalkthroughPage>(api);
+            SearchHomeManager.Instance.EnterContext();
+            var home = Run.Shows<HomeSearchPage>();
+            ((VmSearchHome)home.BindingContext).GoToFarmaWorldPageCommand.Execute(null);
+            return Run.Shows<FarmaWorldPage>();
+        }
+
+        private static IEnumerable<Element> Views(Element element)
+        {
+            yield return element;
+            foreach (var child in ((IElementController)element).LogicalChildren)
+                foreach (var view in Views(child))
+                    yield return view;
+        }
+
+        private static ListView List(Page page)
+        {
+            ListView list = null;
+            Run.Until(() => (list = Views(page).OfType<ListView>().FirstOrDefault()) != null, "selection list");
+            return list;
+        }
+
+        private static IEnumerable<VmFarmaWorldListItem> Items(ListView list)
+        {
+            return ((IEnumerable<VmFarmaWorldListItem>)list.ItemsSource).ToList();
+        }
+
+        private static void Pick(ListView list, string name)
+        {
+            list.SelectedItem = Items(list).First(i => i.Name == name);
+        }
+
+        private static void Country(FarmaWorldPage page, string name)
+        {
+            ((VmFarmaWorld)page.BindingContext).ShowPaeseListSelectionCommand.Execute(null);
+            Pick(List(page), name);
+        }
+
+        private static bool Shows(Page page, string text)
+        {
+            return Views(page).OfType<Label>().Any(l => l.IsVisible && l.Text == text);
+        }
+
+        /// <summary>Waits for the result popup to show and reads its title and text.</summary>
+        private static string Result(Page page)
+        {
+            Run.Until(() => Views(page).OfType<Button>().Any(b => ((VisualElement)b.Parent.Parent).IsVisible), "result");
+            return string.Join("\n", Views(page).OfType<ScrollView>().SelectMany(s => Views(s).OfType<Label>()).Select(l => l.Text));
+        }
+
+        private static void Close(Page page)
+        {
+            Views(page).OfType<Button>().Single(b => b.Text == "Chiudi").Command.Execute(null);
+            Assert.Empty(Views(page).OfType<Button>());
+        }
+
+        [Fact]
+        public void CountryRowListsActiveCountriesButItaliaAndShowsThePick()
+        {
+            using (var api = new Api())
+            {
+                var page = Open(api);
+                ((VmFarmaWorld)page.BindingContext).ShowPaeseListSelectionCommand.Execute(null);
+                var list = List(page);
+                Assert.Equal(new[] { "Usa", "Gran Bretagna" }, Items(list).Select(i => i.Name));
+
+                Pick(list, "Gran Bretagna");
+
+                Assert.Empty(Views(page).OfType<ListView>());
+                Assert.True(Shows(page, "Gran Bretagna"));
+            }
+        }
+
+        [Fact]
+        public void ItalianMedicineShowsItsMoleculeAndMedicinesAbroad()
+        {
+            using (var api = new Api())
+            {
+                var page = Open(api);
+                var vm = (VmFarmaWorld)page.BindingContext;
+                Country(page, "Gran Bretagna");
+
+                vm.ShowFarmaciItaSelectionListCommand.Execute(null);
+                var list = List(page);
+                Views(page).OfType<CustomEntry>().Single(e => e.Placeholder == "Cerca per Nome").Text = "tachi";
+                vm.FilterByNameCommand.Execute(null);
+                Assert.Equal(new[] { "Tachifludec", "Tachipirina" }, Items(list).Select(i => i.Name));
+                Pick(list, "Tachipirina");
+                Assert.True(Shows(page, "Tachipirina"));
+
+                vm.SearchInFarmaWorldCommand.Execute(null);
+
+                Assert.Equal("Tachipirina in Gran Bretagna\n"
+                    + "Tachipirina contiene Paracetamolo che in Gran Bretagna si scrive Paracetamolo Uk\n"
+                    + "I farmaci in Gran Bretagna che contengono Paracetamolo (Paracetamolo Uk) sono: \nTylenol Uk", Result(page));
+                Close(page);
+            }
+        }
+            [Fact]
+        public void ForeignMedicineShowsItsItalianMoleculeAndMedicines()
+        {
+            using (var api = new Api())
+            {
+                var page = Open(api);
+                Country(page, "Usa");
+                var entry = Views(page).OfType<CustomEntry>().Single();
+                entry.Text = "sulidin";
+
+                entry.OnRaiseDone();
+
+                Assert.Equal("sulidin in Usa\n"
+                    + "sulidin è un farmaco commercializzato in Usa che contiene Nimesulide Usa che in Italia si scrive Nimesulide\n"
+                    + "I farmaci in Italia che contengono Nimesulide Usa (Nimesulide) sono: \nAulin", Result(page));
+                Close(page);
+            }
+        }
+
+        [Fact]
+        public void AilmentShowsItsNameInTheCountry()
+        {
+            using (var api = new Api())
+            {
+                var page = Open(api);
+                var vm = (VmFarmaWorld)page.BindingContext;
+                Country(page, "Gran Bretagna");
+
+                vm.ShowDisturboListSelectionCommand.Execute(null);
+                var list = List(page);
+                Assert.Equal(new[] { "Mal di testa", "Febbre" }, Items(list).Select(i => i.Name));
+                Pick(list, "Febbre");
+                Assert.True(Shows(page, "Febbre"));
+
+                vm.SearchInFarmaWorldCommand.Execute(null);
+
+                Assert.Equal("Febbre\nFebbre Uk", Result(page));
+                Close(page);
+            }
+        }
+
+        [Fact]
+        public void SearchWithoutCountryOrWithoutMatchSaysSo()
+        {
+            using (var api = new Api())
+            {
+                var page = Open(api);
+                var vm = (VmFarmaWorld)page.BindingContext;
+                vm.SearchInFarmaWorldCommand.Execute(null);
+                Assert.Contains(Views(page).OfType<Label>(), l => l.IsVisible && l.Text.StartsWith("Specifica un paese"));
+
+                Country(page, "Usa");
+                var entry = Views(page).OfType<CustomEntry>().Single();
+                entry.Text = "Zzz";
+                vm.SearchInFarmaWorldCommand.Execute(null);
+
+                Run.Until(() => Shows(page, "La ricerca non ha prodotto nessun risultato"), "no result");
+                Assert.Empty(Views(page).OfType<Button>());
+            }
+        }
+
+        [Fact]
+        public void SideMenuCloseAndBackReturnToFarmaWorld()
+        {
+            using (var api = new Api())
+            {
+                var page = Open(api);
+                var vm = (VmFarmaWorld)page.BindingContext;
+
+                vm.ShowDispatchContextCommand.Execute(null);
+                var menu = Run.Shows<DispatchPage>();
+                ((VmDispatch)menu.BindingContext).CloseDispatchContextCommand.Execute(null);
+                Assert.Same(page, Run.Shows<FarmaWorldPage>());
+
+                vm.ShowDispatchContextCommand.Execute(null);
+                Run.Shows<DispatchPage>().SendBackButtonPressed();
+                Assert.Same(page, Run.Shows<FarmaWorldPage>());
+            }
+        }
+    }
+}
