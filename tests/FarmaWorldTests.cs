@@ -192,5 +192,29 @@ namespace TorvaDor.Tests
                 Assert.Same(page, Run.Shows<FarmaWorldPage>());
             }
         }
+
+        [Fact]
+        public void BackClosesTheResultOnceCountryAndAilmentListsWereClosed()
+        {
+            using (var api = new Api())
+            {
+                var page = Open(api);
+                var vm = (VmFarmaWorld)page.BindingContext;
+                Country(page, "Usa");
+                var entry = Views(page).OfType<CustomEntry>().Single();
+                entry.Text = "Tylenol";
+                entry.OnRaiseDone();
+                Result(page);
+                page.SendBackButtonPressed();
+                Assert.Empty(Views(page).OfType<Button>());
+
+                vm.ShowDisturboListSelectionCommand.Execute(null);
+                Pick(List(page), "Febbre");
+                vm.SearchInFarmaWorldCommand.Execute(null);
+                Result(page);
+                page.SendBackButtonPressed();
+                Assert.Empty(Views(page).OfType<Button>());
+            }
+        }
     }
 }

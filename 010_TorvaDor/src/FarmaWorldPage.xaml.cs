@@ -783,8 +783,6 @@ namespace TorvaDor
                 XAlign = TextAlignment.Start,
             };
 
-			BackButton.SetBinding(Controls.CustomLabel.IsVisibleProperty, "PaeseListIsVisible", BindingMode.OneWayToSource);
-
 			var BackButtonTapGestureRecognizer = new TapGestureRecognizer
 			{
 				NumberOfTapsRequired = 1,
@@ -810,6 +808,8 @@ namespace TorvaDor
 			{
 				BackgroundColor = Color.FromHex("#f2a003")
 			};
+			// Hiding the container, not the back label, pushes false to PaeseListIsVisible.
+			SelectionListContainer.SetBinding(AbsoluteLayout.IsVisibleProperty, "PaeseListIsVisible", BindingMode.OneWayToSource);
 
 			PaeseSelectionList = new ListView
 			{
@@ -883,8 +883,6 @@ namespace TorvaDor
                 XAlign = TextAlignment.Start,
             };
 
-			BackButton.SetBinding(Controls.CustomLabel.IsVisibleProperty, "DisturboListIsVisible", BindingMode.OneWayToSource);
-
 			var BackButtonTapGestureRecognizer = new TapGestureRecognizer
 			{
 				NumberOfTapsRequired = 1,
@@ -911,6 +909,8 @@ namespace TorvaDor
 			{
 				BackgroundColor = Color.FromHex("#f2a003")
 			};
+			// Hiding the container, not the back label, pushes false to DisturboListIsVisible.
+			SelectionListContainer.SetBinding(AbsoluteLayout.IsVisibleProperty, "DisturboListIsVisible", BindingMode.OneWayToSource);
 
 			DisturboSelectionList = new ListView
 			{
