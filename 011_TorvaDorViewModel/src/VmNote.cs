@@ -73,11 +73,13 @@ namespace TorvaDor.ViewModel
 			get { return _noteSelected; }
 			set
 			{
-				SetProperty(ref _noteSelected, value);
+				// Each result page built on this view model echoes a selection back through its
+				// list; only the set that changes the value acts.
+				bool isNewSelection = SetProperty(ref _noteSelected, value);
 
 				// Null is allowed so the list selection can be cleared without triggering
 				// navigation.
-				if (value != null)
+				if (value != null && isNewSelection)
 				{
 					if (GoToActionListIconIsVisible)
 					{

@@ -85,10 +85,11 @@ namespace TorvaDor.ViewModel
 			}
 			set
 			{
-				SetProperty(ref _preferitoSelezionato, value);
-				// The command runs only when it has been assigned, the selection is not null, and
-				// the go-to icon is visible.
-				if (!object.ReferenceEquals(PreferitoSelezionatoCommand, null) && !object.ReferenceEquals(_preferitoSelezionato, null) && GoToActionListIconIsVisible)
+				bool isNewSelection = SetProperty(ref _preferitoSelezionato, value);
+				// The command runs only when it has been assigned, the selection is new and not null,
+				// and the go-to icon is visible. Each bookmarks page built on this view model echoes a
+				// selection back through its list, and the echo is not new.
+				if (isNewSelection && !object.ReferenceEquals(PreferitoSelezionatoCommand, null) && !object.ReferenceEquals(_preferitoSelezionato, null) && GoToActionListIconIsVisible)
 				{
 					PreferitoSelezionatoCommand.Execute(_preferitoSelezionato);
 				}
