@@ -64,8 +64,6 @@ namespace TorvaDor.Tests
         {
             var list = Run.Find<ListView>(page)[0];
             list.SelectedItem = list.ItemsSource.Cast<object>().ElementAt(index);
-            // Earlier pages of the same list stay bound to the shared view model and open the
-            // next page once more: let those land too.
             Run.Settle();
         }
 
@@ -167,6 +165,7 @@ namespace TorvaDor.Tests
             using (var api = new Api())
             {
                 Home(api);
+                Searched<MedicationsPage>(0, "tachi");
                 var list = Searched<MedicationsPage>(0, "tachi");
                 Pick(list, 0);
                 Run.Shows<MedicationsDetailPage>().SendBackButtonPressed();
@@ -176,7 +175,9 @@ namespace TorvaDor.Tests
                 Assert.Same(list, Run.Shows<MedicationsPage>());
                 list.SendBackButtonPressed();
                 Run.Shows<HomeSearchPage>();
+                Assert.Equal(2, Run.Activity.Shown.Count(l => l == "page: TorvaDor.Ux.Pages.MedicationsDetailPage"));
 
+                Searched<TipoFarmacoCollectionPage>(1, "anti");
                 var types = Searched<TipoFarmacoCollectionPage>(1, "anti");
                 Pick(types, 1);
                 Run.Shows<MedicationsDetailPage>().SendBackButtonPressed();
@@ -184,10 +185,13 @@ namespace TorvaDor.Tests
                 types.SendBackButtonPressed();
                 Run.Shows<HomeSearchPage>();
 
+                Searched<MolecolaCollectionPage>(2, "i");
                 var molecules = Searched<MolecolaCollectionPage>(2, "i");
                 Pick(molecules, 1);
                 ((VmMedicationDetail)Run.Shows<MedicationsDetailPage>().BindingContext).GoDirectlyToHome.Execute(null);
                 Run.Shows<HomeSearchPage>();
+                Run.Settle();
+                Assert.Equal(4, Run.Activity.Shown.Count(l => l == "page: TorvaDor.Ux.Pages.MedicationsDetailPage"));
             }
         }
 

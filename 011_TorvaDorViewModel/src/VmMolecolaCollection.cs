@@ -29,10 +29,11 @@ namespace TorvaDor.ViewModel
 			}
 			set
 			{
-				SetProperty(ref _molecolaSelezionata, value);
+				bool isNewSelection = SetProperty(ref _molecolaSelezionata, value);
 				// A null selection or an unassigned command does nothing beyond the change
-				// notification.
-				if (!object.ReferenceEquals(MolecolaSelezionataCommand, null) && !object.ReferenceEquals(_molecolaSelezionata, null))
+				// notification, nor does the echo of a selection from another page on this view
+				// model.
+				if (isNewSelection && !object.ReferenceEquals(MolecolaSelezionataCommand, null) && !object.ReferenceEquals(_molecolaSelezionata, null))
 				{
 					MolecolaSelezionataCommand.Execute(_molecolaSelezionata);
 				}

@@ -28,10 +28,10 @@ namespace TorvaDor.ViewModel
 			}
 			set
 			{
-				SetProperty(ref _tipoFarmacoSelezionato, value);
-				// Runs after the change notification, and only for a non-null selection with a
-				// command assigned.
-				if (!object.ReferenceEquals(TipoFarmacoSelezionatoCommand, null) && !object.ReferenceEquals(_tipoFarmacoSelezionato, null))
+				bool isNewSelection = SetProperty(ref _tipoFarmacoSelezionato, value);
+				// Runs after the change notification, and only for a new non-null selection with a
+				// command assigned: each page built on this view model echoes a selection back.
+				if (isNewSelection && !object.ReferenceEquals(TipoFarmacoSelezionatoCommand, null) && !object.ReferenceEquals(_tipoFarmacoSelezionato, null))
 				{
 					TipoFarmacoSelezionatoCommand.Execute(_tipoFarmacoSelezionato);
 				}
