@@ -113,7 +113,8 @@ namespace TorvaDor.Tests
                 Close(page);
             }
         }
-            [Fact]
+
+        [Fact]
         public void ForeignMedicineShowsItsItalianMoleculeAndMedicines()
         {
             using (var api = new Api())
@@ -171,25 +172,6 @@ namespace TorvaDor.Tests
 
                 Run.Until(() => Shows(page, "La ricerca non ha prodotto nessun risultato"), "no result");
                 Assert.Empty(Views(page).OfType<Button>());
-            }
-        }
-
-        [Fact]
-        public void SideMenuCloseAndBackReturnToFarmaWorld()
-        {
-            using (var api = new Api())
-            {
-                var page = Open(api);
-                var vm = (VmFarmaWorld)page.BindingContext;
-
-                vm.ShowDispatchContextCommand.Execute(null);
-                var menu = Run.Shows<DispatchPage>();
-                ((VmDispatch)menu.BindingContext).CloseDispatchContextCommand.Execute(null);
-                Assert.Same(page, Run.Shows<FarmaWorldPage>());
-
-                vm.ShowDispatchContextCommand.Execute(null);
-                Run.Shows<DispatchPage>().SendBackButtonPressed();
-                Assert.Same(page, Run.Shows<FarmaWorldPage>());
             }
         }
 

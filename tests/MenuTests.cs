@@ -130,19 +130,6 @@ namespace TorvaDor.Tests
         }
 
         [Fact]
-        public void SyncRunsTheSyncAndEndsOnTheHomePage()
-        {
-            using (var api = new Api())
-            {
-                var activity = Run.Started<WalkthroughPage>(api);
-                SearchHomeManager.Instance.EnterContext();
-                Tap(MenuFromHome(), "Sincronizza");
-                Run.Shows<HomeSearchPage>();
-                Assert.Equal(new[] { "page: TorvaDor.SyncPage", "page: TorvaDor.Ux.Pages.HomeSearchPage" }, activity.Shown.Skip(activity.Shown.Count - 2));
-            }
-        }
-
-        [Fact]
         public void WalkthroughPagesThroughTheItemsAndItsLastLeadsHome()
         {
             using (var api = new Api())

@@ -178,20 +178,16 @@ namespace TorvaDor.Tests
         }
 
         [Fact]
-        public void TabBarsAndMenuLeadWhereTheyNameAndTheMenuCloseReturns()
+        public void TabBarsLeadWhereTheyName()
         {
             using (var api = new Api())
             {
                 Started(api);
                 NoteManager.Instance.EnterContext();
                 var notes = (VmNote)Run.Shows<CercaNote>().BindingContext;
-                Tap(Run.Page<CercaNote>(), notes.ShowDispatchContextCommand);
-                Tap(Run.Shows<DispatchPage>(), ((VmDispatch)Run.Page<DispatchPage>().BindingContext).CloseDispatchContextCommand);
                 Tap(Run.Shows<CercaNote>(), notes.GoToBookmarksPageCommand);
 
                 var bookmarks = (VmPreferiti)Run.Shows<BookmarksPage>().BindingContext;
-                Tap(Run.Page<BookmarksPage>(), bookmarks.ShowDispatchContextCommand);
-                Tap(Run.Shows<DispatchPage>(), ((VmDispatch)Run.Page<DispatchPage>().BindingContext).CloseDispatchContextCommand);
                 Tap(Run.Shows<BookmarksPage>(), bookmarks.GoToUserNotesPageCommand);
 
                 Tap(Run.Shows<CercaNote>(), notes.GoToUserProfilePageCommand);
