@@ -22,18 +22,10 @@ namespace TorvaDor.Tests
             return Run.Shows<FarmaWorldPage>();
         }
 
-        private static IEnumerable<Element> Views(Element element)
-        {
-            yield return element;
-            foreach (var child in ((IElementController)element).LogicalChildren)
-                foreach (var view in Views(child))
-                    yield return view;
-        }
-
         private static ListView List(Page page)
         {
             ListView list = null;
-            Run.Until(() => (list = Views(page).OfType<ListView>().FirstOrDefault()) != null, "selection list");
+            Run.Until(() => (list = page.Descendants().OfType<ListView>().FirstOrDefault()) != null, "selection list");
             return list;
         }
 
@@ -55,20 +47,20 @@ namespace TorvaDor.Tests
 
         private static bool Shows(Page page, string text)
         {
-            return Views(page).OfType<Label>().Any(l => l.IsVisible && l.Text == text);
+            return page.Descendants().OfType<Label>().Any(l => l.IsVisible && l.Text == text);
         }
 
         /// <summary>Waits for the result popup to show and reads its title and text.</summary>
         private static string Result(Page page)
         {
-            Run.Until(() => Views(page).OfType<Button>().Any(b => ((VisualElement)b.Parent.Parent).IsVisible), "result");
-            return string.Join("\n", Views(page).OfType<ScrollView>().SelectMany(s => Views(s).OfType<Label>()).Select(l => l.Text));
+            Run.Until(() => page.Descendants().OfType<Button>().Any(b => ((VisualElement)b.Parent.Parent).IsVisible), "result");
+            return string.Join("\n", page.Descendants().OfType<ScrollView>().SelectMany(s => s.Descendants().OfType<Label>()).Select(l => l.Text));
         }
 
         private static void Close(Page page)
         {
-            Views(page).OfType<Button>().Single(b => b.Text == "Chiudi").Command.Execute(null);
-            Assert.Empty(Views(page).OfType<Button>());
+            page.Descendants().OfType<Button>().Single(b => b.Text == "Chiudi").Command.Execute(null);
+            Assert.Empty(page.Descendants().OfType<Button>());
         }
 
         [Fact]
@@ -83,7 +75,7 @@ namespace TorvaDor.Tests
 
                 Pick(list, "Gran Bretagna");
 
-                Assert.Empty(Views(page).OfType<ListView>());
+                Assert.Empty(page.Descendants().OfType<ListView>());
                 Assert.True(Shows(page, "Gran Bretagna"));
             }
         }
@@ -99,7 +91,7 @@ namespace TorvaDor.Tests
 
                 vm.ShowFarmaciItaSelectionListCommand.Execute(null);
                 var list = List(page);
-                Views(page).OfType<CustomEntry>().Single(e => e.Placeholder == "Cerca per Nome").Text = "tachi";
+                page.Descendants().OfType<CustomEntry>().Single(e => e.Placeholder == "Cerca per Nome").Text = "tachi";
                 vm.FilterByNameCommand.Execute(null);
                 Assert.Equal(new[] { "Tachifludec", "Tachipirina" }, Items(list).Select(i => i.Name));
                 Pick(list, "Tachipirina");
@@ -121,7 +113,7 @@ namespace TorvaDor.Tests
             {
                 var page = Open(api);
                 Country(page, "Usa");
-                var entry = Views(page).OfType<CustomEntry>().Single();
+                var entry = page.Descendants().OfType<CustomEntry>().Single();
                 entry.Text = "sulidin";
 
                 entry.OnRaiseDone();
@@ -163,15 +155,15 @@ namespace TorvaDor.Tests
                 var page = Open(api);
                 var vm = (VmFarmaWorld)page.BindingContext;
                 vm.SearchInFarmaWorldCommand.Execute(null);
-                Assert.Contains(Views(page).OfType<Label>(), l => l.IsVisible && l.Text.StartsWith("Specifica un paese"));
+                Assert.Contains(page.Descendants().OfType<Label>(), l => l.IsVisible && l.Text.StartsWith("Specifica un paese"));
 
                 Country(page, "Usa");
-                var entry = Views(page).OfType<CustomEntry>().Single();
+                var entry = page.Descendants().OfType<CustomEntry>().Single();
                 entry.Text = "Zzz";
                 vm.SearchInFarmaWorldCommand.Execute(null);
 
                 Run.Until(() => Shows(page, "La ricerca non ha prodotto nessun risultato"), "no result");
-                Assert.Empty(Views(page).OfType<Button>());
+                Assert.Empty(page.Descendants().OfType<Button>());
             }
         }
 
@@ -183,19 +175,19 @@ namespace TorvaDor.Tests
                 var page = Open(api);
                 var vm = (VmFarmaWorld)page.BindingContext;
                 Country(page, "Usa");
-                var entry = Views(page).OfType<CustomEntry>().Single();
+                var entry = page.Descendants().OfType<CustomEntry>().Single();
                 entry.Text = "Tylenol";
                 entry.OnRaiseDone();
                 Result(page);
                 page.SendBackButtonPressed();
-                Assert.Empty(Views(page).OfType<Button>());
+                Assert.Empty(page.Descendants().OfType<Button>());
 
                 vm.ShowDisturboListSelectionCommand.Execute(null);
                 Pick(List(page), "Febbre");
                 vm.SearchInFarmaWorldCommand.Execute(null);
                 Result(page);
                 page.SendBackButtonPressed();
-                Assert.Empty(Views(page).OfType<Button>());
+                Assert.Empty(page.Descendants().OfType<Button>());
             }
         }
     }

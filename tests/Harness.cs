@@ -123,17 +123,10 @@ namespace TorvaDor.Tests
             Looper.RunUntil(() => false, TimeSpan.FromMilliseconds(millis));
         }
 
-        /// <summary>The views of this type on a page, in the order the page holds them.</summary>
+        /// <summary>The views of this type on a page.</summary>
         public static List<T> Find<T>(Element element) where T : Element
         {
-            var found = new List<T>();
-            foreach (Element child in ((IElementController)element).LogicalChildren)
-            {
-                if (child is T view)
-                    found.Add(view);
-                found.AddRange(Find<T>(child));
-            }
-            return found;
+            return element.Descendants().OfType<T>().ToList();
         }
 
         /// <summary>Reads a value from one of the app's databases.</summary>

@@ -75,10 +75,10 @@ namespace TorvaDor.Tests
                 var vm = (VmDispatch)menu.BindingContext;
                 Tap(menu, "Mappa");
                 Assert.True(vm.MappaIsVisible);
-                Assert.Single(All(menu).OfType<WebView>());
+                Assert.Single(menu.Descendants().OfType<WebView>());
                 Tap(menu, "< Indietro");
                 Assert.False(vm.MappaIsVisible);
-                Assert.Empty(All(menu).OfType<WebView>());
+                Assert.Empty(menu.Descendants().OfType<WebView>());
 
                 Tap(menu, "Disclaimer");
                 Assert.True(vm.DisclaimerIsVisible);
@@ -196,14 +196,6 @@ namespace TorvaDor.Tests
             return shown;
         }
 
-        private static IEnumerable<Element> All(Element element)
-        {
-            yield return element;
-            foreach (var child in ((IElementController)element).LogicalChildren)
-                foreach (var e in All(child))
-                    yield return e;
-        }
-
         private static bool Visible(Element element)
         {
             for (; element != null; element = element.Parent)
@@ -214,13 +206,13 @@ namespace TorvaDor.Tests
 
         private static IEnumerable<string> Texts(Page page)
         {
-            return All(page).OfType<Label>().Where(Visible).Select(l => l.Text);
+            return page.Descendants().OfType<Label>().Where(Visible).Select(l => l.Text);
         }
 
         /// <summary>The instruction image shown, or null.</summary>
         private static string Item(Page page)
         {
-            return All(page).OfType<Image>().Select(i => (i.Source as FileImageSource)?.File)
+            return page.Descendants().OfType<Image>().Select(i => (i.Source as FileImageSource)?.File)
                 .SingleOrDefault(f => f != null && Regex.IsMatch(f, @"^i\d+\.jpg$"));
         }
 
@@ -230,7 +222,7 @@ namespace TorvaDor.Tests
         /// </summary>
         private static void Tap(Page page, string text)
         {
-            Element at = All(page).OfType<Label>().First(l => l.Text == text && Visible(l));
+            Element at = page.Descendants().OfType<Label>().First(l => l.Text == text && Visible(l));
             for (; at != null; at = at.Parent)
             {
                 var around = at.Parent is Layout<View> parent ? new[] { (View)at }.Concat(parent.Children.Where(c => c != at)) : new[] { at as View };
