@@ -616,7 +616,8 @@ namespace TorvaDor.Ux.Pages
 			
 			// Disabled: the list can't be typed into. Its text comes only from
 			// SintomatologieAttualiUtenteStr and is changed through the pick-list that the header
-			// tap opens.
+			// tap opens. OneWay, as for the other two lists: the editor's default TwoWay would
+			// write a half-built list back over the one the manager is still building.
 			var _sintomatologieAttualiEditor = new CustomEditor
 			{
 				IsSingleLine    = false,
@@ -631,7 +632,8 @@ namespace TorvaDor.Ux.Pages
 			
 			_sintomatologieAttualiEditor.SetBinding(
 				Editor.TextProperty,
-				"SintomatologieAttualiUtenteStr");
+				"SintomatologieAttualiUtenteStr",
+				BindingMode.OneWay);
 			
 			var _sintomatologieAttualiTappableArea = new AbsoluteLayout();
 			
@@ -711,7 +713,8 @@ namespace TorvaDor.Ux.Pages
 			
 			_sintomatologiePassateEditor.SetBinding(
 				Editor.TextProperty,
-				"SintomatologiePassateUtenteStr");
+				"SintomatologiePassateUtenteStr",
+				BindingMode.OneWay);
 			
 			var _sintomatologiePassateTappableArea = new AbsoluteLayout();
 			
@@ -790,7 +793,8 @@ namespace TorvaDor.Ux.Pages
 			
 			_allergieEditor.SetBinding(
 				Editor.TextProperty,
-				"AllergieUtenteStr");
+				"AllergieUtenteStr",
+				BindingMode.OneWay);
 			
 			var _allergieTappableArea = new AbsoluteLayout();
 			
