@@ -52,7 +52,7 @@ namespace TorvaDor.Tests
         private static void Shows(Page page, params string[] texts)
         {
             Looper.RunUntil(() => !texts.Except(Texts(page)).Any(), Run.Timeout);
-            Assert.Empty(texts.Except(Texts(page)));
+            Assert.Subset(new HashSet<string>(Texts(page)), new HashSet<string>(texts));
         }
 
         private static string Stored(string column)
