@@ -20,9 +20,7 @@ namespace TorvaDor.Tests
         {
             SearchHomeManager.Instance.EnterContext();
             ((VmSearchHome)Run.Shows<HomeSearchPage>().BindingContext).GoToUserProfilePageCommand.Execute(null);
-            var page = Run.Shows<UserProfilePage>();
-            Run.Settle();
-            return page;
+            return Run.Shows<UserProfilePage>();
         }
 
         private static List<T> All<T>(Element root)
@@ -114,6 +112,7 @@ namespace TorvaDor.Tests
                 Run.Started<WalkthroughPage>(api);
                 var page = OpenFromHome();
                 var vm = (VmUserProfile)page.BindingContext;
+                Run.Until(() => vm.GruppoSanguignoUtente == string.Empty, "no blood group stored yet");
                 ListView Open()
                 {
                     Tap(page, "Gruppo sanguigno:");
