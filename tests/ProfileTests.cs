@@ -23,22 +23,17 @@ namespace TorvaDor.Tests
             return Run.Shows<UserProfilePage>();
         }
 
-        private static List<T> All<T>(Element root)
-        {
-            return ((IElementController)root).Descendants().OfType<T>().ToList();
-        }
-
         /// <summary>What the page's boxes and labels show, in layout order.</summary>
         private static List<string> Texts(Page page)
         {
-            return All<Element>(page).Select(e => (e as InputView)?.Text ?? (e as Label)?.Text)
+            return Run.Find<Element>(page).Select(e => (e as InputView)?.Text ?? (e as Label)?.Text)
                 .Where(t => !string.IsNullOrEmpty(t)).ToList();
         }
 
         /// <summary>Taps the area that takes the taps for the label with this text (the last one: overlays lie on top).</summary>
         private static void Tap(Page page, string text)
         {
-            var label = All<Label>(page).Last(l => l.Text == text);
+            var label = Run.Find<Label>(page).Last(l => l.Text == text);
             var parent = (Layout<View>)label.Parent;
             View area = parent.GestureRecognizers.Count > 0 ? parent
                 : parent.Children.Skip(parent.Children.IndexOf(label) + 1).First(v => v.GestureRecognizers.Count > 0);
@@ -81,7 +76,7 @@ namespace TorvaDor.Tests
             {
                 Run.Started<WalkthroughPage>(api);
                 var page = OpenFromHome();
-                var inputs = All<InputView>(page).Where(i => i.IsEnabled).ToList();
+                var inputs = Run.Find<InputView>(page).Where(i => i.IsEnabled).ToList();
                 var fields = new[] { ("nomeCognome", "Mario Rossi"), ("telefono", "333 1234567"), ("contattoMedico", "Dr. Bianchi 06 555"),
                     ("farmaciAbituali", "Tachipirina"), ("farmaciPassatiSenzaDisturbi", "Aulin"), ("farmaciPassatiConDisturbi", "Efferalgan") };
                 Assert.Equal(fields.Length, inputs.Count);
@@ -116,23 +111,23 @@ namespace TorvaDor.Tests
                 ListView Open()
                 {
                     Tap(page, "Gruppo sanguigno:");
-                    Run.Until(() => All<ListView>(page).Any(l => l.ItemsSource == vm.GruppiSanguigniSelezionabili), "blood groups listed");
-                    return All<ListView>(page).Single(l => l.ItemsSource == vm.GruppiSanguigniSelezionabili);
+                    Run.Until(() => Run.Find<ListView>(page).Any(l => l.ItemsSource == vm.GruppiSanguigniSelezionabili), "blood groups listed");
+                    return Run.Find<ListView>(page).Single(l => l.ItemsSource == vm.GruppiSanguigniSelezionabili);
                 }
 
                 var groups = Open();
-                var rows = ((ITemplatedItemsView<Cell>)groups).TemplatedItems.Select(c => All<Label>(((ViewCell)c).View).Single().Text);
+                var rows = ((ITemplatedItemsView<Cell>)groups).TemplatedItems.Select(c => Run.Find<Label>(((ViewCell)c).View).Single().Text);
                 Assert.Equal(new[] { "0+", "A+" }, rows);
                 groups.SelectedItem = vm.GruppiSanguigniSelezionabili[1];
                 Tap(page, "Salva");
-                Run.Until(() => !All<ListView>(page).Any(), "list closed");
+                Run.Until(() => !Run.Find<ListView>(page).Any(), "list closed");
                 Assert.Equal("A+", Run.Query<string>("bribenoruser.db3", "select group_concat(gruppo) from GruppoSanguignoUtente"));
                 Shows(page, "A+");
 
                 Open().SelectedItem = vm.GruppiSanguigniSelezionabili[0];
                 Tap(page, "Annulla");
                 Run.Settle();
-                Assert.Empty(All<ListView>(page));
+                Assert.Empty(Run.Find<ListView>(page));
                 Assert.Equal("A+", Run.Query<string>("bribenoruser.db3", "select group_concat(gruppo) from GruppoSanguignoUtente"));
                 Assert.DoesNotContain("0+", Texts(page));
             }
@@ -151,7 +146,7 @@ namespace TorvaDor.Tests
 
                 Run.Until(() => Run.Alerts(activity).Count == 3, "three alerts");
                 Assert.Equal(new[] { Premium, Premium, Premium }, Run.Alerts(activity));
-                Assert.Empty(All<ListView>(page));
+                Assert.Empty(Run.Find<ListView>(page));
             }
         }
 
