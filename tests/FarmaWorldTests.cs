@@ -16,8 +16,7 @@ namespace TorvaDor.Tests
         private static FarmaWorldPage Open(Api api)
         {
             Run.Started<WalkthroughPage>(api);
-            SearchHomeManager.Instance.EnterContext();
-            var home = Run.Shows<HomeSearchPage>();
+            var home = Run.Home();
             ((VmSearchHome)home.BindingContext).GoToFarmaWorldPageCommand.Execute(null);
             return Run.Shows<FarmaWorldPage>();
         }

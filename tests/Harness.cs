@@ -7,6 +7,8 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using Android.OS;
 using TorvaDor.Droid;
+using TorvaDor.Manager;
+using TorvaDor.Ux.Pages;
 using Xamarin.Forms;
 
 namespace TorvaDor.Tests
@@ -97,6 +99,13 @@ namespace TorvaDor.Tests
             var activity = Start(api, home);
             Shows<TPage>();
             return activity;
+        }
+
+        /// <summary>Enters the home page as the managers do and waits for it.</summary>
+        public static HomeSearchPage Home()
+        {
+            SearchHomeManager.Instance.EnterContext();
+            return Shows<HomeSearchPage>();
         }
 
         public static TPage Page<TPage>() where TPage : Page

@@ -25,8 +25,7 @@ namespace TorvaDor.Tests
             using (var api = new Api())
             {
                 Run.Started<WalkthroughPage>(api);
-                SearchHomeManager.Instance.EnterContext();
-                var home = Run.Shows<HomeSearchPage>();
+                var home = Run.Home();
                 ClosesBackTo(home);
                 ((VmBase)home.BindingContext).GoToUserProfilePageCommand.Execute(null);
                 var profile = Run.Shows<UserProfilePage>();

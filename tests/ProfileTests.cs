@@ -18,8 +18,7 @@ namespace TorvaDor.Tests
         /// <summary>The app started and past the walkthrough, on the home page's profile tab.</summary>
         private static UserProfilePage OpenFromHome()
         {
-            SearchHomeManager.Instance.EnterContext();
-            ((VmSearchHome)Run.Shows<HomeSearchPage>().BindingContext).GoToUserProfilePageCommand.Execute(null);
+            ((VmSearchHome)Run.Home().BindingContext).GoToUserProfilePageCommand.Execute(null);
             return Run.Shows<UserProfilePage>();
         }
 
@@ -81,6 +80,9 @@ namespace TorvaDor.Tests
                     ("farmaciAbituali", "Tachipirina"), ("farmaciPassatiSenzaDisturbi", "Aulin"), ("farmaciPassatiConDisturbi", "Efferalgan") };
                 Assert.Equal(fields.Length, inputs.Count);
                 Run.Until(() => inputs.All(i => i.Text == string.Empty), "no profile stored yet");
+                // The boxes may already be empty from an earlier visit; let the page's own load land
+                // before typing, or it empties a box after the text is set.
+                Run.Settle();
                 for (int i = 0; i < fields.Length; i++)
                 {
                     inputs[i].Text = fields[i].Item2;

@@ -18,13 +18,7 @@ namespace TorvaDor.Tests
         private static HomeSearchPage Home(Api api)
         {
             Run.Started<WalkthroughPage>(api);
-            return GoHome();
-        }
-
-        private static HomeSearchPage GoHome()
-        {
-            SearchHomeManager.Instance.EnterContext();
-            return Run.Shows<HomeSearchPage>();
+            return Run.Home();
         }
 
         /// <summary>Types in the home page's box (0 name, 1 type, 2 molecule) and presses the keyboard's action.</summary>
@@ -37,7 +31,7 @@ namespace TorvaDor.Tests
 
         private static T Searched<T>(int box, string text) where T : Page
         {
-            var home = GoHome();
+            var home = Run.Home();
             Search(home, box, text);
             Run.Until(() => Application.Current.MainPage != home, "a page after the search");
             Assert.True(Application.Current.MainPage is T, text + ": " + Application.Current.MainPage);

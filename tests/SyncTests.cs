@@ -89,8 +89,7 @@ namespace TorvaDor.Tests
                 Run.Start(api);
                 var progress = (VmSync)Run.Shows<SyncPage>().BindingContext;
                 Run.Shows<WalkthroughPage>();
-                SearchHomeManager.Instance.EnterContext();
-                var home = Run.Shows<HomeSearchPage>();
+                var home = Run.Home();
                 JsonObject data = Api.Data();
                 data["farmaci"][3]["nome"] = "Aulin Gel";
                 data["farmaci"][3]["nomeFarmacoInter"] = "Nimesulide gel";
