@@ -189,5 +189,58 @@ namespace TorvaDor.Tests
                 Assert.Empty(page.Descendants().OfType<Button>());
             }
         }
+
+        [Fact]
+        public void BackClosesTheMedicinePopupOnAPageEnteredAgainAfterLeavingWithTheAilmentPopupOpen()
+        {
+            using (var api = new Api())
+            {
+                var page = Open(api);
+                var vm = (VmFarmaWorld)page.BindingContext;
+                Country(page, "Gran Bretagna");
+                vm.ShowDisturboListSelectionCommand.Execute(null);
+                Pick(List(page), "Febbre");
+                vm.SearchInFarmaWorldCommand.Execute(null);
+                Result(page);
+                vm.GoDirectlyToHome.Execute(null);
+
+                ((VmSearchHome)Run.Shows<HomeSearchPage>().BindingContext).GoToFarmaWorldPageCommand.Execute(null);
+                page = Run.Shows<FarmaWorldPage>();
+                Country(page, "Usa");
+                var entry = page.Descendants().OfType<CustomEntry>().Single();
+                entry.Text = "Tylenol";
+                entry.OnRaiseDone();
+                Result(page);
+                page.SendBackButtonPressed();
+
+                Assert.Empty(page.Descendants().OfType<Button>());
+            }
+        }
+
+        [Fact]
+        public void BackClosesTheItalianMedicinesListAndThenTheResult()
+        {
+            using (var api = new Api())
+            {
+                var page = Open(api);
+                var vm = (VmFarmaWorld)page.BindingContext;
+                Country(page, "Gran Bretagna");
+                vm.ShowFarmaciItaSelectionListCommand.Execute(null);
+                List(page);
+                page.SendBackButtonPressed();
+                Assert.Empty(page.Descendants().OfType<ListView>());
+
+                vm.ShowFarmaciItaSelectionListCommand.Execute(null);
+                var list = List(page);
+                page.Descendants().OfType<CustomEntry>().Single(e => e.Placeholder == "Cerca per Nome").Text = "tachi";
+                vm.FilterByNameCommand.Execute(null);
+                Pick(list, "Tachipirina");
+                vm.SearchInFarmaWorldCommand.Execute(null);
+                Result(page);
+                page.SendBackButtonPressed();
+
+                Assert.Empty(page.Descendants().OfType<Button>());
+            }
+        }
     }
 }

@@ -39,6 +39,18 @@ namespace TorvaDor.Tests
                 .First(t => t.Command == command).Command.Execute(null);
         }
 
+        /// <summary>Whether the control bound to this command is drawn: it and every view holding it are visible.</summary>
+        private static bool Shown(Page page, ICommand command)
+        {
+            View view = page.Descendants().OfType<View>().First(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any(t => t.Command == command));
+            for (Element element = view; element is VisualElement visual; element = element.Parent)
+            {
+                if (!visual.IsVisible)
+                    return false;
+            }
+            return true;
+        }
+
         private static void Pick(Page page, object item)
         {
             page.Descendants().OfType<ListView>().Single().SelectedItem = item;
@@ -208,6 +220,57 @@ namespace TorvaDor.Tests
                 BookmarkManager.Instance.EnterContext();
                 Tap(Run.Shows<BookmarksPage>(), bookmarks.GoToSearchPageCommand);
                 Run.Shows<HomeSearchPage>();
+            }
+        }
+
+        [Fact]
+        public void NotesAndBookmarksEnteredAgainStartWithoutTheDeleteBar()
+        {
+            using (var api = new Api())
+            {
+                Started(api);
+                NoteManager.Instance.EnterContext();
+                var notes = (VmNote)Run.Shows<CercaNote>().BindingContext;
+                Tap(Run.Page<CercaNote>(), notes.ShowAllUserNotesCommand);
+                RisultatoRicercaNote results = Run.Shows<RisultatoRicercaNote>();
+                Tap(results, notes.ChangeActionListCommand);
+                Assert.True(Shown(results, notes.DeleteSelectedNoteCommand));
+                results.SendBackButtonPressed();
+                Tap(Run.Shows<CercaNote>(), notes.ShowAllUserNotesCommand);
+                results = Run.Shows<RisultatoRicercaNote>();
+                Assert.False(Shown(results, notes.DeleteSelectedNoteCommand));
+
+                BookmarkManager.Instance.EnterContext();
+                BookmarksPage page = Run.Shows<BookmarksPage>();
+                var bookmarks = (VmPreferiti)page.BindingContext;
+                Tap(page, bookmarks.ChangeActionListCommand);
+                Assert.True(Shown(page, bookmarks.RimuoviDaPreferitiItemSelezionatoCommand));
+                Tap(page, bookmarks.GoDirectlyToHome);
+                Run.Shows<HomeSearchPage>();
+                BookmarkManager.Instance.EnterContext();
+                page = Run.Shows<BookmarksPage>();
+                Assert.False(Shown(page, bookmarks.RimuoviDaPreferitiItemSelezionatoCommand));
+            }
+        }
+
+        [Fact]
+        public void BookmarksKeepHardwareBackInBothModesUntilLeft()
+        {
+            using (var api = new Api())
+            {
+                Started(api);
+                BookmarkManager.Instance.EnterContext();
+                BookmarksPage page = Run.Shows<BookmarksPage>();
+                var vm = (VmPreferiti)page.BindingContext;
+                Tap(page, vm.ChangeActionListCommand);
+                Assert.True(page.SendBackButtonPressed());
+                Tap(page, vm.ChangeActionListCommand);
+                Assert.True(page.SendBackButtonPressed());
+                Assert.Same(page, Application.Current.MainPage);
+
+                Tap(page, vm.GoToSearchPageCommand);
+                Run.Shows<HomeSearchPage>();
+                Assert.False(page.SendBackButtonPressed());
             }
         }
     }

@@ -65,6 +65,7 @@ namespace TorvaDor.Manager
             this.OwnedViewModel.DeleteActionListIconIsVisible = false;
             // Every entry starts in go-to mode, which HandleChangeActionListCommand toggles from.
             this.OwnedViewModel.GoToActionListIconIsVisible = true;
+            this.OwnedViewModel.DeleteTabBarActionIsVisible = false;
 
             // Clean the previous context
             if (!ReferenceEquals(this.OwnedViewModel.PreferitoSelezionato, null))
@@ -157,8 +158,6 @@ namespace TorvaDor.Manager
             this.OwnedViewModel.DeleteActionListIconIsVisible = !this.OwnedViewModel.DeleteActionListIconIsVisible;
             this.OwnedViewModel.DeleteTabBarActionIsVisible = this.OwnedViewModel.DeleteActionListIconIsVisible;
             this.OwnedViewModel.GoToActionListIconIsVisible = !this.OwnedViewModel.GoToActionListIconIsVisible;
-
-            this.ContextPage.RaiseBackButtonPressed -= this.OnRaiseBackButtonPressed;
         }
 
         private void OnRaiseBackButtonPressed(object sender, EventArgs e)
@@ -204,6 +203,7 @@ namespace TorvaDor.Manager
             this.OwnedViewModel.ChangeActionListCommand = null;
             this.OwnedViewModel.GoDirectlyToHome = null;
 
+            this.ContextPage.RaiseBackButtonPressed -= this.OnRaiseBackButtonPressed;
             /** Context cleaning **/
         }
 

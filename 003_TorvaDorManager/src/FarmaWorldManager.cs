@@ -80,6 +80,9 @@ namespace TorvaDor.Manager
 				OwnedViewModel.DisturboInputText = new VmFarmaWorldListItem { Name = string.Empty };
 			}
 
+			OwnedViewModel.DisturboPopUpIsVisible = false;
+			OwnedViewModel.FarmaWorldPopUpIsVisible = false;
+
 			OwnedViewModel.GoToBookmarksPageCommand = new Command(HandleGoToBookmarksPage);
 			OwnedViewModel.GoToFarmaWorldPageCommand = new Command(HandleGoToFarmaWorldPage);
 			OwnedViewModel.GoToSearchPageCommand = new Command(HandleGoToSearchPage);
@@ -126,8 +129,9 @@ namespace TorvaDor.Manager
 		}
 
 		/// <summary>
-		/// Each press closes one layer only, in priority order: country list, ailment list, focused
-		/// drug field, ailment popup, drug popup. If nothing is open, nothing happens.
+		/// Each press closes one layer only, in priority order: country list, ailment list, Italian
+		/// drug list, focused drug field, ailment popup, drug popup. If nothing is open, nothing
+		/// happens.
 		/// </summary>
 		private void OnRaiseBackButtonPressed (object sender, EventArgs e)
 		{
@@ -138,6 +142,10 @@ namespace TorvaDor.Manager
 			else if (OwnedViewModel.DisturboListIsVisible) 
 			{
 				ContextPage.HideDisturboSelectionList ();
+			}
+			else if (OwnedViewModel.FarmaciItaListIsVisible) 
+			{
+				ContextPage.HideFarmaciItaSelectionList ();
 			}
 			else if (OwnedViewModel.FarmacoEsteroIsFocused || OwnedViewModel.FarmacoItaIsFocused) 
 			{

@@ -93,6 +93,7 @@ namespace TorvaDor.Manager
             // Every entry starts in go-to mode: the delete icon is hidden and the go-to icon is
             // shown. HandleChangeActionListCommand relies on these two starting out opposite.
             this.OwnedViewModel.GoToActionListIconIsVisible = true;
+            this.OwnedViewModel.DeleteTabBarActionIsVisible = false;
 
             /** Navigation responders **/
             this.OwnedViewModel.GoToBookmarksPageCommand = new Command(this.HandleGoToBookmarksPage);

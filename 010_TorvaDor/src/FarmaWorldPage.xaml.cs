@@ -601,10 +601,6 @@ namespace TorvaDor
                 XAlign = TextAlignment.Start,
             };
 
-			// OneWayToSource pushes this label's visibility into FarmaciItaListIsVisible, so the
-			// view model learns the list is open from the view.
-			BackButton.SetBinding(Controls.CustomLabel.IsVisibleProperty, "FarmaciItaListIsVisible", BindingMode.OneWayToSource);
-
 			var BackButtonTapGestureRecognizer = new TapGestureRecognizer
 			{
 				NumberOfTapsRequired = 1,
@@ -621,6 +617,9 @@ namespace TorvaDor
 			{
 				BackgroundColor = Color.FromHex("#f2a003")
 			};
+			// OneWayToSource pushes the container's visibility into FarmaciItaListIsVisible, so the
+			// view model learns the list is open from the view.
+			SelectionListContainer.SetBinding(AbsoluteLayout.IsVisibleProperty, "FarmaciItaListIsVisible", BindingMode.OneWayToSource);
 
 			FarmaciItaSelectionList = new ListView
 			{
@@ -733,8 +732,8 @@ namespace TorvaDor
 
 			if (SelectionListContainer != null)
 			{
-				// Setting IsVisible to false first lets the OneWayToSource-bound back label report
-				// false before the container is detached.
+				// Setting IsVisible to false first lets the OneWayToSource-bound container report
+				// false before it is detached.
 				SelectionListContainer.IsVisible = false;
 				Layout.Children.Remove(SelectionListContainer);
 				SelectionListContainer = null;
