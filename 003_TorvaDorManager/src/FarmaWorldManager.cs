@@ -80,6 +80,10 @@ namespace TorvaDor.Manager
 				OwnedViewModel.DisturboInputText = new VmFarmaWorldListItem { Name = string.Empty };
 			}
 
+			// The new page is built with its lists and popups closed.
+			OwnedViewModel.PaeseListIsVisible = false;
+			OwnedViewModel.DisturboListIsVisible = false;
+			OwnedViewModel.FarmaciItaListIsVisible = false;
 			OwnedViewModel.DisturboPopUpIsVisible = false;
 			OwnedViewModel.FarmaWorldPopUpIsVisible = false;
 
