@@ -1,11 +1,15 @@
 using System.Collections.Generic;
 using System.Linq;
+using Android.Views.InputMethods;
+using BribeNor.Droid.Provider;
+using BribeNor.Droid.Renderers;
 using TorvaDor.Controls;
 using TorvaDor.Manager;
 using TorvaDor.Ux.Pages;
 using TorvaDor.ViewModel;
 using TorvaDor.Walkthrough;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
 
 namespace TorvaDor.Tests
@@ -63,6 +67,24 @@ namespace TorvaDor.Tests
         }
 
         [Fact]
+        public void EntryAddedToTheShownPageGetsItsRendererWithTheKeyAndHintOfItsSettings()
+        {
+            using (var api = new Api())
+            {
+                var page = Open(api);
+                ((VmFarmaWorld)page.BindingContext).ShowFarmaciItaSelectionListCommand.Execute(null);
+                var list = List(page);
+                var filter = page.Descendants().OfType<CustomEntry>().Single(e => e.Placeholder == "Cerca per Nome");
+
+                // 002's own lookup, which reaches Platform.GetRenderer by name.
+                var renderer = Assert.IsType<CustomEntryRenderer>(NativeAnimationProvider.GetRenderer(filter));
+                Assert.Equal(ImeAction.Search, renderer.Control.ImeOptions);
+                Assert.Equal("Cerca per Nome", renderer.Control.Hint);
+                Assert.Null(Platform.GetRenderer(list));
+            }
+        }
+
+        [Fact]
         public void CountryRowListsActiveCountriesButItaliaAndShowsThePick()
         {
             using (var api = new Api())
@@ -90,7 +112,7 @@ namespace TorvaDor.Tests
 
                 vm.ShowFarmaciItaSelectionListCommand.Execute(null);
                 var list = List(page);
-                page.Descendants().OfType<CustomEntry>().Single(e => e.Placeholder == "Cerca per Nome").Text = "tachi";
+                Run.Type(page.Descendants().OfType<CustomEntry>().Single(e => e.Placeholder == "Cerca per Nome"), "tachi", false);
                 vm.FilterByNameCommand.Execute(null);
                 Assert.Equal(new[] { "Tachifludec", "Tachipirina" }, Items(list).Select(i => i.Name));
                 Pick(list, "Tachipirina");
@@ -113,9 +135,7 @@ namespace TorvaDor.Tests
                 var page = Open(api);
                 Country(page, "Usa");
                 var entry = page.Descendants().OfType<CustomEntry>().Single();
-                entry.Text = "sulidin";
-
-                entry.OnRaiseDone();
+                Run.Type(entry, "sulidin");
 
                 Assert.Equal("sulidin in Usa\n"
                     + "sulidin è un farmaco commercializzato in Usa che contiene Nimesulide Usa che in Italia si scrive Nimesulide\n"
@@ -158,7 +178,7 @@ namespace TorvaDor.Tests
 
                 Country(page, "Usa");
                 var entry = page.Descendants().OfType<CustomEntry>().Single();
-                entry.Text = "Zzz";
+                Run.Type(entry, "Zzz", false);
                 vm.SearchInFarmaWorldCommand.Execute(null);
 
                 Run.Until(() => Shows(page, "La ricerca non ha prodotto nessun risultato"), "no result");
@@ -175,8 +195,7 @@ namespace TorvaDor.Tests
                 var vm = (VmFarmaWorld)page.BindingContext;
                 Country(page, "Usa");
                 var entry = page.Descendants().OfType<CustomEntry>().Single();
-                entry.Text = "Tylenol";
-                entry.OnRaiseDone();
+                Run.Type(entry, "Tylenol");
                 Result(page);
                 page.SendBackButtonPressed();
                 Assert.Empty(page.Descendants().OfType<Button>());
@@ -191,7 +210,7 @@ namespace TorvaDor.Tests
         }
 
         [Fact]
-        public void BackClosesTheMedicinePopupOnAPageEnteredAgainAfterLeavingWithTheAilmentPopupOpen()
+        public void BackClosesTheMedicinePopupOnAPageEnteredAgainAfterLeavingWithAPopupOrAListOpen()
         {
             using (var api = new Api())
             {
@@ -203,18 +222,28 @@ namespace TorvaDor.Tests
                 vm.SearchInFarmaWorldCommand.Execute(null);
                 Result(page);
                 vm.GoDirectlyToHome.Execute(null);
-
-                ((VmSearchHome)Run.Shows<HomeSearchPage>().BindingContext).GoToFarmaWorldPageCommand.Execute(null);
-                page = Run.Shows<FarmaWorldPage>();
-                Country(page, "Usa");
-                var entry = page.Descendants().OfType<CustomEntry>().Single();
-                entry.Text = "Tylenol";
-                entry.OnRaiseDone();
-                Result(page);
+                page = SearchTylenolAgain();
                 page.SendBackButtonPressed();
+                Assert.Empty(page.Descendants().OfType<Button>());
 
+                vm.ShowFarmaciItaSelectionListCommand.Execute(null);
+                List(page);
+                vm.GoDirectlyToHome.Execute(null);
+                page = SearchTylenolAgain();
+                page.SendBackButtonPressed();
                 Assert.Empty(page.Descendants().OfType<Button>());
             }
+        }
+
+        /// <summary>From home, opens FarmaWorld again and searches Tylenol in Usa, up to its result.</summary>
+        private static FarmaWorldPage SearchTylenolAgain()
+        {
+            ((VmSearchHome)Run.Shows<HomeSearchPage>().BindingContext).GoToFarmaWorldPageCommand.Execute(null);
+            var page = Run.Shows<FarmaWorldPage>();
+            Country(page, "Usa");
+            Run.Type(page.Descendants().OfType<CustomEntry>().Single(), "Tylenol");
+            Result(page);
+            return page;
         }
 
         [Fact]
@@ -232,7 +261,7 @@ namespace TorvaDor.Tests
 
                 vm.ShowFarmaciItaSelectionListCommand.Execute(null);
                 var list = List(page);
-                page.Descendants().OfType<CustomEntry>().Single(e => e.Placeholder == "Cerca per Nome").Text = "tachi";
+                Run.Type(page.Descendants().OfType<CustomEntry>().Single(e => e.Placeholder == "Cerca per Nome"), "tachi", false);
                 vm.FilterByNameCommand.Execute(null);
                 Pick(list, "Tachipirina");
                 vm.SearchInFarmaWorldCommand.Execute(null);

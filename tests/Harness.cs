@@ -6,10 +6,12 @@ using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Android.OS;
+using Android.Widget;
 using TorvaDor.Droid;
 using TorvaDor.Manager;
 using TorvaDor.Ux.Pages;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 
 namespace TorvaDor.Tests
 {
@@ -136,6 +138,21 @@ namespace TorvaDor.Tests
         public static List<T> Find<T>(Element element) where T : Element
         {
             return element.Descendants().OfType<T>().ToList();
+        }
+
+        /// <summary>
+        /// The user types in a view through the native control of its renderer, then presses the
+        /// keyboard's action key with the action that the renderer set (unless action is false).
+        /// </summary>
+        public static void Type(View view, string text, bool action = true)
+        {
+            IVisualElementRenderer renderer = Platform.GetRenderer(view);
+            TextView control = renderer is EntryRenderer entry ? entry.Control
+                : renderer is EditorRenderer editor ? editor.Control
+                : (TextView)((ViewRenderer)renderer).Control;
+            control.Text = text;
+            if (action)
+                control.OnEditorAction(control.ImeOptions);
         }
 
         /// <summary>Reads a value from one of the app's databases.</summary>

@@ -77,8 +77,7 @@ namespace TorvaDor.Tests
                 CercaNote search = Run.Shows<CercaNote>();
                 var vm = (VmNote)search.BindingContext;
                 CustomEditor box = search.Descendants().OfType<CustomEditor>().Single();
-                box.Text = "PASTI";
-                box.OnRaiseDone();
+                Run.Type(box, "PASTI");
                 RisultatoRicercaNote results = Run.Shows<RisultatoRicercaNote>();
                 Assert.Equal(new[] { "Moment", "Tachipirina" }, Names(vm));
 

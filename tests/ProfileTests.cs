@@ -85,11 +85,10 @@ namespace TorvaDor.Tests
                 Run.Settle();
                 for (int i = 0; i < fields.Length; i++)
                 {
-                    inputs[i].Text = fields[i].Item2;
-                    if (inputs[i] is Entry entry)
-                        entry.SendCompleted();
-                    else
-                        ((Editor)inputs[i]).SendCompleted();
+                    Run.Type(inputs[i], fields[i].Item2);
+                    // On Android an Editor completes when it loses focus; nothing holds focus here.
+                    if (inputs[i] is Editor editor)
+                        editor.SendCompleted();
                     Run.Until(() => Stored(fields[i].Item1) == fields[i].Item2, fields[i].Item1 + " stored");
                 }
                 Assert.Equal(1, Run.Query<int>("bribenoruser.db3", "select count(*) from Utente"));

@@ -24,9 +24,7 @@ namespace TorvaDor.Tests
         /// <summary>Types in the home page's box (0 name, 1 type, 2 molecule) and presses the keyboard's action.</summary>
         private static void Search(HomeSearchPage home, int box, string text)
         {
-            var field = Run.Find<CustomAutocompleteTextView>(home)[box];
-            field.Text = text;
-            field.OnRaiseDone();
+            Run.Type(Run.Find<CustomAutocompleteTextView>(home)[box], text);
         }
 
         private static T Searched<T>(int box, string text) where T : Page

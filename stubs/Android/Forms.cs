@@ -1,8 +1,8 @@
 // Stands in for Xamarin.Forms.Forms (Init, Context) and ExportRendererAttribute, which Xamarin.Forms'
 // Android platform declares, and for the platform services that Forms.Init installs. Init makes
 // Xamarin.Forms usable: Device.PlatformServices (runtime platform "Android"; main-thread work and
-// timers go to the main loop, Android.OS.Looper) and the ISystemResourcesProvider that
-// `new Application()` asks DependencyService for.
+// timers go to the main loop, Android.OS.Looper), the ISystemResourcesProvider that
+// `new Application()` asks DependencyService for, and the renderers that ExportRenderer names.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -27,6 +27,8 @@ namespace Xamarin.Forms
             Device.SetIdiom(TargetIdiom.Phone);
             Device.PlatformServices = new AndroidPlatformServices();
             DependencyService.RegisterSingleton<ISystemResourcesProvider>(new SystemResourcesProvider());
+            // As the platform does: the renderers named by ExportRenderer in the loaded assemblies.
+            Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
         }
 
         private sealed class AndroidPlatformServices : IPlatformServices
@@ -166,7 +168,7 @@ namespace Xamarin.Forms
     }
 
     /// <summary>
-    /// Names the renderer of a control; read by Xamarin.Forms' Android platform on a device.
+    /// Names the renderer of a control; Forms.Init registers it.
     /// </summary>
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     public sealed class ExportRendererAttribute : HandlerAttribute

@@ -3,7 +3,8 @@
 // line "page: <type's full name>", and each alert (Page.DisplayAlert) as one line
 // "alert: <title> | <message> | [<accept>] [<cancel>]" (no [<accept>] for a one-button alert; a line
 // break in the title or message is written as \n), then answered with its cancel button. The lines
-// also go to Shown.
+// also go to Shown. As the platform does, each view of a shown page, and each view added to it later,
+// gets the renderer registered for its type (Platform.GetRenderer answers it).
 using System.Collections.Generic;
 using Android.OS;
 using Xamarin.Forms.Internals;
@@ -13,6 +14,7 @@ namespace Xamarin.Forms.Platform.Android
     public class FormsApplicationActivity : global::Android.App.Activity
     {
         private readonly List<string> _shown = new List<string>();
+        private readonly HashSet<Page> _rendered = new HashSet<Page>();
         private Application _application;
 
         /// <summary>
@@ -50,6 +52,22 @@ namespace Xamarin.Forms.Platform.Android
             // As Android's platform does for the page it shows: the page now sends what it held back,
             // such as an alert asked for before it was shown.
             page.IsPlatformEnabled = true;
+            if (!this._rendered.Add(page))
+                return;
+            foreach (Element element in page.Descendants())
+                CreateRenderer(element);
+            page.DescendantAdded += (sender, e) => CreateRenderer(e.Element);
+        }
+
+        private static void CreateRenderer(Element element)
+        {
+            if (!(element is VisualElement view) || Platform.GetRenderer(view) != null)
+                return;
+            IVisualElementRenderer renderer = Registrar.Registered.GetHandlerForObject<IVisualElementRenderer>(view);
+            if (renderer == null)
+                return;
+            Platform.SetRenderer(view, renderer);
+            renderer.SetElement(view);
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace Android.Graphics
         }
 
         /// <summary>
-        /// Nothing draws text here, so no font file is read.
+        /// Fonts are missing art: a placeholder, and no font file is read.
         /// </summary>
         public static Typeface CreateFromAsset(AssetManager mgr, string path)
         {

@@ -1,5 +1,6 @@
 // Stands in for Android.Widget's text views and ArrayAdapter, and Android.Text.TextChangedEventArgs.
-// Nothing is drawn and no keyboard types into them, so their events are never raised here.
+// Nothing is drawn. Typing reaches a text view as it does on a device: its Text changes, which
+// raises TextChanged, and the keyboard's action key calls OnEditorAction, which raises EditorAction.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,10 +20,30 @@ namespace Android.Widget
         public event EventHandler<EditorActionEventArgs> EditorAction;
         public event EventHandler<TextChangedEventArgs> TextChanged;
 
+        private string _text = string.Empty;
+
+        public string Text
+        {
+            get { return this._text; }
+            set
+            {
+                this._text = value;
+                this.TextChanged?.Invoke(this, new TextChangedEventArgs(value));
+            }
+        }
+
         public ImeAction ImeOptions { get; set; }
         public string Hint { get; set; }
         public float TextSize { get; set; }
         public Typeface Typeface { get; set; }
+
+        /// <summary>
+        /// The keyboard's action key, with the action it shows.
+        /// </summary>
+        public void OnEditorAction(ImeAction actionCode)
+        {
+            this.EditorAction?.Invoke(this, new EditorActionEventArgs(actionCode));
+        }
 
         public void SetSingleLine(bool singleLine)
         {
