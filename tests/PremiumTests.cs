@@ -31,19 +31,24 @@ namespace TorvaDor.Tests
             return activity;
         }
 
+        /// <summary>The control of the page that is bound to this command.</summary>
+        private static View Control(Page page, ICommand command)
+        {
+            Assert.NotNull(command);
+            return page.Descendants().OfType<View>().First(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any(t => t.Command == command));
+        }
+
         /// <summary>The user taps the control of the page that is bound to this command.</summary>
         private static void Tap(Page page, ICommand command)
         {
-            Assert.NotNull(command);
-            page.Descendants().OfType<View>().SelectMany(v => v.GestureRecognizers).OfType<TapGestureRecognizer>()
-                .First(t => t.Command == command).Command.Execute(null);
+            Control(page, command);
+            command.Execute(null);
         }
 
         /// <summary>Whether the control bound to this command is drawn: it and every view holding it are visible.</summary>
         private static bool Shown(Page page, ICommand command)
         {
-            View view = page.Descendants().OfType<View>().First(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any(t => t.Command == command));
-            for (Element element = view; element is VisualElement visual; element = element.Parent)
+            for (Element element = Control(page, command); element is VisualElement visual; element = element.Parent)
             {
                 if (!visual.IsVisible)
                     return false;

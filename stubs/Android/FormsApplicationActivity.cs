@@ -14,7 +14,6 @@ namespace Xamarin.Forms.Platform.Android
     public class FormsApplicationActivity : global::Android.App.Activity
     {
         private readonly List<string> _shown = new List<string>();
-        private readonly HashSet<Page> _rendered = new HashSet<Page>();
         private Application _application;
 
         /// <summary>
@@ -52,11 +51,16 @@ namespace Xamarin.Forms.Platform.Android
             // As Android's platform does for the page it shows: the page now sends what it held back,
             // such as an alert asked for before it was shown.
             page.IsPlatformEnabled = true;
-            if (!this._rendered.Add(page))
-                return;
             foreach (Element element in page.Descendants())
                 CreateRenderer(element);
-            page.DescendantAdded += (sender, e) => CreateRenderer(e.Element);
+            // Once per page, however often it is shown.
+            page.DescendantAdded -= OnDescendantAdded;
+            page.DescendantAdded += OnDescendantAdded;
+        }
+
+        private static void OnDescendantAdded(object sender, ElementEventArgs e)
+        {
+            CreateRenderer(e.Element);
         }
 
         private static void CreateRenderer(Element element)
