@@ -58,6 +58,10 @@ namespace TorvaDor.Provider.Remote
 								case System.Net.HttpStatusCode.NotFound:
 									tcs.SetResult(null);
 									break;
+
+								default:
+									tcs.SetException(new Exception(response.StatusCode.ToString()));
+									break;
 							}
 						}
 					});

@@ -69,10 +69,16 @@ namespace TorvaDor.Droid
 			}
 
 			// The continuation runs only after all providers are initialised, so synchronisation
-			// never starts against unopened databases; it runs even when initialisation faulted,
-			// because the result is not checked.
+			// never starts against unopened databases. A failed initialisation starts no sync: it
+			// is rethrown on the main thread, where it ends the app as any uncaught error does.
 			InitProviders().ContinueWith((result) =>
 				{
+					if (result.IsFaulted)
+					{
+						Device.BeginInvokeOnMainThread(() => { throw result.Exception.InnerException; });
+						return;
+					}
+
 					// The first-launch flag is set before synchronisation starts, so only the very
 					// first run passes true as the first argument.
 					if(!prefs.GetBoolean("LaunchedBeforeKey",false))
