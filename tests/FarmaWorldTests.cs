@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Android.Views.InputMethods;
 using BribeNor.Droid.Provider;
 using BribeNor.Droid.Renderers;
@@ -130,7 +131,14 @@ namespace TorvaDor.Tests
         [Fact]
         public void ForeignMedicineShowsItsItalianMoleculeAndMedicines()
         {
-            using (var api = new Api())
+            JsonObject data = Api.Data();
+            JsonNode retard = data["farmaworld"][1].DeepClone();
+            retard["id"] = 3;
+            retard["guid"] = "g-3";
+            retard["nomeFarmacoUsa"] = "SULIDIN RETARD";
+            retard["nomeMolecolaUsa"] = "Nimesulide Retard Usa";
+            data["farmaworld"].AsArray().Add(retard);
+            using (var api = new Api(data))
             {
                 var page = Open(api);
                 Country(page, "Usa");
@@ -141,6 +149,10 @@ namespace TorvaDor.Tests
                     + "sulidin è un farmaco commercializzato in Usa che contiene Nimesulide Usa che in Italia si scrive Nimesulide\n"
                     + "I farmaci in Italia che contengono Nimesulide Usa (Nimesulide) sono: \nAulin", Result(page));
                 Close(page);
+
+                // Both names hold the text in another case: the closer one is picked all the same.
+                Run.Type(entry, "Sulidin");
+                Assert.Contains("contiene Nimesulide Usa che", Result(page));
             }
         }
 

@@ -14,8 +14,7 @@ namespace TorvaDor.Tests
         [Fact]
         public async Task TipoFarmacoSearchIgnoresCase()
         {
-            string db = Path.Combine(Path.GetTempPath(), "torvador-" + Guid.NewGuid().ToString("N"), "bribenor.db3");
-            Directory.CreateDirectory(Path.GetDirectoryName(db));
+            string db = Path.Combine(Run.NewFolder(), "bribenor.db3");
             var provider = TipoFarmacoProvider.Instance;
             await provider.InitProvider(new SQLitePlatformAndroid(), db, true);
             await provider.UpdateTipoFarmaco(null, new TipoFarmaco { nome = "Antibiotico" });
@@ -24,6 +23,18 @@ namespace TorvaDor.Tests
             var found = await provider.RetrieveTipoFarmacoThatContainsName("ANTI");
 
             Assert.Equal(new[] { "Antibiotico" }, found.Select(t => t.nome));
+        }
+
+        [Fact]
+        public async Task FarmacoFilterByNameMatchesTheName()
+        {
+            string db = Path.Combine(Run.NewFolder(), "bribenor.db3");
+            var provider = FarmacoProvider.Instance;
+            await provider.InitProvider(new SQLitePlatformAndroid(), db, true);
+            await provider.UpdateFarmaco(null, new Farmaco { nome = "Tachipirina", cosaE = "Analgesico" });
+            await provider.UpdateFarmaco(null, new Farmaco { nome = "Aulin", cosaE = "Antinfiammatorio" });
+
+            Assert.Equal(new[] { "Aulin" }, await provider.FilterMedicationsByName("AUL"));
         }
     }
 }

@@ -242,10 +242,9 @@ namespace TorvaDor.Provider.Local
             {
                 name = name.Trim();
 
-                // This matches the text against cosaE, the same field that
-                // RetrieveMedicationsByType searches, and returns only the names, sorted by
+                // This matches the text against the name and returns only the names, sorted by
                 // SQLite.
-                List<StorableFarmaco> storableFarmacos = await Connection.Table<StorableFarmaco>().Where(s => s.cosaE.ToLower().Contains(name.ToLower())).OrderBy(o => o.nome).ToListAsync().ConfigureAwait(false);
+                List<StorableFarmaco> storableFarmacos = await Connection.Table<StorableFarmaco>().Where(s => s.nome.ToLower().Contains(name.ToLower())).OrderBy(o => o.nome).ToListAsync().ConfigureAwait(false);
                 List<string> farmacos = storableFarmacos.Select(s => s.nome).ToList();
                 return farmacos;
 

@@ -34,10 +34,9 @@ namespace TorvaDor.Provider.Local.Helpers
             // InvalidOperationException on an empty sequence.
             foreach (var item in items)
             {
-                // Every nomeFarmacoIta and chiaveRicerca must be non-null. IndexOf(string)
-                // compares with the current culture and is case-sensitive, so "aspirina" does not
-                // match "ASPIRINA".
-                var indiceOccorrenza = item.nomeFarmacoIta.IndexOf(chiaveRicerca);
+                // Every nomeFarmacoIta and chiaveRicerca must be non-null. Both are lower-cased,
+                // as in the provider's query, so "aspirina" matches "ASPIRINA".
+                var indiceOccorrenza = item.nomeFarmacoIta.ToLower().IndexOf(chiaveRicerca.ToLower());
                 itemWithMatchIndex.Add(item, indiceOccorrenza);
             }
             //faccio l'estrazione solo dei risultati con l'indice minimo
@@ -95,7 +94,7 @@ namespace TorvaDor.Provider.Local.Helpers
                         // Replace removes every occurrence of the term, so "ABAB" with the term
                         // "AB" leaves length 0. It throws ArgumentException when chiaveRicerca is
                         // empty, so the term must be non-empty whenever a tie reaches this step.
-                        string comparable = subitem.Replace(chiaveRicerca, string.Empty);
+                        string comparable = subitem.ToLower().Replace(chiaveRicerca.ToLower(), string.Empty);
                         if (comparable.Length < minlenghtofsubstring)
                         {
                             minlenghtofsubstring = comparable.Length;
@@ -148,7 +147,7 @@ namespace TorvaDor.Provider.Local.Helpers
                 // This is the same two-stage pick as MatchFarmacoIta, reading nomeFarmacoFr. The
                 // same rules apply: items must be non-empty with no repeated record, names and
                 // term must be non-null, and the term must be non-empty when a tie occurs.
-                var indiceOccorrenza = item.nomeFarmacoFr.IndexOf(chiaveRicerca);
+                var indiceOccorrenza = item.nomeFarmacoFr.ToLower().IndexOf(chiaveRicerca.ToLower());
                 itemWithMatchIndex.Add(item, indiceOccorrenza);
             }
             //faccio l'estrazione solo dei risultati con l'indice minimo
@@ -189,7 +188,7 @@ namespace TorvaDor.Provider.Local.Helpers
                     //inizializzo con un intero di lungh non raggiungibile
                     foreach (var subitem in subStrings)
                     {
-                        string comparable = subitem.Replace(chiaveRicerca, string.Empty);
+                        string comparable = subitem.ToLower().Replace(chiaveRicerca.ToLower(), string.Empty);
                         if (comparable.Length < minlenghtofsubstring)
                         {
                             minlenghtofsubstring = comparable.Length;
@@ -236,7 +235,7 @@ namespace TorvaDor.Provider.Local.Helpers
                 // This is the same two-stage pick as MatchFarmacoIta, on nomeFarmacoGer. items
                 // must be non-empty with no record listed twice, and nomeFarmacoGer and
                 // chiaveRicerca must be non-null.
-                var indiceOccorrenza = item.nomeFarmacoGer.IndexOf(chiaveRicerca);
+                var indiceOccorrenza = item.nomeFarmacoGer.ToLower().IndexOf(chiaveRicerca.ToLower());
                 itemWithMatchIndex.Add(item, indiceOccorrenza);
             }
             //faccio l'estrazione solo dei risultati con l'indice minimo
@@ -279,7 +278,7 @@ namespace TorvaDor.Provider.Local.Helpers
                     {
                         // An empty chiaveRicerca makes Replace throw here, so ties need a
                         // non-empty term.
-                        string comparable = subitem.Replace(chiaveRicerca, string.Empty);
+                        string comparable = subitem.ToLower().Replace(chiaveRicerca.ToLower(), string.Empty);
                         if (comparable.Length < minlenghtofsubstring)
                         {
                             minlenghtofsubstring = comparable.Length;
@@ -326,7 +325,7 @@ namespace TorvaDor.Provider.Local.Helpers
                 // This is the same two-stage pick as MatchFarmacoIta, on nomeFarmacoUk. items must
                 // be non-empty with no record repeated, and nomeFarmacoUk and chiaveRicerca must
                 // be non-null.
-                var indiceOccorrenza = item.nomeFarmacoUk.IndexOf(chiaveRicerca);
+                var indiceOccorrenza = item.nomeFarmacoUk.ToLower().IndexOf(chiaveRicerca.ToLower());
                 itemWithMatchIndex.Add(item, indiceOccorrenza);
             }
             //faccio l'estrazione solo dei risultati con l'indice minimo
@@ -369,7 +368,7 @@ namespace TorvaDor.Provider.Local.Helpers
                     {
                         // Replace throws on an empty chiaveRicerca, so any tie needs a non-empty
                         // term.
-                        string comparable = subitem.Replace(chiaveRicerca, string.Empty);
+                        string comparable = subitem.ToLower().Replace(chiaveRicerca.ToLower(), string.Empty);
                         if (comparable.Length < minlenghtofsubstring)
                         {
                             minlenghtofsubstring = comparable.Length;
@@ -416,7 +415,7 @@ namespace TorvaDor.Provider.Local.Helpers
                 // This is the same two-stage pick as MatchFarmacoIta, on nomeFarmacoUsa. It needs
                 // a non-empty items list with no repeats and non-null nomeFarmacoUsa and
                 // chiaveRicerca.
-                var indiceOccorrenza = item.nomeFarmacoUsa.IndexOf(chiaveRicerca);
+                var indiceOccorrenza = item.nomeFarmacoUsa.ToLower().IndexOf(chiaveRicerca.ToLower());
                 itemWithMatchIndex.Add(item, indiceOccorrenza);
             }
             //faccio l'estrazione solo dei risultati con l'indice minimo
@@ -459,7 +458,7 @@ namespace TorvaDor.Provider.Local.Helpers
                     {
                         // An empty chiaveRicerca makes Replace throw here whenever records tie on
                         // index.
-                        string comparable = subitem.Replace(chiaveRicerca, string.Empty);
+                        string comparable = subitem.ToLower().Replace(chiaveRicerca.ToLower(), string.Empty);
                         if (comparable.Length < minlenghtofsubstring)
                         {
                             minlenghtofsubstring = comparable.Length;
@@ -505,7 +504,7 @@ namespace TorvaDor.Provider.Local.Helpers
                 // This is the same two-stage pick as MatchFarmacoIta, on nomeFarmacoCub. items
                 // must be non-empty without repeated records, and nomeFarmacoCub and chiaveRicerca
                 // must be non-null.
-                var indiceOccorrenza = item.nomeFarmacoCub.IndexOf(chiaveRicerca);
+                var indiceOccorrenza = item.nomeFarmacoCub.ToLower().IndexOf(chiaveRicerca.ToLower());
                 itemWithMatchIndex.Add(item, indiceOccorrenza);
             }
             //faccio l'estrazione solo dei risultati con l'indice minimo
@@ -548,7 +547,7 @@ namespace TorvaDor.Provider.Local.Helpers
                     {
                         // Replace throws on an empty chiaveRicerca, so a tie requires a non-empty
                         // term.
-                        string comparable = subitem.Replace(chiaveRicerca, string.Empty);
+                        string comparable = subitem.ToLower().Replace(chiaveRicerca.ToLower(), string.Empty);
                         if (comparable.Length < minlenghtofsubstring)
                         {
                             minlenghtofsubstring = comparable.Length;
@@ -596,7 +595,7 @@ namespace TorvaDor.Provider.Local.Helpers
                 // This is the same two-stage pick as MatchFarmacoIta, on nomeFarmacoRom. It needs
                 // a non-empty items list with no repeats and non-null nomeFarmacoRom and
                 // chiaveRicerca.
-                var indiceOccorrenza = item.nomeFarmacoRom.IndexOf(chiaveRicerca);
+                var indiceOccorrenza = item.nomeFarmacoRom.ToLower().IndexOf(chiaveRicerca.ToLower());
                 itemWithMatchIndex.Add(item, indiceOccorrenza);
             }
             //faccio l'estrazione solo dei risultati con l'indice minimo
@@ -638,7 +637,7 @@ namespace TorvaDor.Provider.Local.Helpers
                     foreach (var subitem in subStrings)
                     {
                         // An empty chiaveRicerca makes Replace throw here when records tie.
-                        string comparable = subitem.Replace(chiaveRicerca, string.Empty);
+                        string comparable = subitem.ToLower().Replace(chiaveRicerca.ToLower(), string.Empty);
                         if (comparable.Length < minlenghtofsubstring)
                         {
                             minlenghtofsubstring = comparable.Length;
@@ -685,7 +684,7 @@ namespace TorvaDor.Provider.Local.Helpers
                 // This is the same two-stage pick as MatchFarmacoIta, on nomeFarmacoRus. items
                 // must be non-empty with no record listed twice, and nomeFarmacoRus and
                 // chiaveRicerca must be non-null.
-                var indiceOccorrenza = item.nomeFarmacoRus.IndexOf(chiaveRicerca);
+                var indiceOccorrenza = item.nomeFarmacoRus.ToLower().IndexOf(chiaveRicerca.ToLower());
                 itemWithMatchIndex.Add(item, indiceOccorrenza);
             }
             //faccio l'estrazione solo dei risultati con l'indice minimo
@@ -726,7 +725,7 @@ namespace TorvaDor.Provider.Local.Helpers
                     foreach (var subitem in subStrings)
                     {
                         // Replace throws on an empty chiaveRicerca, so ties need a non-empty term.
-                        string comparable = subitem.Replace(chiaveRicerca, string.Empty);
+                        string comparable = subitem.ToLower().Replace(chiaveRicerca.ToLower(), string.Empty);
                         if (comparable.Length < minlenghtofsubstring)
                         {
                             minlenghtofsubstring = comparable.Length;
@@ -773,7 +772,7 @@ namespace TorvaDor.Provider.Local.Helpers
                 // This is the same two-stage pick as MatchFarmacoIta, on nomeFarmacoSp. It needs a
                 // non-empty items list without repeats and non-null nomeFarmacoSp and
                 // chiaveRicerca.
-                var indiceOccorrenza = item.nomeFarmacoSp.IndexOf(chiaveRicerca);
+                var indiceOccorrenza = item.nomeFarmacoSp.ToLower().IndexOf(chiaveRicerca.ToLower());
                 itemWithMatchIndex.Add(item, indiceOccorrenza);
             }
             //faccio l'estrazione solo dei risultati con l'indice minimo
@@ -815,7 +814,7 @@ namespace TorvaDor.Provider.Local.Helpers
                     foreach (var subitem in subStrings)
                     {
                         // An empty chiaveRicerca makes Replace throw here whenever a tie occurs.
-                        string comparable = subitem.Replace(chiaveRicerca, string.Empty);
+                        string comparable = subitem.ToLower().Replace(chiaveRicerca.ToLower(), string.Empty);
                         if (comparable.Length < minlenghtofsubstring)
                         {
                             minlenghtofsubstring = comparable.Length;
@@ -862,7 +861,7 @@ namespace TorvaDor.Provider.Local.Helpers
                 // This is the same two-stage pick as MatchFarmacoIta, on nomeFarmacoTur. items
                 // must be non-empty with no repeated record, and nomeFarmacoTur and chiaveRicerca
                 // must be non-null.
-                var indiceOccorrenza = item.nomeFarmacoTur.IndexOf(chiaveRicerca);
+                var indiceOccorrenza = item.nomeFarmacoTur.ToLower().IndexOf(chiaveRicerca.ToLower());
                 itemWithMatchIndex.Add(item, indiceOccorrenza);
             }
             //faccio l'estrazione solo dei risultati con l'indice minimo
@@ -905,7 +904,7 @@ namespace TorvaDor.Provider.Local.Helpers
                     {
                         // Replace throws on an empty chiaveRicerca, so a tie requires a non-empty
                         // term.
-                        string comparable = subitem.Replace(chiaveRicerca, string.Empty);
+                        string comparable = subitem.ToLower().Replace(chiaveRicerca.ToLower(), string.Empty);
                         if (comparable.Length < minlenghtofsubstring)
                         {
                             minlenghtofsubstring = comparable.Length;
