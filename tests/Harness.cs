@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
+using System.Threading;
 using Android.OS;
 using Android.Widget;
 using TorvaDor.Droid;
@@ -12,6 +13,7 @@ using TorvaDor.Manager;
 using TorvaDor.Ux.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using Xunit;
 
 namespace TorvaDor.Tests
 {
@@ -132,6 +134,17 @@ namespace TorvaDor.Tests
         public static void Settle(int millis = 300)
         {
             Looper.RunUntil(() => false, TimeSpan.FromMilliseconds(millis));
+        }
+
+        /// <summary>
+        /// Holds the main loop for a moment while the app's other threads go on: the state that the
+        /// page binds to stays as it was, since it changes only on the main thread.
+        /// </summary>
+        public static void Hold(Func<string> state)
+        {
+            string before = state();
+            Thread.Sleep(500);
+            Assert.Equal(before, state());
         }
 
         /// <summary>The views of this type on a page.</summary>

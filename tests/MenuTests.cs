@@ -186,6 +186,7 @@ namespace TorvaDor.Tests
         {
             var vm = (VmDispatch)menu.BindingContext;
             Tap(menu, "Versione e Contatti");
+            Run.Hold(() => vm.AppVersion + vm.UpdatingData + vm.UpdateMessage);
             Run.Until(() => vm.VersionAndContactIsVisible, "credits");
             var texts = Texts(menu).ToList();
             var shown = new[] { "Versione:", "Data ultimo aggiornamento:", "Dettaglio ultimo aggiornamento:" }

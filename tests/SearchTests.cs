@@ -3,6 +3,8 @@ using Android.Content;
 using TorvaDor.Controls;
 using TorvaDor.Droid;
 using TorvaDor.Manager;
+using TorvaDor.Model;
+using TorvaDor.Provider.Local;
 using TorvaDor.Ux.Pages;
 using TorvaDor.ViewModel;
 using TorvaDor.Walkthrough;
@@ -74,8 +76,14 @@ namespace TorvaDor.Tests
                 Searched<MedicationsDetailPage>(0, "Aulin");
                 Assert.Equal("Aulin", Detail());
 
+                Assert.True(NotaProvider.Instance.InsertNote(new Nota { nomeFarmaco = "Tachipirina", nota = "Dopo i pasti" }).Result);
                 var list = Searched<MedicationsPage>(0, "tachi");
                 Assert.Equal(new[] { "Tachifludec", "Tachipirina" }, Listed(list));
+                var medications = ((VmMedications)list.BindingContext).Medications;
+                // The list is shown before the preview is looked up, and the preview lands on the main loop.
+                Run.Hold(() => medications[1].AnteprimaNotaUtente);
+                Assert.NotEqual("Dopo i pasti", medications[1].AnteprimaNotaUtente);
+                Run.Until(() => medications[1].AnteprimaNotaUtente == "Dopo i pasti", "the note's preview");
                 Pick(list, 1);
                 Assert.Equal("Tachipirina", Detail());
             }

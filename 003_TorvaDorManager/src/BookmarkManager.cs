@@ -287,10 +287,11 @@ namespace TorvaDor.Manager
 
         /// <summary>
         /// Removes the selected bookmark by medication name. The shown list changes only when the
-        /// provider reports true.
+        /// provider reports true, on the main thread, and loses the bookmark selected at the tap.
         /// </summary>
         private void HandleRimuoviDaPreferitiItemSelezionatoCommand()
         {
+            var preferitoSelezionato = this.OwnedViewModel.PreferitoSelezionato;
             if (!ReferenceEquals(this.OwnedViewModel.PreferitoSelezionato, null))
             {
                 PreferitiProvider.Instance.DeleteFromPreferred(this.OwnedViewModel.PreferitoSelezionato.NomeFarmaco)
@@ -301,8 +302,11 @@ namespace TorvaDor.Manager
                         if (operationResult)
                         {
                             //Execute the operation only if succeeded
-                            this.OwnedViewModel.Preferiti.Remove(this.OwnedViewModel.PreferitoSelezionato);
-                            this.OwnedViewModel.PreferitoSelezionato = null;
+                            Device.BeginInvokeOnMainThread(() =>
+                            {
+                                this.OwnedViewModel.Preferiti.Remove(preferitoSelezionato);
+                                this.OwnedViewModel.PreferitoSelezionato = null;
+                            });
                         }
                     });
             }
@@ -325,14 +329,14 @@ namespace TorvaDor.Manager
                 {
                     // Parse the result 
                     Model.Farmaco res = result.Result;
-                    this.OwnedViewModel.PreferitoSelezionato = null;
+                    Device.BeginInvokeOnMainThread(() => this.OwnedViewModel.PreferitoSelezionato = null);
 
                     // An id greater than -1 counts as a match, so an id of 0 opens the detail
                     // page.
                     if (res.id > -1)
                     {
                         // There is a match in the result
-                        this.ExitContext();
+                        Device.BeginInvokeOnMainThread(this.ExitContext);
 
                         Device.BeginInvokeOnMainThread(
                             () =>

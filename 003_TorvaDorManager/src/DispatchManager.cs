@@ -160,22 +160,22 @@ namespace TorvaDor.Manager
 		}
 
 		private void HandleGoToCreditsPageCommand(){
-			// The continuation sets view model fields off the calling context. Only ShowCredits is
-			// marshalled to the main thread. result.Result rethrows if the status task faulted.
+			// The view model fields and ShowCredits are marshalled to the main thread, where the
+			// page is bound to them. result.Result rethrows if the status task faulted.
 			AppStatusProvider.Instance.RetrieveAppStatus().ContinueWith(result =>{
 				var appStatus = result.Result;
-				// An id of -1 or lower means no stored status, so every field shows "NO_DATA".
-				if(appStatus.id > -1){
-					this.OwnedViewModel.UpdatingData = appStatus.data;
-					this.OwnedViewModel.AppVersion = appStatus.versione;
-					this.OwnedViewModel.UpdateMessage = appStatus.dettaglio;
-				}else{
-					this.OwnedViewModel.UpdatingData = "NO_DATA";
-					this.OwnedViewModel.AppVersion = "NO_DATA";
-					this.OwnedViewModel.UpdateMessage = "NO_DATA";
-				}
 				Device.BeginInvokeOnMainThread(()=>
 					{
+						// An id of -1 or lower means no stored status, so every field shows "NO_DATA".
+						if(appStatus.id > -1){
+							this.OwnedViewModel.UpdatingData = appStatus.data;
+							this.OwnedViewModel.AppVersion = appStatus.versione;
+							this.OwnedViewModel.UpdateMessage = appStatus.dettaglio;
+						}else{
+							this.OwnedViewModel.UpdatingData = "NO_DATA";
+							this.OwnedViewModel.AppVersion = "NO_DATA";
+							this.OwnedViewModel.UpdateMessage = "NO_DATA";
+						}
 						this.ContextPage.ShowCredits ();
 					});
 			});

@@ -201,7 +201,7 @@ namespace TorvaDor.Manager
 				List<VmFarmaWorldListItem> filteredEnumerable = AllMedications.Where (s => s.Name.ToLower ().Contains (OwnedViewModel.FilterByName.ToLower ())).ToList ();
 				foreach (VmFarmaWorldListItem item in filteredEnumerable)
 				{
-					if (OwnedViewModel.FarmaciItaFiltrati.Count <= maxLength) 
+					if (OwnedViewModel.FarmaciItaFiltrati.Count < maxLength) 
 					{
 						OwnedViewModel.FarmaciItaFiltrati.Add (item);
 					}

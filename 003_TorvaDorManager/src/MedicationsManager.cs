@@ -114,7 +114,8 @@ namespace TorvaDor.Manager
                     var nota = noteResult.Result;
                     if (!ReferenceEquals(nota, null))
                     {
-                        medicine.AnteprimaNotaUtente = nota.nota;
+                        // The preview is bound to the shown list, so it changes on the main thread.
+                        Device.BeginInvokeOnMainThread(() => medicine.AnteprimaNotaUtente = nota.nota);
                     }
                 });
             }

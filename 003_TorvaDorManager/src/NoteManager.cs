@@ -421,10 +421,12 @@ namespace TorvaDor.Manager
 
         /// <summary>
         /// Deletes the selected note. The shown list changes only when the provider reports true.
-        /// On false, both the list and the selection stay as they were.
+        /// On false, both the list and the selection stay as they were. The note removed from the
+        /// list is the one selected at the tap.
         /// </summary>
         private void HandleDeleteSelectedNote()
         {
+            var noteSelected = this.OwnedViewModel.NoteSelected;
             if (!ReferenceEquals(this.OwnedViewModel.NoteSelected, null))
             {
                 NotaTransformer singleNoteTransformer = new NotaTransformer();
@@ -440,7 +442,7 @@ namespace TorvaDor.Manager
                                               {
                                                   // The list and selection are changed on the main
                                                   // thread because the result page is bound to them.
-                                                  this.OwnedViewModel.NoteCollection.Remove(this.OwnedViewModel.NoteSelected);
+                                                  this.OwnedViewModel.NoteCollection.Remove(noteSelected);
                                                   this.OwnedViewModel.NoteSelected = null;
                                               });
                                       }
@@ -469,7 +471,7 @@ namespace TorvaDor.Manager
 
                                   // The selection is cleared whether or not a match is found, so
                                   // after the alert the user has to pick the note again.
-                                  this.OwnedViewModel.NoteSelected = null;
+                                  Device.BeginInvokeOnMainThread(() => this.OwnedViewModel.NoteSelected = null);
                                   // An id greater than -1 counts as a match, so an id of 0 opens
                                   // the detail page.
                                   if (resultFarmaco.id > -1)
