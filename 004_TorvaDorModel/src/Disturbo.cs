@@ -21,8 +21,7 @@ namespace TorvaDor.Model
         public string disturboRom { get; set; }
 
         /// <summary>
-        /// Every translation except disturboRus is compared, so rows differing only in the Russian
-        /// text count as equal. id is ignored; a null argument throws.
+        /// Every translation is compared. id is ignored; a null argument throws.
         /// </summary>
         public bool IsSemanticallyEquals(Disturbo compareObject)
         {
@@ -35,7 +34,8 @@ namespace TorvaDor.Model
             this.disturboSpa == compareObject.disturboSpa &&
             this.disturboTur == compareObject.disturboTur &&
             this.disturboRom == compareObject.disturboRom &&
-            this.disturboCub == compareObject.disturboCub;
+            this.disturboCub == compareObject.disturboCub &&
+            this.disturboRus == compareObject.disturboRus;
         }
     }
 }

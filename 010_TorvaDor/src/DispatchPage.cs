@@ -569,6 +569,9 @@ namespace TorvaDor
 			// PCLStorage; on every other device it comes from the inline string in GetHtmlMappa.
 			// In both cases the overlay is built from the same pieces.
 			if (device.Manufacturer == "Apple") {
+				// The continuations use this call's overlay, even when another ShowMappa has
+				// replaced the field before the file is read.
+				AbsoluteLayout mappaLayout = MappaLayout;
 				FileSystem.Current.GetFileFromPathAsync ("Mappa/mappa.html").ContinueWith ((result) => {
 					// These continuations may run off the UI thread. Only the view-tree changes
 					// are marshalled back below. If either read fails, accessing Result throws
@@ -584,11 +587,11 @@ namespace TorvaDor
 							ContentLayout.Children.Add (webView, new Rectangle (0, 0, 1, 1), AbsoluteLayoutFlags.All);
 
 							// Add title and content to layout
-							MappaLayout.Children.Add (NavigationBar, new Rectangle (0, 0, 1, SECTION_TITLE_HEIGHT), AbsoluteLayoutFlags.All);
-							MappaLayout.Children.Add (ContentLayout, new Rectangle (0, 1, 1, SECTION_CONTENT_HEIGHT), AbsoluteLayoutFlags.All);
+							mappaLayout.Children.Add (NavigationBar, new Rectangle (0, 0, 1, SECTION_TITLE_HEIGHT), AbsoluteLayoutFlags.All);
+							mappaLayout.Children.Add (ContentLayout, new Rectangle (0, 1, 1, SECTION_CONTENT_HEIGHT), AbsoluteLayoutFlags.All);
 
 							// Add mappa layout to main layout
-							Layout.Children.Add (MappaLayout, new Rectangle (0, 0, SCREEN_WIDTH, SCREEN_HEIGHT), AbsoluteLayoutFlags.All);
+							Layout.Children.Add (mappaLayout, new Rectangle (0, 0, SCREEN_WIDTH, SCREEN_HEIGHT), AbsoluteLayoutFlags.All);
 						});
 					});
 				});

@@ -135,7 +135,7 @@ namespace TorvaDor.Ux.Pages
 
             var deleteActionListIconGestureRecognizer = new TapGestureRecognizer();
             deleteActionListIconGestureRecognizer.SetBinding(TapGestureRecognizer.CommandProperty, "ChangeActionListCommand");
-            deleteActionListIcon.GestureRecognizers.Add(goToActionListIconGestureRecognizer);
+            deleteActionListIcon.GestureRecognizers.Add(deleteActionListIconGestureRecognizer);
 
             #endregion
 

@@ -35,10 +35,9 @@ namespace TorvaDor.Ux.Pages
 				AutocompleteOptions = medicationsForAutocomplete
 			};
 
-			// Rectangle (0, 0.5, 1, 0.5) is the bottom half, because a Y of 0.5 with height 0.5
-			// puts the top at 0.5 * (1 - 0.5) = 0.25 of the free space, then the box fills down to
-			// the bottom edge.
-			parentViewLayout.Children.Add(medicationsAutocomplete, new Rectangle(0.0, 0.5, 1, 0.5), AbsoluteLayoutFlags.All);
+			// Rectangle (0, 1, 1, 0.5) is the bottom half, because a Y of 1 with height 0.5 puts
+			// the top at 1 * (1 - 0.5) = 0.5, then the box fills down to the bottom edge.
+			parentViewLayout.Children.Add(medicationsAutocomplete, new Rectangle(0.0, 1, 1, 0.5), AbsoluteLayoutFlags.All);
 
 			Content = parentViewLayout;
 		}

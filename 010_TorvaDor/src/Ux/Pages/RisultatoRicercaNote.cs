@@ -117,7 +117,7 @@ namespace TorvaDor.Ux.Pages
             alAnnulla.SetBinding(VisualElement.IsVisibleProperty, "DeleteActionListIconIsVisible");
             TapGestureRecognizer tgGoToAnnulla = new TapGestureRecognizer();
             tgGoToAnnulla.SetBinding(TapGestureRecognizer.CommandProperty, "ChangeActionListCommand");
-            alAnnulla.GestureRecognizers.Add(tgGoToModifica);
+            alAnnulla.GestureRecognizers.Add(tgGoToAnnulla);
 
 
             // With AbsoluteLayoutFlags.All, all four values are proportions of the parent. X is
