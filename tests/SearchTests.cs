@@ -207,6 +207,14 @@ namespace TorvaDor.Tests
 
                 Search(again, 0, "Aulin");
                 Assert.Equal("Aulin", Detail());
+
+                // The same with the home page's own search tab.
+                home = Run.Home();
+                ((VmSearchHome)home.BindingContext).GoToSearchPageCommand.Execute(null);
+                again = Run.Shows<HomeSearchPage>();
+                Assert.NotSame(home, again);
+                Search(again, 0, "Aulin");
+                Assert.Equal("Aulin", Detail());
             }
         }
     }
