@@ -292,9 +292,9 @@ namespace TorvaDor.Manager
         private void HandleRimuoviDaPreferitiItemSelezionatoCommand()
         {
             var preferitoSelezionato = this.OwnedViewModel.PreferitoSelezionato;
-            if (!ReferenceEquals(this.OwnedViewModel.PreferitoSelezionato, null))
+            if (!ReferenceEquals(preferitoSelezionato, null))
             {
-                PreferitiProvider.Instance.DeleteFromPreferred(this.OwnedViewModel.PreferitoSelezionato.NomeFarmaco)
+                PreferitiProvider.Instance.DeleteFromPreferred(preferitoSelezionato.NomeFarmaco)
                     .ContinueWith(result =>
                     {
                         bool operationResult = result.Result;
@@ -336,11 +336,11 @@ namespace TorvaDor.Manager
                     if (res.id > -1)
                     {
                         // There is a match in the result
-                        Device.BeginInvokeOnMainThread(this.ExitContext);
-
                         Device.BeginInvokeOnMainThread(
                             () =>
                             {
+                                this.ExitContext();
+
                                 //Go to the medication page
 
                                 MedicationDetailManager.Instance.BackContext = Settings.Settings.Context.PreferredPage;

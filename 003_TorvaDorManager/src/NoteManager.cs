@@ -427,10 +427,10 @@ namespace TorvaDor.Manager
         private void HandleDeleteSelectedNote()
         {
             var noteSelected = this.OwnedViewModel.NoteSelected;
-            if (!ReferenceEquals(this.OwnedViewModel.NoteSelected, null))
+            if (!ReferenceEquals(noteSelected, null))
             {
                 NotaTransformer singleNoteTransformer = new NotaTransformer();
-                Nota singleNote = singleNoteTransformer.TransformFromViewModel(this.OwnedViewModel.NoteSelected);
+                Nota singleNote = singleNoteTransformer.TransformFromViewModel(noteSelected);
 
                 NotaProvider.Instance.DeleteNote(singleNote)
                     .ContinueWith(operationResult =>
