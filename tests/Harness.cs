@@ -138,11 +138,11 @@ namespace TorvaDor.Tests
 
         /// <summary>
         /// Holds the main loop for a moment while the app's other threads go on: the state that the
-        /// page binds to stays as it was, since it changes only on the main thread.
+        /// page binds to is still what it was before the user's step, since it changes only on the
+        /// main thread.
         /// </summary>
-        public static void Hold(Func<string> state)
+        public static void Hold(string before, Func<string> state)
         {
-            string before = state();
             Thread.Sleep(500);
             Assert.Equal(before, state());
         }

@@ -185,8 +185,10 @@ namespace TorvaDor.Tests
         private static string[] Credits(DispatchPage menu)
         {
             var vm = (VmDispatch)menu.BindingContext;
+            Func<string> fields = () => vm.AppVersion + " " + vm.UpdatingData + " " + vm.UpdateMessage;
+            string before = fields();
             Tap(menu, "Versione e Contatti");
-            Run.Hold(() => vm.AppVersion + vm.UpdatingData + vm.UpdateMessage);
+            Run.Hold(before, fields);
             Run.Until(() => vm.VersionAndContactIsVisible, "credits");
             var texts = Texts(menu).ToList();
             var shown = new[] { "Versione:", "Data ultimo aggiornamento:", "Dettaglio ultimo aggiornamento:" }

@@ -87,7 +87,7 @@ namespace TorvaDor.Tests
                 Assert.Equal(new[] { "Moment", "Tachipirina" }, Names(vm));
 
                 Pick(results, vm.NoteCollection[1]);
-                Run.Hold(() => vm.NoteSelected?.NomeFarmaco);
+                Run.Hold("Tachipirina", () => vm.NoteSelected?.NomeFarmaco);
                 MedicationsDetailPage detail = Run.Shows<MedicationsDetailPage>();
                 Assert.Equal("Tachipirina", ((VmMedicationDetail)detail.BindingContext).Nome);
                 detail.SendBackButtonPressed();
@@ -150,7 +150,7 @@ namespace TorvaDor.Tests
                 Assert.Equal(new[] { "Moment", "Tachipirina" }, vm.Preferiti.Select(p => p.NomeFarmaco));
 
                 Pick(page, vm.Preferiti[1]);
-                Run.Hold(() => vm.PreferitoSelezionato?.NomeFarmaco + string.Join(",", vm.Preferiti.Select(p => p.NomeFarmaco)));
+                Run.Hold("Tachipirina: Moment,Tachipirina", () => vm.PreferitoSelezionato?.NomeFarmaco + ": " + string.Join(",", vm.Preferiti.Select(p => p.NomeFarmaco)));
                 MedicationsDetailPage detail = Run.Shows<MedicationsDetailPage>();
                 Assert.Equal("Tachipirina", ((VmMedicationDetail)detail.BindingContext).Nome);
                 detail.SendBackButtonPressed();
@@ -188,7 +188,7 @@ namespace TorvaDor.Tests
 
                 Pick(page, vm.Preferiti[0]);
                 Tap(page, vm.RimuoviDaPreferitiItemSelezionatoCommand);
-                Run.Hold(() => string.Join(",", vm.Preferiti.Select(p => p.NomeFarmaco)));
+                Run.Hold("Moment,Tachipirina", () => string.Join(",", vm.Preferiti.Select(p => p.NomeFarmaco)));
                 // Another pick before the removal lands: the one tapped away still goes.
                 Pick(page, vm.Preferiti[1]);
                 Run.Until(() => vm.Preferiti.Count == 1, "the bookmark gone from the list");

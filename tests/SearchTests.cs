@@ -81,8 +81,7 @@ namespace TorvaDor.Tests
                 Assert.Equal(new[] { "Tachifludec", "Tachipirina" }, Listed(list));
                 var medications = ((VmMedications)list.BindingContext).Medications;
                 // The list is shown before the preview is looked up, and the preview lands on the main loop.
-                Run.Hold(() => medications[1].AnteprimaNotaUtente);
-                Assert.NotEqual("Dopo i pasti", medications[1].AnteprimaNotaUtente);
+                Run.Hold(null, () => medications[1].AnteprimaNotaUtente);
                 Run.Until(() => medications[1].AnteprimaNotaUtente == "Dopo i pasti", "the note's preview");
                 Pick(list, 1);
                 Assert.Equal("Tachipirina", Detail());
