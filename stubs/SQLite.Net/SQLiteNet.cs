@@ -1,6 +1,6 @@
 // Stand-in for SQLite.Net-PCL, which is not served: the names that the project's files call,
 // handing the work on to sqlite-net-pcl. The storables use sqlite-net's own attributes
-// (aliased in TorvaDor.csproj), so SQLite.Net.Attributes is only a namespace here.
+// (aliased in TorvaDor/TorvaDor.csproj), so SQLite.Net.Attributes is only a namespace here.
 using System;
 
 // A namespace reaches another assembly only with a type in it.
