@@ -77,7 +77,7 @@ namespace TorvaDor.Tests
                 var list = List(page);
                 var filter = page.Descendants().OfType<CustomEntry>().Single(e => e.Placeholder == "Cerca per Nome");
 
-                // 002's own lookup, which reaches Platform.GetRenderer by name.
+                // TorvaDor.Droid's own lookup, which reaches Platform.GetRenderer by name.
                 var renderer = Assert.IsType<CustomEntryRenderer>(NativeAnimationProvider.GetRenderer(filter));
                 Assert.Equal(ImeAction.Search, renderer.Control.ImeOptions);
                 Assert.Equal("Cerca per Nome", renderer.Control.Hint);

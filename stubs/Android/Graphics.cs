@@ -1,5 +1,5 @@
 // Stands in for Android.Graphics' Color and Typeface, the framework's Android.Resource ids, and the
-// namespaces that 002's files import without naming anything in them (Android.Graphics.Drawables,
+// namespaces that TorvaDor.Droid's files import without naming anything in them (Android.Graphics.Drawables,
 // Android.Runtime): a namespace that holds no type does not reach another assembly.
 using Android.Content.Res;
 
