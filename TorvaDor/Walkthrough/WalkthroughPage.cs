@@ -62,7 +62,7 @@ namespace TorvaDor.Walkthrough
             #region Bottone di accesso
 
             // Proportional bounds: full width, a tenth of the height, pinned to the bottom edge.
-            var initializationButton = new Rectangle(0, 1, 1, 0.1);
+            var initializationButtonBounds = new Rectangle(0, 1, 1, 0.1);
 
             #endregion
 
@@ -100,7 +100,7 @@ namespace TorvaDor.Walkthrough
             IstruzioniLayout.Children.Add(leftArrow, new Rectangle(0, 0.94, 0.12, 0.2), AbsoluteLayoutFlags.All);
             IstruzioniLayout.Children.Add(rightArrow, new Rectangle(1, 0.94, 0.12, 0.2), AbsoluteLayoutFlags.All);
 
-            IstruzioniLayout.Children.Add(GoToBribeNorFinalPage, initializationButton, AbsoluteLayoutFlags.All);
+            IstruzioniLayout.Children.Add(GoToBribeNorFinalPage, initializationButtonBounds, AbsoluteLayoutFlags.All);
 
             Content = IstruzioniLayout;
 
