@@ -11,20 +11,20 @@ namespace TorvaDor.Transformer
         /// <summary>
         /// Only id and syncStarter are mapped, between stored and domain forms.
         /// </summary>
-        public StorableAppSync TransformToStorable(AppSync appStatus)
+        public StorableAppSync TransformToStorable(AppSync appSync)
         {
             StorableAppSync storableAppSync = new StorableAppSync();
-            storableAppSync.id = appStatus.id;
-            storableAppSync.syncStarter = appStatus.syncStarter;
+            storableAppSync.id = appSync.id;
+            storableAppSync.syncStarter = appSync.syncStarter;
 
             return storableAppSync;
         }
 
-        public AppSync TransformFromStorable(StorableAppSync sAppStatus)
+        public AppSync TransformFromStorable(StorableAppSync sAppSync)
         {
             AppSync appSync = new AppSync();
-            appSync.id = sAppStatus.id;
-            appSync.syncStarter = sAppStatus.syncStarter;
+            appSync.id = sAppSync.id;
+            appSync.syncStarter = sAppSync.syncStarter;
 
             return appSync;
         }
