@@ -13,13 +13,13 @@ namespace TorvaDor.Transformer
         /// </summary>
         public Preferito TransformFromViewModel(VmPreferito vmPreferito)
         {
-            Preferito nota = new Preferito();
+            Preferito preferito = new Preferito();
 
-            nota.nomeFarmaco = vmPreferito.NomeFarmaco;
-            nota.cosaE = vmPreferito.CosaE;
-            nota.cosaContiene = vmPreferito.CosaContiene;
+            preferito.nomeFarmaco = vmPreferito.NomeFarmaco;
+            preferito.cosaE = vmPreferito.CosaE;
+            preferito.cosaContiene = vmPreferito.CosaContiene;
 
-            return nota;
+            return preferito;
         }
 
         /// <summary>
