@@ -39,10 +39,7 @@ namespace TorvaDor.Storable
         {
             // String == is ordinal and case-sensitive: "Polline" and "polline" differ. Two null
             // names are equal. A null compareObject throws NullReferenceException.
-            Boolean isEquals =
-                this.nome == compareObject.nome;
-
-            return isEquals;
+            return this.nome == compareObject.nome;
         }
     }
 }

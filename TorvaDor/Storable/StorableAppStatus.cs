@@ -51,12 +51,10 @@ namespace TorvaDor.Storable
         {
             // All three fields must match exactly, ordinal and case-sensitive, with id ignored. A
             // null compareObject throws NullReferenceException.
-            Boolean isEquals =
+            return
                 this.data == compareObject.data &&
                 this.versione == compareObject.versione &&
                 this.dettaglio == compareObject.dettaglio;
-
-            return isEquals;
         }
     }
 }

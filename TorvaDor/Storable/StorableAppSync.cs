@@ -37,10 +37,7 @@ namespace TorvaDor.Storable
         /// </summary>
         public Boolean IsSemanticallyEquals(StorableAppSync compareObject)
         {
-            Boolean isEquals =
-                this.syncStarter == compareObject.syncStarter;
-
-            return isEquals;
+            return this.syncStarter == compareObject.syncStarter;
         }
     }
 }

@@ -160,7 +160,8 @@ namespace TorvaDor.Storable
             // empty on the other, the whole record differs. A column added to the table but not to
             // this chain is invisible to the comparison. A null compareObject throws
             // NullReferenceException.
-            bool isEquals =
+            // Because && stops early, the first mismatching column ends the comparison.
+            return
                 this.nomeFarmacoIta == compareObject.nomeFarmacoIta &&
                 this.nomeMolecolaIta == compareObject.nomeMolecolaIta &&
                 this.nomeFarmacoFr == compareObject.nomeFarmacoFr &&
@@ -181,9 +182,6 @@ namespace TorvaDor.Storable
                 this.nomeMolecolaTur == compareObject.nomeMolecolaTur &&
                 this.nomeFarmacoCub == compareObject.nomeFarmacoCub &&
                 this.nomeMolecolaCub == compareObject.nomeMolecolaCub;
-
-            // Because && stops early, the first mismatching column ends the comparison.
-            return isEquals;
         }
     }
 }

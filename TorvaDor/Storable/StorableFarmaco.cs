@@ -96,7 +96,8 @@ namespace TorvaDor.Storable
             // Comparison is ordinal and case-sensitive, and null matches only null. A new column
             // must also be added to this chain, or changes to it go unnoticed. A null
             // compareObject throws NullReferenceException.
-            bool isEquals = this.nome == compareObject.nome &&
+            // Short-circuiting stops at the first column that differs.
+            return this.nome == compareObject.nome &&
                 this.cosaContiene == compareObject.cosaContiene &&
                 this.cosaE == compareObject.cosaE &&
                 this.forma == compareObject.forma &&
@@ -107,9 +108,6 @@ namespace TorvaDor.Storable
                 this.glutine == compareObject.glutine &&
                 this.lattosio == compareObject.lattosio &&
                 this.latte == compareObject.latte;
-
-            // Short-circuiting stops at the first column that differs.
-            return isEquals;
         }
     }
 }

@@ -38,10 +38,7 @@ namespace TorvaDor.Storable
         /// </summary>
         public Boolean IsSemanticallyEquals(StorableGruppiSanguigni compareObject)
         {
-            Boolean isEquals =
-                this.gruppo == compareObject.gruppo;
-
-            return isEquals;
+            return this.gruppo == compareObject.gruppo;
         }
     }
 }

@@ -44,8 +44,7 @@ namespace TorvaDor.Storable
         {
             // Ordinal, case-sensitive comparison, with null matching only null. A null
             // compareObject throws NullReferenceException.
-            bool isEquals = this.nome == compareObject.nome && this.funzione == compareObject.funzione;
-            return isEquals;
+            return this.nome == compareObject.nome && this.funzione == compareObject.funzione;
         }
     }
 }

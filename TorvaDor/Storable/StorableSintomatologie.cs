@@ -46,11 +46,9 @@ namespace TorvaDor.Storable
         {
             // Ordinal, case-sensitive string ==, and null equals null. A null compareObject throws
             // NullReferenceException.
-            Boolean isEquals =
+            return
                 this.nome == compareObject.nome &&
                 this.periodo == compareObject.periodo;
-
-            return isEquals;
         }
     }
 }

@@ -39,10 +39,7 @@ namespace TorvaDor.Storable
         /// </summary>
         public Boolean IsSemanticallyEquals(StorableSostanzeAllergizzanti compareObject)
         {
-            Boolean isEquals =
-                this.nome == compareObject.nome;
-
-            return isEquals;
+            return this.nome == compareObject.nome;
         }
     }
 }

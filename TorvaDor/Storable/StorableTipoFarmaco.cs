@@ -37,10 +37,7 @@ namespace TorvaDor.Storable
         /// </summary>
         public Boolean IsSemanticallyEquals(StorableTipoFarmaco compareObject)
         {
-            Boolean isEquals =
-                this.nome == compareObject.nome;
-
-            return isEquals;
+            return this.nome == compareObject.nome;
         }
     }
 }
