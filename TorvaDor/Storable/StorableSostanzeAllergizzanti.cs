@@ -13,8 +13,8 @@ namespace TorvaDor.Storable
     public class StorableSostanzeAllergizzanti
     {
         /// <summary>
-        /// The class name differs from its file name, and the table it maps to is
-        /// SostanzeAllergizzanti. This constructor is required by SQLite.Net to create rows.
+        /// The table it maps to is SostanzeAllergizzanti. This constructor is required by
+        /// SQLite.Net to create rows.
         /// </summary>
         public StorableSostanzeAllergizzanti()
         {
