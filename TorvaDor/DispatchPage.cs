@@ -1052,7 +1052,7 @@ namespace TorvaDor
 				BackgroundColor = Color.FromHex ("#f2a003")
 			};
 
-			Image HideIstruzioniInstrruction = new Image { 
+			Image PrevIstruzioniArrow = new Image { 
 				Source = Device.OnPlatform<ImageSource> (
 					iOS: ImageSource.FromFile ("Images/left-arrow.png"),
 					Android: ImageSource.FromFile ("left_arrow.png"),
@@ -1062,13 +1062,13 @@ namespace TorvaDor
 			};
 			// The view model controls arrow opacity, which lets it dim an arrow at either end of
 			// the sequence.
-			HideIstruzioniInstrruction.SetBinding (OpacityProperty, "LeftArrowOpacity");
+			PrevIstruzioniArrow.SetBinding (OpacityProperty, "LeftArrowOpacity");
 
-			TapGestureRecognizer HideIstruzioniInstructionTap = new TapGestureRecognizer ();
-			HideIstruzioniInstructionTap.SetBinding (TapGestureRecognizer.CommandProperty, "ShowPrevInstructionItemCommand");
-			HideIstruzioniInstrruction.GestureRecognizers.Add (HideIstruzioniInstructionTap);
+			TapGestureRecognizer PrevIstruzioniArrowTap = new TapGestureRecognizer ();
+			PrevIstruzioniArrowTap.SetBinding (TapGestureRecognizer.CommandProperty, "ShowPrevInstructionItemCommand");
+			PrevIstruzioniArrow.GestureRecognizers.Add (PrevIstruzioniArrowTap);
 
-			Image ShowIstruzioniInstrruction = new Image { 
+			Image NextIstruzioniArrow = new Image { 
 				Source = Device.OnPlatform<ImageSource> (
 					iOS: ImageSource.FromFile ("Images/right-arrow.png"),
 					Android: ImageSource.FromFile ("right_arrow.png"),
@@ -1076,18 +1076,18 @@ namespace TorvaDor
 				),
 				Aspect = Aspect.AspectFit
 			};
-			ShowIstruzioniInstrruction.SetBinding (OpacityProperty, "RightArrowOpacity");
+			NextIstruzioniArrow.SetBinding (OpacityProperty, "RightArrowOpacity");
 
-			TapGestureRecognizer ShowIstruzioniInstructionTap = new TapGestureRecognizer ();
-			ShowIstruzioniInstructionTap.SetBinding (TapGestureRecognizer.CommandProperty, "ShowNextInstructionItemCommand");
-			ShowIstruzioniInstrruction.GestureRecognizers.Add (ShowIstruzioniInstructionTap);
+			TapGestureRecognizer NextIstruzioniArrowTap = new TapGestureRecognizer ();
+			NextIstruzioniArrowTap.SetBinding (TapGestureRecognizer.CommandProperty, "ShowNextInstructionItemCommand");
+			NextIstruzioniArrow.GestureRecognizers.Add (NextIstruzioniArrowTap);
 
 			IstruzioniLayout.Children.Add (TitleLayout, new Rectangle (0, 0, 1, SECTION_TITLE_HEIGHT), AbsoluteLayoutFlags.All);
 			IstruzioniLayout.Children.Add (IstruzioniContentLayout, new Rectangle (0, 1, 1, SECTION_CONTENT_HEIGHT), AbsoluteLayoutFlags.All);
 			// The arrows are added after the content area, so they are drawn on top of the gallery
 			// image. Both sit at y 0.94, near the bottom, with a width of 0.12 of the page.
-			IstruzioniLayout.Children.Add (HideIstruzioniInstrruction, new Rectangle (0, 0.94, 0.12, 0.2), AbsoluteLayoutFlags.All);
-			IstruzioniLayout.Children.Add (ShowIstruzioniInstrruction, new Rectangle (1, 0.94, 0.12, 0.2), AbsoluteLayoutFlags.All);
+			IstruzioniLayout.Children.Add (PrevIstruzioniArrow, new Rectangle (0, 0.94, 0.12, 0.2), AbsoluteLayoutFlags.All);
+			IstruzioniLayout.Children.Add (NextIstruzioniArrow, new Rectangle (1, 0.94, 0.12, 0.2), AbsoluteLayoutFlags.All);
 
 			// Full-page overlay, drawn above the menu because it is added after it.
 			Layout.Children.Add (IstruzioniLayout, new Rectangle (0, 0, 1, 1), AbsoluteLayoutFlags.All);

@@ -105,19 +105,19 @@ namespace TorvaDor
             titolo.Source = Device.OnPlatform(ImageSource.FromFile("Images/NavigationBar-TextLogo.png"),
              ImageSource.FromFile("NavigationBar_TextLogo.png"), null);
 
-            var circleNavigationContainer = new AbsoluteLayout();
+            var titoloContainer = new AbsoluteLayout();
             var tapGestureNavBar = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
             // The logo tap binds to a different property, GoDirectlyToHome, than the home icon.
             // Both names must exist on the BindingContext.
             tapGestureNavBar.SetBinding(TapGestureRecognizer.CommandProperty, "GoDirectlyToHome");
-            circleNavigationContainer.GestureRecognizers.Add(tapGestureNavBar);
+            titoloContainer.GestureRecognizers.Add(tapGestureNavBar);
             #endregion
 
             // Children added later are drawn on top. The invisible tap containers come after their
             // images so they receive the taps. The home tap area covers the left 30% at full
             // height, wider than the icon.
             HeaderBox.Children.Add(titolo, new Rectangle(0.5, 0.725, 0.5, 0.3), AbsoluteLayoutFlags.All);
-            HeaderBox.Children.Add(circleNavigationContainer, new Rectangle(0.5, 0.725, 0.45, 1), AbsoluteLayoutFlags.All);
+            HeaderBox.Children.Add(titoloContainer, new Rectangle(0.5, 0.725, 0.45, 1), AbsoluteLayoutFlags.All);
             HeaderBox.Children.Add(bottonHome, new Rectangle(0.04, 0.725, 0.2, 0.3), AbsoluteLayoutFlags.All);
             HeaderBox.Children.Add(buttoContainer, new Rectangle(0, 0, 0.3, 1), AbsoluteLayoutFlags.All);
             #endregion
@@ -130,7 +130,7 @@ namespace TorvaDor
             };
 
 
-            var HomePageLayout = new StackLayout
+            var BodyLayout = new StackLayout
             {
                 Padding = new Thickness(10, 16, 10, 16),
                 Spacing = 20,
@@ -157,7 +157,7 @@ namespace TorvaDor
 
             BodyContainer.Children.Add(contextLabel);
             BodyContainer.Children.Add(searchLabel);
-            HomePageLayout.Children.Add(BodyContainer);
+            BodyLayout.Children.Add(BodyContainer);
             // The fixed height of 175 keeps the note from pushing the medicine list down. Longer
             // text scrolls inside the ScrollView.
             var moleculeInfoContainer = new StackLayout
@@ -181,7 +181,7 @@ new TorvaDor.Controls.CustomLabel { FontFamily = "EncodeSans-Regular", FontSize 
             infoViewLabel.SetBinding(Label.TextProperty, "MolecolaSelezionata.Funzione");
             moleculeInfoContainer.Children.Add(infoLabel);
             moleculeInfoContainer.Children.Add(sv);
-            HomePageLayout.Children.Add(moleculeInfoContainer);
+            BodyLayout.Children.Add(moleculeInfoContainer);
             if (!noResult)
             {
                 var medicationInContextContainer = new StackLayout
@@ -214,7 +214,7 @@ new TorvaDor.Controls.CustomLabel { FontFamily = "EncodeSans-Regular", FontSize 
                 medicationList.ItemTemplate = new DataTemplate(typeof(CustomCell));
                 medicationInContextContainer.Children.Add(medicationInContextLabel);
                 medicationInContextContainer.Children.Add(medicationList);
-                HomePageLayout.Children.Add(medicationInContextContainer);
+                BodyLayout.Children.Add(medicationInContextContainer);
                 // TwoWay makes a tap write the item to MedicationSelected, which is how selection
                 // reaches the view model. Setting that property from code also highlights the row.
                 medicationList.SetBinding(ListView.SelectedItemProperty, "MedicationSelected", BindingMode.TwoWay);
@@ -246,10 +246,10 @@ new TorvaDor.Controls.CustomLabel
 };
                 medicationListContainer.Children.Add(emptyResult);
                 medicationListContainer.Children.Add(searchResultMessage);
-                HomePageLayout.Children.Add(medicationListContainer);
+                BodyLayout.Children.Add(medicationListContainer);
             }
 
-            displayBox.Children.Add(HomePageLayout, new Rectangle(0, 0, 1, 1), AbsoluteLayoutFlags.All);
+            displayBox.Children.Add(BodyLayout, new Rectangle(0, 0, 1, 1), AbsoluteLayoutFlags.All);
             #endregion
 
             // The proportions add up to 1: 0.1140625 + 0.8859375. On a 640-unit tall layout the
@@ -313,14 +313,14 @@ new TorvaDor.Controls.CustomLabel
             titolo.Source = Device.OnPlatform(ImageSource.FromFile("Images/NavigationBar-TextLogo.png"),
              ImageSource.FromFile("NavigationBar_TextLogo.png"), null);
 
-            var circleNavigationContainer = new AbsoluteLayout();
+            var titoloContainer = new AbsoluteLayout();
             var tapGestureNavBar = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
             tapGestureNavBar.SetBinding(TapGestureRecognizer.CommandProperty, "GoDirectlyToHome");
-            circleNavigationContainer.GestureRecognizers.Add(tapGestureNavBar);
+            titoloContainer.GestureRecognizers.Add(tapGestureNavBar);
             #endregion
 
             HeaderBox.Children.Add(titolo, new Rectangle(0.5, 0.725, 0.5, 0.3), AbsoluteLayoutFlags.All);
-            HeaderBox.Children.Add(circleNavigationContainer, new Rectangle(0.5, 0.725, 0.45, 1), AbsoluteLayoutFlags.All);
+            HeaderBox.Children.Add(titoloContainer, new Rectangle(0.5, 0.725, 0.45, 1), AbsoluteLayoutFlags.All);
             HeaderBox.Children.Add(bottonHome, new Rectangle(0.04, 0.725, 0.2, 0.3), AbsoluteLayoutFlags.All);
             HeaderBox.Children.Add(buttoContainer, new Rectangle(0, 0, 0.3, 1), AbsoluteLayoutFlags.All);
             #endregion
@@ -333,7 +333,7 @@ new TorvaDor.Controls.CustomLabel
             };
 
 
-            var HomePageLayout = new StackLayout
+            var BodyLayout = new StackLayout
             {
                 Padding = new Thickness(10, 16, 10, 16),
                 Spacing = 20,
@@ -360,7 +360,7 @@ new TorvaDor.Controls.CustomLabel
 
             BodyContainer.Children.Add(contextLabel);
             BodyContainer.Children.Add(searchLabel);
-            HomePageLayout.Children.Add(BodyContainer);
+            BodyLayout.Children.Add(BodyContainer);
             if (!noResult)
             {
 
@@ -381,7 +381,7 @@ new TorvaDor.Controls.CustomLabel
                 // specifico il layout per la cella
                 medicationList.ItemTemplate = new DataTemplate(typeof(CustomCell));
 
-                HomePageLayout.Children.Add(medicationList);
+                BodyLayout.Children.Add(medicationList);
                 medicationList.SetBinding(ListView.SelectedItemProperty, "MedicationSelected", BindingMode.TwoWay);
             }
             else
@@ -396,9 +396,9 @@ new TorvaDor.Controls.CustomLabel
         XAlign = TextAlignment.Center,
         YAlign = TextAlignment.Center,
     };
-                HomePageLayout.Children.Add(searchResultMessage);
+                BodyLayout.Children.Add(searchResultMessage);
             }
-            displayBox.Children.Add(HomePageLayout, new Rectangle(0, 0, 1, 1), AbsoluteLayoutFlags.All);
+            displayBox.Children.Add(BodyLayout, new Rectangle(0, 0, 1, 1), AbsoluteLayoutFlags.All);
             #endregion
 
             mainLayout.Children.Add(HeaderBox, new Rectangle(0, 0, 1, 0.1140625), AbsoluteLayoutFlags.All);

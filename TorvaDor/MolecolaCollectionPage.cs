@@ -34,48 +34,48 @@ namespace TorvaDor
 
 			// Device.OnPlatform picks the iOS, Android, then Windows Phone source; Windows Phone
 			// gets null and shows no icon.
-			var goToHomeFromFarmacoEsauriteIcon = new Image {
+			var goToHomeIcon = new Image {
 				Source = Device.OnPlatform<ImageSource>(ImageSource.FromFile("Icons/GoBackToHome.png"), ImageSource.FromFile("GoBackToHome.png"), null)
 			};
 			// An empty transparent layout placed over the icon widens the tap area to 30% of the
 			// header width and its full height.
-			var goToHomeFromFarmacoEsauriteTouch = new AbsoluteLayout ();
-			var goToHomeFromFarmacoEsauriteTap = new TapGestureRecognizer {
+			var goToHomeTouch = new AbsoluteLayout ();
+			var goToHomeTap = new TapGestureRecognizer {
 				NumberOfTapsRequired = 1
 			};
-			goToHomeFromFarmacoEsauriteTap.SetBinding (TapGestureRecognizer.CommandProperty, "GoToHomeCommand");
-			goToHomeFromFarmacoEsauriteTouch.GestureRecognizers.Add (goToHomeFromFarmacoEsauriteTap);
+			goToHomeTap.SetBinding (TapGestureRecognizer.CommandProperty, "GoToHomeCommand");
+			goToHomeTouch.GestureRecognizers.Add (goToHomeTap);
 
-			var goToHomeFromFarmacoEsauriteLogo = new Image {
+			var goToHomeLogo = new Image {
 				Source = Device.OnPlatform<ImageSource>(ImageSource.FromFile("Images/NavigationBar-TextLogo.png"), ImageSource.FromFile("NavigationBar_TextLogo.png"), null)
 			};
-			var goToHomeFromFarmacoEsauriteLogoTouch = new AbsoluteLayout ();
-			var goToHomeFromFarmacoEsauriteLogoTap = new TapGestureRecognizer {
+			var goToHomeLogoTouch = new AbsoluteLayout ();
+			var goToHomeLogoTap = new TapGestureRecognizer {
 				NumberOfTapsRequired = 1
 			};
-			goToHomeFromFarmacoEsauriteLogoTap.SetBinding (TapGestureRecognizer.CommandProperty, "GoDirectlyToHome");
-			goToHomeFromFarmacoEsauriteLogoTouch.GestureRecognizers.Add (goToHomeFromFarmacoEsauriteLogoTap);
+			goToHomeLogoTap.SetBinding (TapGestureRecognizer.CommandProperty, "GoDirectlyToHome");
+			goToHomeLogoTouch.GestureRecognizers.Add (goToHomeLogoTap);
 
 
 			// With AbsoluteLayoutFlags.All, x .5 centres the logo horizontally and y .725 places
 			// it 72.5% of the way through the free vertical space.
-			header.Children.Add (goToHomeFromFarmacoEsauriteLogo, 
+			header.Children.Add (goToHomeLogo, 
 				new Rectangle (.5, .725, .5, .3),
 				AbsoluteLayoutFlags.All);
 
 			// Added after the logo so it sits above it and receives the taps; it is slightly
 			// narrower (.45) than the logo but the full header height.
-			header.Children.Add (goToHomeFromFarmacoEsauriteLogoTouch, 
+			header.Children.Add (goToHomeLogoTouch, 
 				new Rectangle (.5, .725, .45, 1),
 				AbsoluteLayoutFlags.All);
 
-			header.Children.Add (goToHomeFromFarmacoEsauriteIcon, 
+			header.Children.Add (goToHomeIcon, 
 				new Rectangle (.04, .725, .2, .3),
 				AbsoluteLayoutFlags.All);
 
 			// Added last so it is on top of the icon and of the left edge of the logo touch area
 			// where they overlap.
-			header.Children.Add (goToHomeFromFarmacoEsauriteTouch, 
+			header.Children.Add (goToHomeTouch, 
 				new Rectangle (0, 0, .3, 1),
 				AbsoluteLayoutFlags.All);
 
