@@ -1090,7 +1090,7 @@ namespace TorvaDor
 			IstruzioniLayout.Children.Add (NextIstruzioniArrow, new Rectangle (1, 0.94, 0.12, 0.2), AbsoluteLayoutFlags.All);
 
 			// Full-page overlay, drawn above the menu because it is added after it.
-			Layout.Children.Add (IstruzioniLayout, new Rectangle (0, 0, 1, 1), AbsoluteLayoutFlags.All);
+			Layout.Children.Add (IstruzioniLayout, new Rectangle (0, 0, SCREEN_WIDTH, SCREEN_HEIGHT), AbsoluteLayoutFlags.All);
 		}
 
 		private const string INSTRUCTION_ITEMS_FOLDER = "Istruzioni/";
