@@ -619,7 +619,7 @@ namespace TorvaDor
 		/// </summary>
 		private string GetHtmlMappa ()
 		{
-			string html =
+			return
 				@"<html>
 				    <head>
 				        <link rel=""stylesheet"" href=""styleMappa.css"" />
@@ -983,8 +983,6 @@ namespace TorvaDor
 				        <div style=""clear: both;""></div>
 				    </body>
 				</html>";
-
-			return html;
 		}
 
 		public void HideMappa ()
