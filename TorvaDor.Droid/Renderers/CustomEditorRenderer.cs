@@ -36,8 +36,7 @@ namespace TorvaDor.Droid.Renderers
                 this.Control.TextSize = Single.Parse(this._element.FontSize.ToString());
                 // The font is looked up as an asset named after FontFamily plus ".ttf", so
                 // FontFamily must match a bundled file name exactly, without extension.
-                var bf = Android.Graphics.Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, this._element.FontFamily + ".ttf");
-                this.Control.Typeface = bf;
+                this.Control.Typeface = Android.Graphics.Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, this._element.FontFamily + ".ttf");
                 // Each case sets the keyboard button and, when SubmitAction is OnComplete, hooks a
                 // handler that raises Done only for the matching action id; any other key action
                 // is ignored.

@@ -35,8 +35,7 @@ namespace BribeNor.Droid.Renderers
                 this.Control.SetTextColor(Android.Graphics.Color.White);
                 // The font file is the asset named FontFamily plus ".ttf"; the name must match a
                 // bundled file.
-                var bf = Android.Graphics.Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, this._element.FontFamily + ".ttf");
-                this.Control.Typeface = bf;
+                this.Control.Typeface = Android.Graphics.Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, this._element.FontFamily + ".ttf");
                 // The double FontSize is parsed back from its string form, which depends on the
                 // current culture's decimal separator.
                 this.Control.TextSize = Single.Parse(this._element.FontSize.ToString());

@@ -20,8 +20,7 @@ namespace TorvaDor.Droid.Renderers
             // Unlike the editor and entry renderers, there is no null check here, so this runs
             // only safely when a new element and control are present.
             this._element = (CustomLabel)e.NewElement;
-            var bf = Android.Graphics.Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, this._element.FontFamily + ".ttf");
-            this.Control.Typeface = bf;
+            this.Control.Typeface = Android.Graphics.Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, this._element.FontFamily + ".ttf");
         }
     }
 }
