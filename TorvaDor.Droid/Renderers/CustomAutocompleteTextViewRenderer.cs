@@ -77,7 +77,7 @@ namespace TorvaDor.Droid.Renderers
                                     // is signalled, so Done subscribers run with the keyboard
                                     // already closed.
                                     _element.Unfocus();
-                                    imm.HideSoftInputFromWindow(_nativeControl.WindowToken, 0);
+                                    imm.HideSoftInputFromWindow(_nativeControl.WindowToken, HideSoftInputFlags.None);
                                     _element.OnRaiseDone();
                                 }
                             };
@@ -96,7 +96,7 @@ namespace TorvaDor.Droid.Renderers
                                 if (e2.ActionId == ImeAction.Go)
                                 {
                                     _element.Unfocus();
-                                    imm.HideSoftInputFromWindow(_nativeControl.WindowToken, 0);
+                                    imm.HideSoftInputFromWindow(_nativeControl.WindowToken, HideSoftInputFlags.None);
                                     _element.OnRaiseDone();
                                 }
                             };
@@ -111,7 +111,7 @@ namespace TorvaDor.Droid.Renderers
                                 if (e2.ActionId == ImeAction.Done)
                                 {
                                     _element.Unfocus();
-                                    imm.HideSoftInputFromWindow(_nativeControl.WindowToken, 0);
+                                    imm.HideSoftInputFromWindow(_nativeControl.WindowToken, HideSoftInputFlags.None);
                                     _element.OnRaiseDone();
                                 }
                             };
