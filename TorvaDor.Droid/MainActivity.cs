@@ -59,11 +59,11 @@ namespace TorvaDor.Droid
 
 			// Connectivity is sampled once here, before provider initialisation, and that snapshot
 			// is what synchronisation receives.
-			NetworkStatus isInternetConnectionReachableStatus = Reachability.InternetConnectionStatus();
+			NetworkStatus internetConnectionStatus = Reachability.InternetConnectionStatus();
 
 			bool isInternetConnectionReachable = false;
 
-			if(isInternetConnectionReachableStatus != NetworkStatus.NotReachable) 
+			if(internetConnectionStatus != NetworkStatus.NotReachable) 
 			{
 				isInternetConnectionReachable = true;
 			}
@@ -97,17 +97,17 @@ namespace TorvaDor.Droid
 
 		private async Task<bool> InitProviders()
 		{
-			string userDownloadsPersonalFolderPath = Path.Combine(
+			string userDbPath = Path.Combine(
 				System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), USER_DB_FILENAME);
 
-			string bribenorDownloadsPersonalFolderPath = Path.Combine(
+			string bribenorDbPath = Path.Combine(
 				System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), DB_FILENAME);
 
 			bool rebuildBribeNorLocalDb = false; 
 
 			// The status provider opens first because its stored marker decides whether the
 			// reference tables below are rebuilt.
-			await LocalDbTableStatusProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath);
+			await LocalDbTableStatusProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDbPath);
 
 			TorvaDor.Storable.StorableLocalDbTableStatus dbStatus = await LocalDbTableStatusProvider.Instance.RetrieveTableStatus();
 
@@ -127,31 +127,31 @@ namespace TorvaDor.Droid
 				rebuildBribeNorLocalDb = true;
 			}
 
-			await FarmacoProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath, needToRebuild: rebuildBribeNorLocalDb);
-			await FarmaWorldProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath, needToRebuild: rebuildBribeNorLocalDb);
+			await FarmacoProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDbPath, needToRebuild: rebuildBribeNorLocalDb);
+			await FarmaWorldProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDbPath, needToRebuild: rebuildBribeNorLocalDb);
 
-			await MolecolaProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath, needToRebuild: rebuildBribeNorLocalDb);
+			await MolecolaProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDbPath, needToRebuild: rebuildBribeNorLocalDb);
 			// These providers take no rebuild flag, so their tables in the shared database are
 			// left as they are when the marker changes.
-			await SintomatologieProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath);
-			await SostanzeAllergizzantiProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath);
-			await DisturboProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath, needToRebuild: rebuildBribeNorLocalDb);
-			await TipoFarmacoProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath, needToRebuild: rebuildBribeNorLocalDb);
+			await SintomatologieProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDbPath);
+			await SostanzeAllergizzantiProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDbPath);
+			await DisturboProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDbPath, needToRebuild: rebuildBribeNorLocalDb);
+			await TipoFarmacoProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDbPath, needToRebuild: rebuildBribeNorLocalDb);
 
-			await AppStatusProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath);
-			await AppSyncProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath);
-			await GruppiSanguigniProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDownloadsPersonalFolderPath);
+			await AppStatusProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDbPath);
+			await AppSyncProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDbPath);
+			await GruppiSanguigniProvider.Instance.InitProvider(new SQLitePlatformAndroid(),bribenorDbPath);
 
 			// User data lives in a separate database file, so rebuilding the reference tables
 			// never touches notes, favourites or the profile.
-			await AllergieUtenteProvider.Instance.InitProvider(new SQLitePlatformAndroid(),userDownloadsPersonalFolderPath);
-			await NotaProvider.Instance.InitProvider(new SQLitePlatformAndroid(),userDownloadsPersonalFolderPath);
-			await PreferitiProvider.Instance.InitProvider(new SQLitePlatformAndroid(),userDownloadsPersonalFolderPath);
-			await SintomatologieAttualiUtenteProvider.Instance.InitProvider(new SQLitePlatformAndroid(),userDownloadsPersonalFolderPath);
-			await SintomatologiePassateUtenteProvider.Instance.InitProvider(new SQLitePlatformAndroid(),userDownloadsPersonalFolderPath);
-			await UtenteProvider.Instance.InitProvider(new SQLitePlatformAndroid(),userDownloadsPersonalFolderPath);
-			await GruppoSanguignoUtenteProvider.Instance.InitProvider(new SQLitePlatformAndroid(),userDownloadsPersonalFolderPath);
-			await PaeseLocalProvider.Instance.InitProvider(new SQLitePlatformAndroid (), userDownloadsPersonalFolderPath);
+			await AllergieUtenteProvider.Instance.InitProvider(new SQLitePlatformAndroid(),userDbPath);
+			await NotaProvider.Instance.InitProvider(new SQLitePlatformAndroid(),userDbPath);
+			await PreferitiProvider.Instance.InitProvider(new SQLitePlatformAndroid(),userDbPath);
+			await SintomatologieAttualiUtenteProvider.Instance.InitProvider(new SQLitePlatformAndroid(),userDbPath);
+			await SintomatologiePassateUtenteProvider.Instance.InitProvider(new SQLitePlatformAndroid(),userDbPath);
+			await UtenteProvider.Instance.InitProvider(new SQLitePlatformAndroid(),userDbPath);
+			await GruppoSanguignoUtenteProvider.Instance.InitProvider(new SQLitePlatformAndroid(),userDbPath);
+			await PaeseLocalProvider.Instance.InitProvider(new SQLitePlatformAndroid (), userDbPath);
 
 			// The new status is written only after every provider has initialised, so a launch
 			// that fails part way keeps the old marker and rebuilds again next time.
