@@ -125,13 +125,13 @@ namespace BribeNor.Droid.Provider
         /// <summary>
         /// Evaluates all medication types.
         /// </summary>
-        /// <param name="medicationType">Medication types.</param>
-        public async void EvaluateAllMedicationTypes(List<TipoFarmaco> medicationType = null)
+        /// <param name="medicationTypes">Medication types.</param>
+        public async void EvaluateAllMedicationTypes(List<TipoFarmaco> medicationTypes = null)
         {
 			// A passed list replaces the cache; null triggers a reload that callers cannot await.
-			if (!object.ReferenceEquals(medicationType, null))
+			if (!object.ReferenceEquals(medicationTypes, null))
 			{
-				this._medicationTypes = medicationType;
+				this._medicationTypes = medicationTypes;
 			}
 			else
 			{

@@ -14,6 +14,6 @@ namespace TorvaDor.Service.Core
         Task<List<TipoFarmaco>> RetrieveAllMedicationTypes();
         void EvaluateAllMedications(List<Farmaco> medications = null);
         void EvaluateAllMolecule(List<Molecola> molecule = null);
-        void EvaluateAllMedicationTypes(List<TipoFarmaco> medicationType = null);
+        void EvaluateAllMedicationTypes(List<TipoFarmaco> medicationTypes = null);
     }
 }
