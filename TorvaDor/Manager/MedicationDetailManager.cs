@@ -102,8 +102,7 @@ namespace TorvaDor.Manager
                 if (!object.ReferenceEquals(mol, null))
                 {
                     MolecolaTransformer mt = new MolecolaTransformer();
-                    VmMolecola moleculeDetail = mt.TransformToViewModel(mol);
-                    OwnedViewModel.InfoMolecola = moleculeDetail;
+                    OwnedViewModel.InfoMolecola = mt.TransformToViewModel(mol);
                 }
 			});
 		}

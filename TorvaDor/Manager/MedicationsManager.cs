@@ -92,8 +92,7 @@ namespace TorvaDor.Manager
             }
 
             //costruzione view
-            var page = new MedicationsPage(bIsMedicationNull, chiaveRicerca, isMoleculesContext) { BindingContext = OwnedViewModel };
-            ContextPage = page;
+            ContextPage = new MedicationsPage(bIsMedicationNull, chiaveRicerca, isMoleculesContext) { BindingContext = OwnedViewModel };
             // ExitContext unsubscribes from ContextPage, so the handler must be removed from this
             // same page instance before ContextPage is replaced.
             ContextPage.RaiseBackButtonPressed += OnRaiseBackButtonPressed;

@@ -153,12 +153,11 @@ namespace TorvaDor.Manager
             currentProgress = 0;
             OwnedViewModel.Progress = 0;
 
-            SyncPage page = new SyncPage()
+            ContextPage = new SyncPage()
             {
                 BindingContext = OwnedViewModel
             };
 
-            ContextPage = page;
             // MainPage must be set on the main thread. The swap is posted, so SyncFarmaci starts
             // without waiting for the page to appear.
             Device.BeginInvokeOnMainThread(() => Xamarin.Forms.Application.Current.MainPage = ContextPage);

@@ -84,8 +84,7 @@ namespace TorvaDor.Manager
             OwnedViewModel.GoDirectlyToHome = new Command(HandleGoDirectlyToHome);
 
             //costruisco vista
-            var page = new TipoFarmacoCollectionPage(bTipoFarmacoNull, chiaveRicerca) { BindingContext = OwnedViewModel };
-            ContextPage = page;
+            ContextPage = new TipoFarmacoCollectionPage(bTipoFarmacoNull, chiaveRicerca) { BindingContext = OwnedViewModel };
             // ExitContext unsubscribes from ContextPage, so the handler must be removed from this
             // same page before ContextPage changes.
             ContextPage.RaiseBackButtonPressed += OnRaiseBackButtonPressed;

@@ -172,11 +172,10 @@ namespace TorvaDor.Manager
             // A new page is created on each entry. ExitContext removes its handlers from
             // ContextPage, so ContextPage must still refer to this page when ExitContext runs, or
             // the handlers stay attached.
-            UserProfilePage page = new UserProfilePage();
-            page.BindingContext = OwnedViewModel;
+            ContextPage = new UserProfilePage();
+            ContextPage.BindingContext = OwnedViewModel;
 
             // Register to page events.
-            ContextPage = page;
             ContextPage.RaiseFirstAndLastNameUpdateCompleted += OnRaiseUserProfileEditingComplete;
             ContextPage.RaiseTelephoneUpdateCompleted += OnRaiseUserProfileEditingComplete;
             ContextPage.RaiseMedicTelephoneUpdateCompleted += OnRaiseUserProfileEditingComplete;
