@@ -108,9 +108,9 @@ namespace TorvaDor.Manager
                         this.OwnedViewModel.Preferiti.Clear();
                     }
 
-                    foreach (Model.Preferito unit in collectionResult)
+                    foreach (Model.Preferito preferito in collectionResult)
                     {
-                        this.OwnedViewModel.Preferiti.Add(collectionTransformer.TransformToViewModel(unit));
+                        this.OwnedViewModel.Preferiti.Add(collectionTransformer.TransformToViewModel(preferito));
                     }
 
                     //Retrieve the note of the user if any
@@ -328,12 +328,12 @@ namespace TorvaDor.Manager
                 .ContinueWith(result =>
                 {
                     // Parse the result 
-                    Model.Farmaco res = result.Result;
+                    Model.Farmaco resultFarmaco = result.Result;
                     Device.BeginInvokeOnMainThread(() => this.OwnedViewModel.PreferitoSelezionato = null);
 
                     // An id greater than -1 counts as a match, so an id of 0 opens the detail
                     // page.
-                    if (res.id > -1)
+                    if (resultFarmaco.id > -1)
                     {
                         // There is a match in the result
                         Device.BeginInvokeOnMainThread(
@@ -346,7 +346,7 @@ namespace TorvaDor.Manager
                                 MedicationDetailManager.Instance.BackContext = Settings.Settings.Context.PreferredPage;
                                 MedicationDetailManager.Instance.AndroidBackContext = AndroidContext.PreferitiPage;
 
-                                MedicationDetailManager.Instance.EnterContext(res);
+                                MedicationDetailManager.Instance.EnterContext(resultFarmaco);
                             });
                     }
                     else

@@ -168,10 +168,10 @@ namespace TorvaDor.Manager
         {
             // The continuation may run off the main thread, so every page change below is posted
             // with BeginInvokeOnMainThread.
-            FarmacoProvider.Instance.RetrieveMedicationsByMolecola(molecolaSelezionata.Nome).ContinueWith(fResult =>
+            FarmacoProvider.Instance.RetrieveMedicationsByMolecola(molecolaSelezionata.Nome).ContinueWith(medicationsResult =>
             {
-                var res = fResult.Result;
-                if (res.Count == 0)
+                var farmacoResult = medicationsResult.Result;
+                if (farmacoResult.Count == 0)
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
@@ -185,17 +185,17 @@ namespace TorvaDor.Manager
                         MedicationsManager.Instance.EnterContext(null, molecolaSelezionata.Nome);
                     });
                 }
-                else if (res.Count == 1)
+                else if (farmacoResult.Count == 1)
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         MedicationDetailManager.Instance.BackContext = Settings.Settings.Context.ReturnMolecoleResultList;
                         MedicationDetailManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.MoleculeResultList;
                         // A single match skips the list and opens the detail directly.
-                        MedicationDetailManager.Instance.EnterContext(res[0]);
+                        MedicationDetailManager.Instance.EnterContext(farmacoResult[0]);
                     });
                 }
-                else if (res.Count > 1)
+                else if (farmacoResult.Count > 1)
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
@@ -203,7 +203,7 @@ namespace TorvaDor.Manager
                         MedicationsManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.MoleculeResultList;
                         // Passing true with the molecule makes MedicationsManager store it as
                         // MolecolaSelezionata.
-                        MedicationsManager.Instance.EnterContext(res, molecolaSelezionata.Nome, true, molecolaSelezionata);
+                        MedicationsManager.Instance.EnterContext(farmacoResult, molecolaSelezionata.Nome, true, molecolaSelezionata);
                     });
                 }
             });

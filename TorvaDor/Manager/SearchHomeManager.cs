@@ -438,10 +438,10 @@ namespace TorvaDor.Manager
             // text, one opens the detail page, and more than one opens the list.
             FarmacoProvider.Instance.RetrieveMedicationsByName(this.OwnedViewModel.TextForSearchByName).ContinueWith(result => 
             {
-                List<Farmaco> tResult = result.Result;
+                List<Farmaco> farmacoResult = result.Result;
 
                 // Count is never negative, so the three branches cover every result.
-                if(tResult.Count == 0)
+                if(farmacoResult.Count == 0)
                 {
                     // The continuation runs off the UI thread, so leaving this context and
                     // entering the next is posted to the main thread.
@@ -459,7 +459,7 @@ namespace TorvaDor.Manager
                         this.Dispose();
                     });
                 }
-                else if(tResult.Count == 1)
+                else if(farmacoResult.Count == 1)
                 {
                     Device.BeginInvokeOnMainThread(() => 
                     {
@@ -469,11 +469,11 @@ namespace TorvaDor.Manager
                         // Enables the MedicationDetailManager context
                         MedicationDetailManager.Instance.BackContext = Settings.Context.HomePage;
                         MedicationDetailManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
-                        MedicationDetailManager.Instance.EnterContext(tResult[0]);
+                        MedicationDetailManager.Instance.EnterContext(farmacoResult[0]);
                         this.Dispose();
                     });
                 }
-                else if(tResult.Count > 1)
+                else if(farmacoResult.Count > 1)
                 {
                     Device.BeginInvokeOnMainThread(() => 
                     {
@@ -483,7 +483,7 @@ namespace TorvaDor.Manager
                         // Enables the MedicationsManager context
                         MedicationsManager.Instance.BackContext = Settings.Context.HomePage;
                         MedicationsManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
-                        MedicationsManager.Instance.EnterContext(tResult, this.OwnedViewModel.TextForSearchByName, false);
+                        MedicationsManager.Instance.EnterContext(farmacoResult, this.OwnedViewModel.TextForSearchByName, false);
                         this.Dispose();
                     });
                 }
@@ -535,9 +535,9 @@ namespace TorvaDor.Manager
                 {
                     // Queries with the typed text, which may be null after the blank handling
                     // above.
-                    FarmacoProvider.Instance.RetrieveMedicationsByType(this.OwnedViewModel.TextForSearchByType).ContinueWith(result2 => 
+                    FarmacoProvider.Instance.RetrieveMedicationsByType(this.OwnedViewModel.TextForSearchByType).ContinueWith(medicationsResult => 
                     {
-                        List<Farmaco> farmacoResult = result2.Result;
+                        List<Farmaco> farmacoResult = medicationsResult.Result;
 
                         if(farmacoResult.Count == 0)
                         {
@@ -645,11 +645,11 @@ namespace TorvaDor.Manager
                 {
                     // As with types, medications are queried by the typed molecule text, and only
                     // after exactly one molecule matches.
-                    FarmacoProvider.Instance.RetrieveMedicationsByMolecola(this.OwnedViewModel.TextForSearchByMolecola).ContinueWith(fResult => 
+                    FarmacoProvider.Instance.RetrieveMedicationsByMolecola(this.OwnedViewModel.TextForSearchByMolecola).ContinueWith(medicationsResult => 
                     {
-                        List<Farmaco> res = fResult.Result;
+                        List<Farmaco> farmacoResult = medicationsResult.Result;
 
-                        if(res.Count == 0)
+                        if(farmacoResult.Count == 0)
                         {
                             Device.BeginInvokeOnMainThread(() => 
                             {
@@ -663,7 +663,7 @@ namespace TorvaDor.Manager
                                 this.Dispose();
                             });
                         }
-                        else if(res.Count == 1)
+                        else if(farmacoResult.Count == 1)
                         {
                             Device.BeginInvokeOnMainThread(() => 
                             {
@@ -673,11 +673,11 @@ namespace TorvaDor.Manager
                                 // Enables the MedicationDetailManager context
                                 MedicationDetailManager.Instance.BackContext = Settings.Context.HomePage;
                                 MedicationDetailManager.Instance.AndroidBackContext = Settings.AndroidContext.HomePage;
-                                MedicationDetailManager.Instance.EnterContext(res[0]);
+                                MedicationDetailManager.Instance.EnterContext(farmacoResult[0]);
                                 this.Dispose();
                             });
                         }
-                        else if(res.Count > 1)
+                        else if(farmacoResult.Count > 1)
                         {
                             Device.BeginInvokeOnMainThread(() => 
                             {
@@ -691,7 +691,7 @@ namespace TorvaDor.Manager
                                 // Only this branch passes true and a molecule view model.
                                 // molecolaResult[0] is the single match guaranteed by the
                                 // enclosing Count == 1 branch.
-                                MedicationsManager.Instance.EnterContext(res, this.OwnedViewModel.TextForSearchByMolecola, true, transformer.TransformToViewModel(molecolaResult[0]));
+                                MedicationsManager.Instance.EnterContext(farmacoResult, this.OwnedViewModel.TextForSearchByMolecola, true, transformer.TransformToViewModel(molecolaResult[0]));
                                 this.Dispose();
                             });
                         }

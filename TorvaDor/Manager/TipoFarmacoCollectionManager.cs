@@ -164,10 +164,10 @@ namespace TorvaDor.Manager
         {
             // The continuation may run off the main thread, so page changes are posted with
             // BeginInvokeOnMainThread.
-            FarmacoProvider.Instance.RetrieveMedicationsByType(tipoFarmacoSelezionato.Nome).ContinueWith(fResult =>
+            FarmacoProvider.Instance.RetrieveMedicationsByType(tipoFarmacoSelezionato.Nome).ContinueWith(medicationsResult =>
             {
-                var res = fResult.Result;
-                if (res.Count == 0)
+                var farmacoResult = medicationsResult.Result;
+                if (farmacoResult.Count == 0)
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
@@ -180,16 +180,16 @@ namespace TorvaDor.Manager
                         MedicationsManager.Instance.EnterContext(null, tipoFarmacoSelezionato.Nome);
                     });
                 }
-                else if (res.Count == 1)
+                else if (farmacoResult.Count == 1)
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         MedicationDetailManager.Instance.BackContext = Settings.Settings.Context.ReturnTipiFarmacoResultList;
                         MedicationDetailManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.MedicationtTypesResultList;
-                        MedicationDetailManager.Instance.EnterContext(res[0]);
+                        MedicationDetailManager.Instance.EnterContext(farmacoResult[0]);
                     });
                 }
-                else if (res.Count > 1)
+                else if (farmacoResult.Count > 1)
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
@@ -197,7 +197,7 @@ namespace TorvaDor.Manager
                         MedicationsManager.Instance.AndroidBackContext = Settings.Settings.AndroidContext.MedicationtTypesResultList;
                         // Called without the molecule flag, so no molecule is stored on the
                         // medicines view model.
-                        MedicationsManager.Instance.EnterContext(res, tipoFarmacoSelezionato.Nome);
+                        MedicationsManager.Instance.EnterContext(farmacoResult, tipoFarmacoSelezionato.Nome);
                     });
                 }
             });
