@@ -416,10 +416,10 @@ namespace TorvaDor.Manager
 					ContextPage.MessageError.IsVisible = false;
 
 					FarmaWorldProvider.Instance.RetrieveInfoFarmaWorldByNomeFarmacoIta(OwnedViewModel.SelectedFarmaIta.Name).ContinueWith(result => {
-						FarmaWorld fw = result.Result;
+						FarmaWorld farmaWorld = result.Result;
 						// An id of -1 or below is treated as "not found" and shows the no-result
 						// message.
-						if (fw.id > -1) 
+						if (farmaWorld.id > -1) 
 						{
 							// Here the country is validated only after the drug lookup. In the
 							// foreign-drug branch it is validated before, because the provider
@@ -427,7 +427,7 @@ namespace TorvaDor.Manager
 							// notice.
 							if (InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name) != Settings.Settings.Paesi.NotImplemented) 
 							{
-								VmFarmaWorld vmFarmaWorld = xfm.TransformToViewModel(fw, InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name));
+								VmFarmaWorld vmFarmaWorld = xfm.TransformToViewModel(farmaWorld, InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name));
 								OwnedViewModel.TitleRisultatoFarmaco = OwnedViewModel.SelectedFarmaIta.Name + " in " + OwnedViewModel.PaeseInputText.Name;
                                 OwnedViewModel.RisultatoFarmaco = OwnedViewModel.SelectedFarmaIta.Name + " contiene " + vmFarmaWorld.NomeMolecolaIta + " che in " + OwnedViewModel.PaeseInputText.Name + " si scrive " + vmFarmaWorld.NomeMolecolaEstero + "\nI farmaci in " + OwnedViewModel.PaeseInputText.Name + " che contengono " + vmFarmaWorld.NomeMolecolaIta + " (" + vmFarmaWorld.NomeMolecolaEstero + ") sono: \n" + vmFarmaWorld.NomeFarmacoEstero;
 								Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
@@ -461,10 +461,10 @@ namespace TorvaDor.Manager
 					if (InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name) != Settings.Settings.Paesi.NotImplemented) 
 					{
 						FarmaWorldProvider.Instance.RetrieveInfoFarmaWorldByNomeFarmacoEstero(OwnedViewModel.FarmacoEsteroInputText, InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name)).ContinueWith(result => {
-							FarmaWorld fw = result.Result;
-							if (fw.id > -1) 
+							FarmaWorld farmaWorld = result.Result;
+							if (farmaWorld.id > -1) 
 							{
-								VmFarmaWorld vmFarmaWorld = xfm.TransformToViewModel(fw, InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name));
+								VmFarmaWorld vmFarmaWorld = xfm.TransformToViewModel(farmaWorld, InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name));
 								OwnedViewModel.TitleRisultatoFarmaco = OwnedViewModel.FarmacoEsteroInputText + " in " + OwnedViewModel.PaeseInputText.Name;
 								// The other side of a foreign-drug result is always Italia.
 								OwnedViewModel.RisultatoFarmaco = OwnedViewModel.FarmacoEsteroInputText + " è un farmaco commercializzato in " + OwnedViewModel.PaeseInputText.Name + " che contiene " + vmFarmaWorld.NomeMolecolaEstero + " che in " + Settings.Settings.Paesi.Italia.ToString() + " si scrive " + vmFarmaWorld.NomeMolecolaIta + "\nI farmaci in " + Settings.Settings.Paesi.Italia.ToString() + " che contengono " + vmFarmaWorld.NomeMolecolaEstero + " (" + vmFarmaWorld.NomeMolecolaIta + ") sono: \n" + vmFarmaWorld.NomeFarmacoIta;
@@ -499,14 +499,14 @@ namespace TorvaDor.Manager
 					DisturboTransformer xfmD = new DisturboTransformer();
 
 					DisturboProvider.Instance.RetrieveDisturboByIta(OwnedViewModel.DisturboInputText.Name).ContinueWith(result => {
-						Disturbo dish = result.Result;
-						if (dish.id > -1) 
+						Disturbo disturbo = result.Result;
+						if (disturbo.id > -1) 
 						{
 							if (InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name) != Settings.Settings.Paesi.NotImplemented) 
 							{
-								VmFarmaWorld vmS = xfmD.TransformToViewModel(dish, InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name));
-								OwnedViewModel.DisturboIta = vmS.DisturboIta;
-								OwnedViewModel.DisturboEstero = vmS.DisturboEstero;
+								VmFarmaWorld vmDisturbo = xfmD.TransformToViewModel(disturbo, InputPaeseToEnum(OwnedViewModel.PaeseInputText.Name));
+								OwnedViewModel.DisturboIta = vmDisturbo.DisturboIta;
+								OwnedViewModel.DisturboEstero = vmDisturbo.DisturboEstero;
 								Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
 									{
 										ContextPage.BuildInfoDisturbo();

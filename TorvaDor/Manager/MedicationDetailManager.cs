@@ -65,10 +65,10 @@ namespace TorvaDor.Manager
 
         public void EnterContext(Farmaco medicationDetail)
         {
-            FarmacoTransformer ft = new FarmacoTransformer();
+            FarmacoTransformer transformer = new FarmacoTransformer();
             // Each entry builds a fresh view model, so the commands must be bound again every
             // time.
-            OwnedViewModel = ft.TransformToViewModelDetail(medicationDetail);
+            OwnedViewModel = transformer.TransformToViewModelDetail(medicationDetail);
 
             OwnedViewModel.AddToPreferCommand = new Command(HandleAddToPrefer);
             OwnedViewModel.GoToHomeCommand = new Command(HandleGoToHome);
@@ -95,14 +95,14 @@ namespace TorvaDor.Manager
 		{
             MolecolaProvider.Instance.RetrieveMolecolaByName(OwnedViewModel.CosaContiene).ContinueWith(result => 
 			{
-				Molecola mol = result.Result;
+				Molecola molecola = result.Result;
 
                 // If no molecule matches CosaContiene, InfoMolecola keeps whatever the transformer
                 // set.
-                if (!object.ReferenceEquals(mol, null))
+                if (!object.ReferenceEquals(molecola, null))
                 {
-                    MolecolaTransformer mt = new MolecolaTransformer();
-                    OwnedViewModel.InfoMolecola = mt.TransformToViewModel(mol);
+                    MolecolaTransformer transformer = new MolecolaTransformer();
+                    OwnedViewModel.InfoMolecola = transformer.TransformToViewModel(molecola);
                 }
 			});
 		}
