@@ -211,23 +211,23 @@ namespace TorvaDor.Manager
                         List<TorvaDor.Model.GruppiSanguigni> gruppi = result.Result;
                         GruppiSanguigniTransformer xfm = new GruppiSanguigniTransformer();
                         OwnedViewModel.GruppiSanguigniSelezionabili.Clear();
-                        foreach (TorvaDor.Model.GruppiSanguigni s in gruppi)
+                        foreach (TorvaDor.Model.GruppiSanguigni gruppo in gruppi)
                         {
-                            OwnedViewModel.GruppiSanguigniSelezionabili.Add(xfm.TransformToViewModel(s));
+                            OwnedViewModel.GruppiSanguigniSelezionabili.Add(xfm.TransformToViewModel(gruppo));
                         }
 
                         GruppoSanguignoUtenteProvider.Instance.RetrieveGruppoSanguigno().ContinueWith(
-                            (result2) =>
+                            (gruppoUtenteResult) =>
                             {
-                                TorvaDor.Model.GruppiSanguigni g = result2.Result;
+                                TorvaDor.Model.GruppiSanguigni gruppoUtente = gruppoUtenteResult.Result;
                                 // The selected list always holds exactly one entry, the stored
                                 // group, even when its id is -1.
                                 List<TorvaDor.Model.GruppiSanguigni> gruppiUtente = new List<TorvaDor.Model.GruppiSanguigni>();
-                                gruppiUtente.Add(g);
+                                gruppiUtente.Add(gruppoUtente);
                                 OwnedViewModel.GruppiSanguigniSelezionati.Clear();
-                                foreach (TorvaDor.Model.GruppiSanguigni s in gruppiUtente)
+                                foreach (TorvaDor.Model.GruppiSanguigni gruppo in gruppiUtente)
                                 {
-                                    OwnedViewModel.GruppiSanguigniSelezionati.Add(xfm.TransformToViewModel(s));
+                                    OwnedViewModel.GruppiSanguigniSelezionati.Add(xfm.TransformToViewModel(gruppo));
                                 }
 
                                 // The continuation may run off the UI thread, so the page call is
@@ -251,10 +251,10 @@ namespace TorvaDor.Manager
                 // The value is read back after the store so the label shows what was actually
                 // saved. The picker is hidden only after that reload.
                 GruppoSanguignoUtenteProvider.Instance.RetrieveGruppoSanguigno().ContinueWith(
-                    (result2) =>
+                    (gruppoUtenteResult) =>
                     {
-                        TorvaDor.Model.GruppiSanguigni g = result2.Result;
-                        OwnedViewModel.GruppoSanguignoUtente = g.gruppo;
+                        TorvaDor.Model.GruppiSanguigni gruppoUtente = gruppoUtenteResult.Result;
+                        OwnedViewModel.GruppoSanguignoUtente = gruppoUtente.gruppo;
                         Device.BeginInvokeOnMainThread(() => { ContextPage.HideGruppoSanguignoUtente(); });
                     });
             });
@@ -280,12 +280,12 @@ namespace TorvaDor.Manager
             AllergieUtenteProvider.Instance.StoreAllergieUtente(allergie).ContinueWith((result) =>
             {
                 AllergieUtenteProvider.Instance.RetrieveAllergieUtente().ContinueWith(
-                    (result2) =>
+                    (allergieResult) =>
                     {
-                        List<TorvaDor.Model.SostanzaAllergizzante> s = result2.Result;
+                        List<TorvaDor.Model.SostanzaAllergizzante> allergieUtente = allergieResult.Result;
                         OwnedViewModel.AllergieUtente.Clear();
                         OwnedViewModel.AllergieUtenteStr = string.Empty;
-                        foreach (TorvaDor.Model.SostanzaAllergizzante oneSostanzaAllergizzante in s)
+                        foreach (TorvaDor.Model.SostanzaAllergizzante oneSostanzaAllergizzante in allergieUtente)
                         {
                             OwnedViewModel.AllergieUtente.Add(xfm.TransformToViewModel(oneSostanzaAllergizzante));
                             OwnedViewModel.AllergieUtenteStr = OwnedViewModel.AllergieUtenteStr + oneSostanzaAllergizzante.nome + "; ";
@@ -315,12 +315,12 @@ namespace TorvaDor.Manager
                 (result) =>
                 {
                     SintomatologieAttualiUtenteProvider.Instance.RetrieveSintomatologieAttualiUtente().ContinueWith(
-                        (result2) =>
+                        (sintomatologieResult) =>
                         {
-                            List<TorvaDor.Model.Sintomatologia> s = result2.Result;
+                            List<TorvaDor.Model.Sintomatologia> sintomatologieUtente = sintomatologieResult.Result;
                             OwnedViewModel.SintomatologieAttualiUtente.Clear();
                             OwnedViewModel.SintomatologieAttualiUtenteStr = string.Empty;
-                            foreach (TorvaDor.Model.Sintomatologia oneSintomatologia in s)
+                            foreach (TorvaDor.Model.Sintomatologia oneSintomatologia in sintomatologieUtente)
                             {
                                 OwnedViewModel.SintomatologieAttualiUtente.Add(xfm.TransformToViewModel(oneSintomatologia));
                                 OwnedViewModel.SintomatologieAttualiUtenteStr = OwnedViewModel.SintomatologieAttualiUtenteStr + oneSintomatologia.nome + "; ";
@@ -349,12 +349,12 @@ namespace TorvaDor.Manager
                 (result) =>
                 {
                     SintomatologiePassateUtenteProvider.Instance.RetrieveSintomatologiePassateUtente().ContinueWith(
-                        (result2) =>
+                        (sintomatologieResult) =>
                         {
-                            List<TorvaDor.Model.Sintomatologia> s = result2.Result;
+                            List<TorvaDor.Model.Sintomatologia> sintomatologieUtente = sintomatologieResult.Result;
                             OwnedViewModel.SintomatologiePassateUtente.Clear();
                             OwnedViewModel.SintomatologiePassateUtenteStr = string.Empty;
-                            foreach (TorvaDor.Model.Sintomatologia oneSintomatologia in s)
+                            foreach (TorvaDor.Model.Sintomatologia oneSintomatologia in sintomatologieUtente)
                             {
                                 OwnedViewModel.SintomatologiePassateUtente.Add(xfm.TransformToViewModel(oneSintomatologia));
                                 OwnedViewModel.SintomatologiePassateUtenteStr = OwnedViewModel.SintomatologiePassateUtenteStr + oneSintomatologia.nome + "; ";
@@ -416,7 +416,7 @@ namespace TorvaDor.Manager
             // The save is not awaited, and the handler returns before the store completes.
             UtenteProvider.Instance.StoreUserProfile(userProfile).ContinueWith((result) =>
             {
-                    bool r = result.Result;
+                    bool stored = result.Result;
             });
         }
 
