@@ -912,7 +912,7 @@ namespace TorvaDor.Manager
         private void ChangeSyncInfo(string message, bool syncComplete = false)
         {
             if (syncComplete)
-                currentProgress = Double.Parse((1).ToString());                         //Ho terminato la sync, quindi forzo il progresso a 1
+                currentProgress = 1;                         //Ho terminato la sync, quindi forzo il progresso a 1
             else
                 currentProgress = currentProgress + Double.Parse((1 / NUMBER_OF_STEPS).ToString());       //Incremento la barra di progresso di 1 step
             OwnedViewModel.Progress = currentProgress;
