@@ -35,7 +35,7 @@ namespace TorvaDor.Ux.Pages
 			AbsoluteLayout breadcrumb = new AbsoluteLayout {
 				BackgroundColor = Color.FromHex ("#f18905")
 			};
-			Image image1 = new Image {
+			Image goBackToHomeImage = new Image {
 				Source = Device.OnPlatform (ImageSource.FromFile 
 					("Icons/GoBackToHome.png"), 
 					ImageSource.FromFile 
@@ -43,12 +43,12 @@ namespace TorvaDor.Ux.Pages
 				
 			};
 			AbsoluteLayout gotohome = new AbsoluteLayout ();
-			TapGestureRecognizer gestureRecognizer0 = new TapGestureRecognizer {
+			TapGestureRecognizer gotohomeGestureRecognizer = new TapGestureRecognizer {
 				NumberOfTapsRequired = 1
 			};
-			gestureRecognizer0.SetBinding (TapGestureRecognizer.CommandProperty, "GoToHomeCommand");
-			gotohome.GestureRecognizers.Add (gestureRecognizer0);
-			Image image0 = new Image {
+			gotohomeGestureRecognizer.SetBinding (TapGestureRecognizer.CommandProperty, "GoToHomeCommand");
+			gotohome.GestureRecognizers.Add (gotohomeGestureRecognizer);
+			Image textLogoImage = new Image {
 				Source = Device.OnPlatform (ImageSource.FromFile 
 					("Images/NavigationBar-TextLogo.png"), 
 					ImageSource.FromFile 
@@ -56,28 +56,28 @@ namespace TorvaDor.Ux.Pages
 				
 			};
 			AbsoluteLayout gotohomedirect = new AbsoluteLayout ();
-			TapGestureRecognizer gestureRecognizer2 = new TapGestureRecognizer {
+			TapGestureRecognizer gotohomedirectGestureRecognizer = new TapGestureRecognizer {
 				NumberOfTapsRequired = 1
 			};
-			gestureRecognizer2.SetBinding (
+			gotohomedirectGestureRecognizer.SetBinding (
 				TapGestureRecognizer.CommandProperty, "GoDirectlyToHome");
-			gotohomedirect.GestureRecognizers.Add (gestureRecognizer2);
-			Image image2 = new Image {
+			gotohomedirect.GestureRecognizers.Add (gotohomedirectGestureRecognizer);
+			Image copyTextImage = new Image {
 				Source = Device.OnPlatform (ImageSource.FromFile 
 					("Icons/CopyTextToClipboard-Icon.png"), 
 					ImageSource.FromFile 
 					("CopyTextToClipboard_Icon.png"), null) 
 				
 			};
-			AbsoluteLayout doshare = new AbsoluteLayout ();
-			TapGestureRecognizer gestureRecognizer9 = new TapGestureRecognizer {
+			AbsoluteLayout copytext = new AbsoluteLayout ();
+			TapGestureRecognizer copytextGestureRecognizer = new TapGestureRecognizer {
 				NumberOfTapsRequired = 1
 			};
-			gestureRecognizer9.SetBinding (
+			copytextGestureRecognizer.SetBinding (
 				TapGestureRecognizer.CommandProperty, "CopyTextToClipboardCommand");
-			doshare.GestureRecognizers.Add (gestureRecognizer9);
+			copytext.GestureRecognizers.Add (copytextGestureRecognizer);
 
-			breadcrumb.Children.Add (image0,
+			breadcrumb.Children.Add (textLogoImage,
 				new Rectangle (0.5, 
 					0.725, 
 					0.5, 
@@ -94,7 +94,7 @@ namespace TorvaDor.Ux.Pages
 					1.0),
 				AbsoluteLayoutFlags.All);
 
-			breadcrumb.Children.Add (image1,
+			breadcrumb.Children.Add (goBackToHomeImage,
 				new Rectangle (0.04, 
 					0.725, 
 					0.2, 
@@ -109,7 +109,7 @@ namespace TorvaDor.Ux.Pages
 					1),
 				AbsoluteLayoutFlags.All);
 
-			breadcrumb.Children.Add (image2,
+			breadcrumb.Children.Add (copyTextImage,
 				new Rectangle (0.96,
 					0.8,
 					0.19,
@@ -117,7 +117,7 @@ namespace TorvaDor.Ux.Pages
 				AbsoluteLayoutFlags.All);
 			// An x of 1 pins the tap area to the right edge. It is wider than the icon, so taps
 			// near the copy icon still hit it.
-			breadcrumb.Children.Add (doshare,
+			breadcrumb.Children.Add (copytext,
 				new Rectangle (1,
 					0,
 					0.35,
@@ -360,12 +360,12 @@ namespace TorvaDor.Ux.Pages
 					0.65),
 				AbsoluteLayoutFlags.All);	
 
-			TapGestureRecognizer gestureRecognizer3 = new TapGestureRecognizer {
+			TapGestureRecognizer infoMolecolaGestureRecognizer = new TapGestureRecognizer {
 				NumberOfTapsRequired = 1
 			};
-			gestureRecognizer3.SetBinding (
+			infoMolecolaGestureRecognizer.SetBinding (
 				TapGestureRecognizer.CommandProperty, "ShowMoleculeDetailCommand");
-			InfoMolecola.GestureRecognizers.Add (gestureRecognizer3);
+			InfoMolecola.GestureRecognizers.Add (infoMolecolaGestureRecognizer);
 
 			AbsoluteLayout AppuntiPriv = new AbsoluteLayout ();
 
@@ -384,12 +384,12 @@ namespace TorvaDor.Ux.Pages
 					0.65),
 				AbsoluteLayoutFlags.All);
 
-			TapGestureRecognizer gestureRecognizer4 = new TapGestureRecognizer {
+			TapGestureRecognizer appuntiPrivGestureRecognizer = new TapGestureRecognizer {
 				NumberOfTapsRequired = 1
 			};
-			gestureRecognizer4.SetBinding (
+			appuntiPrivGestureRecognizer.SetBinding (
 				TapGestureRecognizer.CommandProperty, "ShowMedicationNoteCommand");
-			AppuntiPriv.GestureRecognizers.Add (gestureRecognizer4);
+			AppuntiPriv.GestureRecognizers.Add (appuntiPrivGestureRecognizer);
 
 			AbsoluteLayout Preferiti = new AbsoluteLayout ();
 
@@ -423,22 +423,22 @@ namespace TorvaDor.Ux.Pages
 					0.65),
 				AbsoluteLayoutFlags.All);		
 
-			TapGestureRecognizer gestureRecognizer5 = new TapGestureRecognizer {
+			TapGestureRecognizer preferitiGestureRecognizer = new TapGestureRecognizer {
 				NumberOfTapsRequired = 1
 			};
-			gestureRecognizer5.SetBinding (
+			preferitiGestureRecognizer.SetBinding (
 				TapGestureRecognizer.CommandProperty, "AddToPreferCommand");
-			Preferiti.GestureRecognizers.Add (gestureRecognizer5);
+			Preferiti.GestureRecognizers.Add (preferitiGestureRecognizer);
 			// Visibility comes from the view model, which sets whichever of add or remove matches
 			// the medicine's current favourite state.
 			Preferiti.SetBinding (VisualElement.IsVisibleProperty, "AddToPreferButtonIsVisible");
 
-			TapGestureRecognizer gestureRecognizer6 = new TapGestureRecognizer {
+			TapGestureRecognizer rmPreferitiGestureRecognizer = new TapGestureRecognizer {
 				NumberOfTapsRequired = 1
 			};
-			gestureRecognizer6.SetBinding (
+			rmPreferitiGestureRecognizer.SetBinding (
 				TapGestureRecognizer.CommandProperty, "RemoveFromPreferCommand");
-			rmPreferiti.GestureRecognizers.Add (gestureRecognizer6);
+			rmPreferiti.GestureRecognizers.Add (rmPreferitiGestureRecognizer);
 			rmPreferiti.SetBinding (VisualElement.IsVisibleProperty, "RemoveFromPreferButtonIsVisible");
 		
 			#region agginta gestaurer Molecola
@@ -589,7 +589,7 @@ namespace TorvaDor.Ux.Pages
 
 			#region Background
 
-			AbsoluteLayout gummosa = new AbsoluteLayout { };
+			AbsoluteLayout moleculePanel = new AbsoluteLayout { };
 
 			Image imgUnderlay = new Image {
 				Aspect = Xamarin.Forms.Aspect.Fill,
@@ -597,7 +597,7 @@ namespace TorvaDor.Ux.Pages
 					("Images/InfoMolecola-Background.png"), 
 					ImageSource.FromFile 
 					("InfoMolecola_Background.png"), null) };
-			gummosa.Children.Add (imgUnderlay,
+			moleculePanel.Children.Add (imgUnderlay,
 				new Rectangle (0,
 					0,
 					1,
@@ -637,7 +637,7 @@ namespace TorvaDor.Ux.Pages
 			sv.Content = detailStack;
 			// The scroll area takes the top 87%, and the close button is anchored at the bottom
 			// with 12%, leaving a 1% gap between them.
-			gummosa.Children.Add (sv,
+			moleculePanel.Children.Add (sv,
 				new Rectangle (0,
 					0,
 					1,
@@ -660,7 +660,7 @@ namespace TorvaDor.Ux.Pages
 			closebutton.Clicked += delegate {
 				HideInfoMolecola ();
 			};
-			gummosa.Children.Add (closebutton,
+			moleculePanel.Children.Add (closebutton,
 				new Rectangle (0,
 					1,
 					1,
@@ -672,7 +672,7 @@ namespace TorvaDor.Ux.Pages
 
 			// The panel is centred at 95% of the popup in each direction, leaving a thin border of
 			// the blurred background visible.
-			PopUp.Children.Add (gummosa,
+			PopUp.Children.Add (moleculePanel,
 				new Rectangle (0.5,
 					0.5,
 					0.95
