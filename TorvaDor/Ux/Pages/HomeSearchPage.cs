@@ -415,15 +415,15 @@ namespace TorvaDor.Ux.Pages
 		/// </summary>
 		protected override bool OnBackButtonPressed()
 		{
-			bool oBBP = false;
+			bool isHandled = false;
 
 			if (!object.ReferenceEquals(this.RaiseBackButtonPressed, null))
 			{
 				this.RaiseBackButtonPressed(this, new EventArgs());
-				oBBP = true;
+				isHandled = true;
 			}
 
-			return oBBP;
+			return isHandled;
 		}
 
 

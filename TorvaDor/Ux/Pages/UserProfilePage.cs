@@ -1302,7 +1302,7 @@ namespace TorvaDor.Ux.Pages
         protected override bool OnBackButtonPressed()
         {
         	// Inizializza la variabile di hook per il focus dell'utente
-        	var _superCalled = false;
+        	var _isHandled = false;
         	
         	// Segnala al ViewModel di eliminare il focus corrente
         	if (RaiseBackButtonPressed != null)
@@ -1311,12 +1311,12 @@ namespace TorvaDor.Ux.Pages
 	        	// focus, before the method returns.
 	        	RaiseBackButtonPressed(this, new EventArgs());
 	        	
-	        	_superCalled = true;
+	        	_isHandled = true;
 	        }
         	
         	// Same rule as above: this stays false when no handler is attached to
         	// RaiseBackButtonPressed.
-        	return _superCalled;
+        	return _isHandled;
         }
         
         /// <summary>
