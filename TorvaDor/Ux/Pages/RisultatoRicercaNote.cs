@@ -217,8 +217,8 @@ namespace TorvaDor.Ux.Pages
                 Source = Device.OnPlatform<ImageSource>(ImageSource.FromFile("Icons/Appunti-TabBarIcon-ActiveContext.png"), ImageSource.FromFile("Appunti_TabBarIcon_ActiveContext.png"), null)
             };
 
-            AbsoluteLayout layoutClickToProgrammes = new AbsoluteLayout();
-            layoutClickToProgrammes.Children.Add(imgAppuntiTabBarIcon, new Rectangle(0, 0.5, 1, 0.55),
+            AbsoluteLayout layoutClickToUserNotes = new AbsoluteLayout();
+            layoutClickToUserNotes.Children.Add(imgAppuntiTabBarIcon, new Rectangle(0, 0.5, 1, 0.55),
                 AbsoluteLayoutFlags.All);
 
 
@@ -228,8 +228,8 @@ namespace TorvaDor.Ux.Pages
                 Source = Device.OnPlatform<ImageSource>(ImageSource.FromFile("Icons/Preferiti-TabBarIcon.png"), ImageSource.FromFile("Preferiti_TabBarIcon.png"), null)
             };
 
-            AbsoluteLayout layoutClickToEvents = new AbsoluteLayout();
-            layoutClickToEvents.Children.Add(imgPreferitiTabBarIcon, new Rectangle(0, 0.5, 1, 0.55),
+            AbsoluteLayout layoutClickToBookmarks = new AbsoluteLayout();
+            layoutClickToBookmarks.Children.Add(imgPreferitiTabBarIcon, new Rectangle(0, 0.5, 1, 0.55),
                 AbsoluteLayoutFlags.All);
 
 
@@ -272,7 +272,7 @@ namespace TorvaDor.Ux.Pages
             };
 
             tgGoToBookmarksPage.SetBinding(TapGestureRecognizer.CommandProperty, "GoToBookmarksPageCommand");
-            layoutClickToEvents.GestureRecognizers.Add(tgGoToBookmarksPage);
+            layoutClickToBookmarks.GestureRecognizers.Add(tgGoToBookmarksPage);
 
             TapGestureRecognizer tgGoToFarmaWorldPage = new TapGestureRecognizer
             {
@@ -289,9 +289,9 @@ namespace TorvaDor.Ux.Pages
                 AbsoluteLayoutFlags.All);
             layoutThirdEnabled.Children.Add(layoutClickToUserProfile, new Rectangle(0.25, 0, 0.2, 1),
                 AbsoluteLayoutFlags.All);
-            layoutThirdEnabled.Children.Add(layoutClickToProgrammes, new Rectangle(0.5, 0, 0.2, 1),
+            layoutThirdEnabled.Children.Add(layoutClickToUserNotes, new Rectangle(0.5, 0, 0.2, 1),
                 AbsoluteLayoutFlags.All);
-            layoutThirdEnabled.Children.Add(layoutClickToEvents, new Rectangle(0.75, 0, 0.2, 1),
+            layoutThirdEnabled.Children.Add(layoutClickToBookmarks, new Rectangle(0.75, 0, 0.2, 1),
                 AbsoluteLayoutFlags.All);
             layoutThirdEnabled.Children.Add(layoutClickToFarmaWorld, new Rectangle(1, 0, 0.2, 1),
                 AbsoluteLayoutFlags.All);

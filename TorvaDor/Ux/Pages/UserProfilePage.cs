@@ -1024,9 +1024,9 @@ namespace TorvaDor.Ux.Pages
 				1.0), AbsoluteLayoutFlags.All);
 				
 			// Inclusione della navigation bar e dei tabbed buttons
-			var _tabsContainerLayout = new AbsoluteLayout();
+			var _searchContainerLayout = new AbsoluteLayout();
 			
-			var _tabsContainerLayoutImage = new Image
+			var _searchContainerLayoutImage = new Image
 			{
 				Aspect = Aspect.AspectFit,
 				Source = Device.OnPlatform(
@@ -1035,7 +1035,7 @@ namespace TorvaDor.Ux.Pages
 	        		WinPhone: null)
 			};
 			
-			_tabsContainerLayout.Children.Add(_tabsContainerLayoutImage, new Rectangle(
+			_searchContainerLayout.Children.Add(_searchContainerLayoutImage, new Rectangle(
 				0.0, 
 				0.5, 
 				1.0, 
@@ -1058,9 +1058,9 @@ namespace TorvaDor.Ux.Pages
 				1.0, 
 				0.55), AbsoluteLayoutFlags.All);
 			
-			var _farmaciContainerLayout = new AbsoluteLayout();
+			var _appuntiContainerLayout = new AbsoluteLayout();
 			
-			var _farmaciContainerLayoutImage = new Image
+			var _appuntiContainerLayoutImage = new Image
 			{
 				Aspect = Aspect.AspectFit,
 				Source = Device.OnPlatform(
@@ -1069,7 +1069,7 @@ namespace TorvaDor.Ux.Pages
 	        		WinPhone: null)
 			};
 			
-			_farmaciContainerLayout.Children.Add(_farmaciContainerLayoutImage, new Rectangle(
+			_appuntiContainerLayout.Children.Add(_appuntiContainerLayoutImage, new Rectangle(
 				0.0, 
 				0.5, 
 				1.0, 
@@ -1121,7 +1121,7 @@ namespace TorvaDor.Ux.Pages
 			
 			// Each tab's recognizer is attached to its whole slot layout, not to the icon, so any
 			// tap inside the 0.2 slot counts.
-			_tabsContainerLayout.GestureRecognizers.Add(_search_tap);
+			_searchContainerLayout.GestureRecognizers.Add(_search_tap);
 			
 			var _profile_tap = new TapGestureRecognizer
 			{
@@ -1141,7 +1141,7 @@ namespace TorvaDor.Ux.Pages
 				TapGestureRecognizer.CommandProperty,
 				"GoToUserNotesPageCommand");
 				
-			_farmaciContainerLayout.GestureRecognizers.Add(_appunti_tap);
+			_appuntiContainerLayout.GestureRecognizers.Add(_appunti_tap);
 			
 			var _preferiti_tap = new TapGestureRecognizer
 			{
@@ -1174,7 +1174,7 @@ namespace TorvaDor.Ux.Pages
 			// Each tab is 0.2 wide. With proportional X the left edge is X × (1 − 0.2). So X = 0,
 			// 0.25, 0.5, 0.75, 1.0 gives left edges 0, 0.2, 0.4, 0.6, 0.8: five equal slots, edge
 			// to edge. A sixth tab needs new widths and X values.
-			_tabsLayout.Children.Add(_tabsContainerLayout, new Rectangle(
+			_tabsLayout.Children.Add(_searchContainerLayout, new Rectangle(
 				0.0, 
 				0.0, 
 				0.2, 
@@ -1186,7 +1186,7 @@ namespace TorvaDor.Ux.Pages
 				0.2, 
 				1.0), AbsoluteLayoutFlags.All);
 				
-			_tabsLayout.Children.Add(_farmaciContainerLayout, new Rectangle(
+			_tabsLayout.Children.Add(_appuntiContainerLayout, new Rectangle(
 				0.5, 
 				0.0, 
 				0.2, 
