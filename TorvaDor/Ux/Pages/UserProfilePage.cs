@@ -1357,7 +1357,7 @@ namespace TorvaDor.Ux.Pages
 			
      	_navigationTextLogoTappableArea.GestureRecognizers.Add(_navigationTextLogoTappableAreaTapRecognizer);
 			
-			var _cancelGruppiSanguigniSelezionabiliLabel = new CustomLabel 
+			var _confirmGruppiSanguigniSelezionabiliLabel = new CustomLabel 
 			{ 
 				Text       = "Salva", 
 				TextColor  = Color.White,
@@ -1393,7 +1393,7 @@ namespace TorvaDor.Ux.Pages
 			_cancelGruppiSanguigniSelezionabiliAbsoluteLayout.GestureRecognizers.Add(
 				_cancelGruppiSanguigniSelezionabiliAbsoluteLayoutTapRecognizer);
 			
-			var _cancelGruppiSanguigniSelezionabiliLabel2 = new CustomLabel 
+			var _cancelGruppiSanguigniSelezionabiliLabel = new CustomLabel 
 			{ 
 				Text       = "Annulla", 
 				TextColor  = Color.White,
@@ -1432,7 +1432,7 @@ namespace TorvaDor.Ux.Pages
 				0.45, 
 				1.0), AbsoluteLayoutFlags.All);
 				
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_cancelGruppiSanguigniSelezionabiliLabel2, new Rectangle(
+			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_cancelGruppiSanguigniSelezionabiliLabel, new Rectangle(
 				0.04, 
 				0.725, 
 				0.2, 
@@ -1448,7 +1448,7 @@ namespace TorvaDor.Ux.Pages
 				
 			// Proportional X 0.96 with width 0.15 puts the left edge at 0.96 × 0.85 = 0.816. The
 			// label is right-aligned inside it, so the text sits near the right edge.
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_cancelGruppiSanguigniSelezionabiliLabel, new Rectangle(
+			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_confirmGruppiSanguigniSelezionabiliLabel, new Rectangle(
 				0.96, 
 				0.725, 
 				0.15,
@@ -1637,7 +1637,7 @@ namespace TorvaDor.Ux.Pages
    				BackgroundColor = Color.FromHex("#f2a003")
    			};
 
-			var _containerGruppiSanguigniSelezionabiliNavigationBar = new AbsoluteLayout
+			var _containerSintomatologieSelezionabiliNavigationBar = new AbsoluteLayout
 			{
 	        	BackgroundColor = Color.FromHex("#f18905")
 			};
@@ -1666,7 +1666,7 @@ namespace TorvaDor.Ux.Pages
 			
      	_navigationTextLogoTappableArea.GestureRecognizers.Add(_navigationTextLogoTappableAreaTapRecognizer);
 			
-			var _cancelAllergieSelezionabiliLabel = new CustomLabel 
+			var _confirmSintomatologieAttualiSelezionabiliLabel = new CustomLabel 
 			{ 
 				Text       = "Salva", 
 				TextColor  = Color.White,
@@ -1699,7 +1699,7 @@ namespace TorvaDor.Ux.Pages
 			_cancelSintomatologieAttualiSelezionabiliAbsoluteLayout.GestureRecognizers.Add(
 				_cancelSintomatologieAttualiSelezionabiliAbsoluteLayoutTapRecognizer);
 			
-			var _cancelAllergieSelezionabiliLabel2 = new CustomLabel 
+			var _cancelSintomatologieAttualiSelezionabiliLabel = new CustomLabel 
 			{ 
 				Text       = "Annulla", 
 				TextColor  = Color.White,
@@ -1709,67 +1709,67 @@ namespace TorvaDor.Ux.Pages
         		XAlign     = TextAlignment.Start
 			};
 			
-			var _confirmAllergieSelezionabiliLabelContainer = new AbsoluteLayout();
+			var _confirmSintomatologieAttualiSelezionabiliLabelContainer = new AbsoluteLayout();
 			
-			var _confirmAllergieSelezionabiliLabelContainerTapRecognizer = new TapGestureRecognizer
+			var _confirmSintomatologieAttualiSelezionabiliLabelContainerTapRecognizer = new TapGestureRecognizer
 			{
 				NumberOfTapsRequired = 1
 			};
 			
 			// Save calls SalvaSintomatologieAttualiCommand. The overlay stays open until the
 			// ViewModel calls a Hide method.
-			_confirmAllergieSelezionabiliLabelContainerTapRecognizer.SetBinding(
+			_confirmSintomatologieAttualiSelezionabiliLabelContainerTapRecognizer.SetBinding(
 				TapGestureRecognizer.CommandProperty,
 				"SalvaSintomatologieAttualiCommand");
 			
-			_confirmAllergieSelezionabiliLabelContainer.GestureRecognizers.Add(
-				_confirmAllergieSelezionabiliLabelContainerTapRecognizer);
+			_confirmSintomatologieAttualiSelezionabiliLabelContainer.GestureRecognizers.Add(
+				_confirmSintomatologieAttualiSelezionabiliLabelContainerTapRecognizer);
 			
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_navigationTextLogo, new Rectangle(
+			_containerSintomatologieSelezionabiliNavigationBar.Children.Add(_navigationTextLogo, new Rectangle(
 				0.5, 
 				0.725, 
 				0.6, 
 				0.3), AbsoluteLayoutFlags.All);
 				
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_navigationTextLogoTappableArea, new Rectangle(
+			_containerSintomatologieSelezionabiliNavigationBar.Children.Add(_navigationTextLogoTappableArea, new Rectangle(
 				0.5, 
 				0.725, 
 				0.45, 
 				1.0), AbsoluteLayoutFlags.All);
 				
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_cancelAllergieSelezionabiliLabel2, new Rectangle(
+			_containerSintomatologieSelezionabiliNavigationBar.Children.Add(_cancelSintomatologieAttualiSelezionabiliLabel, new Rectangle(
 				0.04, 
 				0.725, 
 				0.2, 
 				0.3), AbsoluteLayoutFlags.All);
 				
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_cancelSintomatologieAttualiSelezionabiliAbsoluteLayout, new Rectangle(
+			_containerSintomatologieSelezionabiliNavigationBar.Children.Add(_cancelSintomatologieAttualiSelezionabiliAbsoluteLayout, new Rectangle(
 				0.0, 
 				0.0, 
 				0.25,
 				1.0), AbsoluteLayoutFlags.All);
 				
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_cancelAllergieSelezionabiliLabel, new Rectangle(
+			_containerSintomatologieSelezionabiliNavigationBar.Children.Add(_confirmSintomatologieAttualiSelezionabiliLabel, new Rectangle(
 				0.96, 
 				0.725, 
 				0.15,
 				0.3), AbsoluteLayoutFlags.All);
 				
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_confirmAllergieSelezionabiliLabelContainer, new Rectangle(
+			_containerSintomatologieSelezionabiliNavigationBar.Children.Add(_confirmSintomatologieAttualiSelezionabiliLabelContainer, new Rectangle(
 				1.0, 
 				0.0, 
 				0.25,
 				1.0), AbsoluteLayoutFlags.All);
 				
         	// Contenitore dell'elenco delle sintomatologie selezionate
-			var _sintomatologieSelezionateContainer3 = new StackLayout
+			var _sintomatologieSelezionateContainer = new StackLayout
 			{
 				Orientation = StackOrientation.Vertical,
 				Spacing     = 15.0,
 				Padding     = new Thickness(16.0, 10.0, 16.0, 10.0)
 			};
 			
-			var _sintomatologieSelezionabiliLabelContainer3 = new StackLayout 
+			var _sintomatologieSelezionateLabelContainer = new StackLayout 
 			{ 
 				Spacing     = 5.0, 
 				Orientation = StackOrientation.Vertical 
@@ -1784,7 +1784,7 @@ namespace TorvaDor.Ux.Pages
         		XAlign     = TextAlignment.Center
 			};
 			
-			var _sintomatologieAttualiSelezionabiliLabel = new CustomLabel 
+			var _sintomatologieAttualiSelezionateHintLabel = new CustomLabel 
 			{ 
 				Text       = "Clicca per eliminare", 
 				TextColor  = Color.White,
@@ -1793,8 +1793,8 @@ namespace TorvaDor.Ux.Pages
         		XAlign     = TextAlignment.Center
 			};
 			
-			_sintomatologieSelezionabiliLabelContainer3.Children.Add(_sintomatologieAttualiSelezionateLabel);
-			_sintomatologieSelezionabiliLabelContainer3.Children.Add(_sintomatologieAttualiSelezionabiliLabel);
+			_sintomatologieSelezionateLabelContainer.Children.Add(_sintomatologieAttualiSelezionateLabel);
+			_sintomatologieSelezionateLabelContainer.Children.Add(_sintomatologieAttualiSelezionateHintLabel);
 			
         	_sintomatologieSelezionate = new ListView
         	{
@@ -1809,8 +1809,8 @@ namespace TorvaDor.Ux.Pages
 			// how the "Clicca per eliminare" (tap to remove) behaviour reaches the ViewModel.
 			_sintomatologieSelezionate.SetBinding(ListView.SelectedItemProperty, "SintomatologiaDaEscludere", BindingMode.TwoWay);
 			
-			_sintomatologieSelezionateContainer3.Children.Add(_sintomatologieSelezionabiliLabelContainer3);
-			_sintomatologieSelezionateContainer3.Children.Add(_sintomatologieSelezionate);
+			_sintomatologieSelezionateContainer.Children.Add(_sintomatologieSelezionateLabelContainer);
+			_sintomatologieSelezionateContainer.Children.Add(_sintomatologieSelezionate);
 			
 			// Contenitore dell'elenco delle sintomatologie selezionabili
 			var _sintomatologieSelezionabiliContainer = new StackLayout
@@ -1850,7 +1850,7 @@ namespace TorvaDor.Ux.Pages
 			
 			// Same 35/65 split as the blood group overlay: chosen illnesses on top, available ones
 			// below.
-			_sintomatologieAttualiSelezionabiliCompleteContainer.Children.Add(_sintomatologieSelezionateContainer3, new Rectangle(
+			_sintomatologieAttualiSelezionabiliCompleteContainer.Children.Add(_sintomatologieSelezionateContainer, new Rectangle(
 				0.0,
 				0.0, 
 				1.0, 
@@ -1862,7 +1862,7 @@ namespace TorvaDor.Ux.Pages
 				1.0,
 				.65), AbsoluteLayoutFlags.All);
         	
-        	_containerSintomatologieSelezionabili.Children.Add(_containerGruppiSanguigniSelezionabiliNavigationBar, new Rectangle(
+        	_containerSintomatologieSelezionabili.Children.Add(_containerSintomatologieSelezionabiliNavigationBar, new Rectangle(
         		0.0,
         		0.0,
         		1.0,
@@ -1919,7 +1919,7 @@ namespace TorvaDor.Ux.Pages
    				BackgroundColor = Color.FromHex("#f2a003")
    			};
 
-   			var _containerGruppiSanguigniSelezionabiliNavigationBar = new AbsoluteLayout
+   			var _containerSintomatologieSelezionabiliNavigationBar = new AbsoluteLayout
    			{
    				BackgroundColor = Color.FromHex("#f18905")
    			};
@@ -1948,7 +1948,7 @@ namespace TorvaDor.Ux.Pages
 			
      	_navigationTextLogoTappableArea.GestureRecognizers.Add(_navigationTextLogoTappableAreaTapRecognizer);
 			
-			var _cancelGruppiSanguigniSelezionabiliLabel = new CustomLabel 
+			var _confirmSintomatologiePassateSelezionabiliLabel = new CustomLabel 
 			{ 
 				Text       = "Salva", 
 				TextColor  = Color.White,
@@ -1958,30 +1958,30 @@ namespace TorvaDor.Ux.Pages
         		XAlign     = TextAlignment.End
 			};
 			
-			var _cancelGruppiSanguigniSelezionabiliAbsoluteLayout = new AbsoluteLayout();
+			var _cancelSintomatologiePassateSelezionabiliAbsoluteLayout = new AbsoluteLayout();
 			
 			// Reports visibility to SintomatologiePassateListIsVisible. This is the property that
 			// tells this overlay apart from the current-illness one in the ViewModel.
-			_cancelGruppiSanguigniSelezionabiliAbsoluteLayout.SetBinding(
+			_cancelSintomatologiePassateSelezionabiliAbsoluteLayout.SetBinding(
 				VisualElement.IsVisibleProperty,
 				"SintomatologiePassateListIsVisible",
 				BindingMode.OneWayToSource);
 			
-			var _cancelGruppiSanguigniSelezionabiliAbsoluteLayoutTapRecognizer = new TapGestureRecognizer
+			var _cancelSintomatologiePassateSelezionabiliAbsoluteLayoutTapRecognizer = new TapGestureRecognizer
 			{
 				NumberOfTapsRequired = 1
 			};
 			
 			// Calls the past-illness cancel, but it runs the same teardown as the current one.
-			_cancelGruppiSanguigniSelezionabiliAbsoluteLayoutTapRecognizer.Command = new Command(() => 
+			_cancelSintomatologiePassateSelezionabiliAbsoluteLayoutTapRecognizer.Command = new Command(() => 
 			{
 				CancelSintomatologiePassateContext();
 			});
 			
-			_cancelGruppiSanguigniSelezionabiliAbsoluteLayout.GestureRecognizers.Add(
-				_cancelGruppiSanguigniSelezionabiliAbsoluteLayoutTapRecognizer);
+			_cancelSintomatologiePassateSelezionabiliAbsoluteLayout.GestureRecognizers.Add(
+				_cancelSintomatologiePassateSelezionabiliAbsoluteLayoutTapRecognizer);
 			
-			var _cancelGruppiSanguigniSelezionabiliLabel2 = new CustomLabel 
+			var _cancelSintomatologiePassateSelezionabiliLabel = new CustomLabel 
 			{ 
 				Text       = "Annulla", 
 				TextColor  = Color.White,
@@ -1991,67 +1991,67 @@ namespace TorvaDor.Ux.Pages
         		XAlign     = TextAlignment.Start
 			};
 			
-			var _confirmGruppiSanguigniSelezionabiliLabelContainer = new AbsoluteLayout();
+			var _confirmSintomatologiePassateSelezionabiliLabelContainer = new AbsoluteLayout();
 			
-			var _confirmGruppiSanguigniSelezionabiliLabelContainerTapRecognizer = new TapGestureRecognizer
+			var _confirmSintomatologiePassateSelezionabiliLabelContainerTapRecognizer = new TapGestureRecognizer
 			{
 				NumberOfTapsRequired = 1
 			};
 			
 			// Save calls SalvaSintomatologiePassateCommand. Closing is again left to the
 			// ViewModel.
-			_confirmGruppiSanguigniSelezionabiliLabelContainerTapRecognizer.SetBinding(
+			_confirmSintomatologiePassateSelezionabiliLabelContainerTapRecognizer.SetBinding(
 				TapGestureRecognizer.CommandProperty,
 				"SalvaSintomatologiePassateCommand");
 			
-			_confirmGruppiSanguigniSelezionabiliLabelContainer.GestureRecognizers.Add(
-				_confirmGruppiSanguigniSelezionabiliLabelContainerTapRecognizer);
+			_confirmSintomatologiePassateSelezionabiliLabelContainer.GestureRecognizers.Add(
+				_confirmSintomatologiePassateSelezionabiliLabelContainerTapRecognizer);
 			
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_navigationTextLogo, new Rectangle(
+			_containerSintomatologieSelezionabiliNavigationBar.Children.Add(_navigationTextLogo, new Rectangle(
 				0.5, 
 				0.725, 
 				0.6, 
 				0.3), AbsoluteLayoutFlags.All);
 				
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_navigationTextLogoTappableArea, new Rectangle(
+			_containerSintomatologieSelezionabiliNavigationBar.Children.Add(_navigationTextLogoTappableArea, new Rectangle(
 				0.5, 
 				0.725, 
 				0.45, 
 				1.0), AbsoluteLayoutFlags.All);
 				
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_cancelGruppiSanguigniSelezionabiliLabel2, new Rectangle(
+			_containerSintomatologieSelezionabiliNavigationBar.Children.Add(_cancelSintomatologiePassateSelezionabiliLabel, new Rectangle(
 				0.04, 
 				0.725, 
 				0.2, 
 				0.3), AbsoluteLayoutFlags.All);
 				
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_cancelGruppiSanguigniSelezionabiliAbsoluteLayout, new Rectangle(
+			_containerSintomatologieSelezionabiliNavigationBar.Children.Add(_cancelSintomatologiePassateSelezionabiliAbsoluteLayout, new Rectangle(
 				0.0, 
 				0.0, 
 				0.25,
 				1.0), AbsoluteLayoutFlags.All);
 				
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_cancelGruppiSanguigniSelezionabiliLabel, new Rectangle(
+			_containerSintomatologieSelezionabiliNavigationBar.Children.Add(_confirmSintomatologiePassateSelezionabiliLabel, new Rectangle(
 				0.96, 
 				0.725, 
 				0.15,
 				0.3), AbsoluteLayoutFlags.All);
 				
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_confirmGruppiSanguigniSelezionabiliLabelContainer, new Rectangle(
+			_containerSintomatologieSelezionabiliNavigationBar.Children.Add(_confirmSintomatologiePassateSelezionabiliLabelContainer, new Rectangle(
 				1.0, 
 				0.0, 
 				0.25,
 				1.0), AbsoluteLayoutFlags.All);
 				
         	// Contenitore dell'elenco delle sintomatologie selezionate
-			var _sintomatologieSelezionateContainer3 = new StackLayout
+			var _sintomatologieSelezionateContainer = new StackLayout
 			{
 				Orientation = StackOrientation.Vertical,
 				Spacing     = 15.0,
 				Padding     = new Thickness(16.0, 10.0, 16.0, 10.0)
 			};
 			
-			var _sintomatologieSelezionabiliLabelContainer3 = new StackLayout 
+			var _sintomatologieSelezionateLabelContainer = new StackLayout 
 			{ 
 				Spacing     = 5.0, 
 				Orientation = StackOrientation.Vertical 
@@ -2066,7 +2066,7 @@ namespace TorvaDor.Ux.Pages
         		XAlign     = TextAlignment.Center
 			};
 			
-			var _sintomatologiePassateSelezionabiliLabel = new CustomLabel 
+			var _sintomatologiePassateSelezionateHintLabel = new CustomLabel 
 			{ 
 				Text       = "Clicca per eliminare", 
 				TextColor  = Color.White,
@@ -2075,8 +2075,8 @@ namespace TorvaDor.Ux.Pages
         		XAlign     = TextAlignment.Center
 			};
 			
-			_sintomatologieSelezionabiliLabelContainer3.Children.Add(_sintomatologiePassateSelezionateLabel);
-			_sintomatologieSelezionabiliLabelContainer3.Children.Add(_sintomatologiePassateSelezionabiliLabel);
+			_sintomatologieSelezionateLabelContainer.Children.Add(_sintomatologiePassateSelezionateLabel);
+			_sintomatologieSelezionateLabelContainer.Children.Add(_sintomatologiePassateSelezionateHintLabel);
 			
         	_sintomatologieSelezionate = new ListView
         	{
@@ -2089,8 +2089,8 @@ namespace TorvaDor.Ux.Pages
 			_sintomatologieSelezionate.SetBinding(ItemsView<Cell>.ItemsSourceProperty, "SintomatologieSelezionate");
 			_sintomatologieSelezionate.SetBinding(ListView.SelectedItemProperty, "SintomatologiaDaEscludere", BindingMode.TwoWay);
 			
-			_sintomatologieSelezionateContainer3.Children.Add(_sintomatologieSelezionabiliLabelContainer3);
-			_sintomatologieSelezionateContainer3.Children.Add(_sintomatologieSelezionate);
+			_sintomatologieSelezionateContainer.Children.Add(_sintomatologieSelezionateLabelContainer);
+			_sintomatologieSelezionateContainer.Children.Add(_sintomatologieSelezionate);
 			
 			// Contenitore dell'elenco delle sintomatologie selezionabili
 			var _sintomatologieSelezionabiliContainer = new StackLayout
@@ -2126,7 +2126,7 @@ namespace TorvaDor.Ux.Pages
 			
 			var _sintomatologiePassateSelezionabiliCompleteContainer = new AbsoluteLayout();
 			
-			_sintomatologiePassateSelezionabiliCompleteContainer.Children.Add(_sintomatologieSelezionateContainer3, new Rectangle(
+			_sintomatologiePassateSelezionabiliCompleteContainer.Children.Add(_sintomatologieSelezionateContainer, new Rectangle(
 				0.0,
 				0.0, 
 				1.0, 
@@ -2138,7 +2138,7 @@ namespace TorvaDor.Ux.Pages
 				1.0,
 				.65), AbsoluteLayoutFlags.All);
         	
-        	_containerSintomatologieSelezionabili.Children.Add(_containerGruppiSanguigniSelezionabiliNavigationBar, new Rectangle(
+        	_containerSintomatologieSelezionabili.Children.Add(_containerSintomatologieSelezionabiliNavigationBar, new Rectangle(
         		0.0,
         		0.0,
         		1.0,
@@ -2193,7 +2193,7 @@ namespace TorvaDor.Ux.Pages
    				BackgroundColor = Color.FromHex("#f2a003")
    			};
 
-   			var _containerGruppiSanguigniSelezionabiliNavigationBar = new AbsoluteLayout
+   			var _containerAllergieSelezionabiliNavigationBar = new AbsoluteLayout
    			{
    				BackgroundColor = Color.FromHex("#f18905")
    			};
@@ -2222,7 +2222,7 @@ namespace TorvaDor.Ux.Pages
 			
      	_navigationTextLogoTappableArea.GestureRecognizers.Add(_navigationTextLogoTappableAreaTapRecognizer);
 			
-			var _cancelGruppiSanguigniSelezionabiliLabel = new CustomLabel 
+			var _confirmAllergieSelezionabiliLabel = new CustomLabel 
 			{ 
 				Text       = "Salva", 
 				TextColor  = Color.White,
@@ -2232,29 +2232,29 @@ namespace TorvaDor.Ux.Pages
         		XAlign     = TextAlignment.End
 			};
 			
-			var _cancelGruppiSanguigniSelezionabiliAbsoluteLayout = new AbsoluteLayout();
+			var _cancelAllergieSelezionabiliAbsoluteLayout = new AbsoluteLayout();
 			
 			// Reports visibility to AllergieListIsVisible, one way toward the ViewModel.
-			_cancelGruppiSanguigniSelezionabiliAbsoluteLayout.SetBinding(
+			_cancelAllergieSelezionabiliAbsoluteLayout.SetBinding(
 				VisualElement.IsVisibleProperty,
 				"AllergieListIsVisible",
 				BindingMode.OneWayToSource);
 			
-			var _cancelGruppiSanguigniSelezionabiliAbsoluteLayoutTapRecognizer = new TapGestureRecognizer
+			var _cancelAllergieSelezionabiliAbsoluteLayoutTapRecognizer = new TapGestureRecognizer
 			{
 				NumberOfTapsRequired = 1
 			};
 			
 			// Cancel closes the allergy overlay locally; no ViewModel command is called.
-			_cancelGruppiSanguigniSelezionabiliAbsoluteLayoutTapRecognizer.Command = new Command(() => 
+			_cancelAllergieSelezionabiliAbsoluteLayoutTapRecognizer.Command = new Command(() => 
 			{
 				CancelAllergieUtenteContext();
 			});
 			
-			_cancelGruppiSanguigniSelezionabiliAbsoluteLayout.GestureRecognizers.Add(
-				_cancelGruppiSanguigniSelezionabiliAbsoluteLayoutTapRecognizer);
+			_cancelAllergieSelezionabiliAbsoluteLayout.GestureRecognizers.Add(
+				_cancelAllergieSelezionabiliAbsoluteLayoutTapRecognizer);
 			
-			var _cancelGruppiSanguigniSelezionabiliLabel2 = new CustomLabel 
+			var _cancelAllergieSelezionabiliLabel = new CustomLabel 
 			{ 
 				Text       = "Annulla", 
 				TextColor  = Color.White,
@@ -2264,73 +2264,73 @@ namespace TorvaDor.Ux.Pages
         		XAlign     = TextAlignment.Start
 			};
 			
-			var _confirmGruppiSanguigniSelezionabiliLabelContainer = new AbsoluteLayout();
+			var _confirmAllergieSelezionabiliLabelContainer = new AbsoluteLayout();
 			
-			var _confirmGruppiSanguigniSelezionabiliLabelContainerTapRecognizer = new TapGestureRecognizer
+			var _confirmAllergieSelezionabiliLabelContainerTapRecognizer = new TapGestureRecognizer
 			{
 				NumberOfTapsRequired = 1
 			};
 			
 			// Save calls SalvaAllergieUtenteCommand, and the ViewModel must hide the overlay
 			// afterwards.
-			_confirmGruppiSanguigniSelezionabiliLabelContainerTapRecognizer.SetBinding(
+			_confirmAllergieSelezionabiliLabelContainerTapRecognizer.SetBinding(
 				TapGestureRecognizer.CommandProperty,
 				"SalvaAllergieUtenteCommand");
 			
-			_confirmGruppiSanguigniSelezionabiliLabelContainer.GestureRecognizers.Add(
-				_confirmGruppiSanguigniSelezionabiliLabelContainerTapRecognizer);
+			_confirmAllergieSelezionabiliLabelContainer.GestureRecognizers.Add(
+				_confirmAllergieSelezionabiliLabelContainerTapRecognizer);
 			
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_navigationTextLogo, new Rectangle(
+			_containerAllergieSelezionabiliNavigationBar.Children.Add(_navigationTextLogo, new Rectangle(
 				0.5, 
 				0.725, 
 				0.6, 
 				0.3), AbsoluteLayoutFlags.All);
 				
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_navigationTextLogoTappableArea, new Rectangle(
+			_containerAllergieSelezionabiliNavigationBar.Children.Add(_navigationTextLogoTappableArea, new Rectangle(
 				0.5, 
 				0.725, 
 				0.45, 
 				1.0), AbsoluteLayoutFlags.All);
 				
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_cancelGruppiSanguigniSelezionabiliLabel2, new Rectangle(
+			_containerAllergieSelezionabiliNavigationBar.Children.Add(_cancelAllergieSelezionabiliLabel, new Rectangle(
 				0.04, 
 				0.725, 
 				0.2, 
 				0.3), AbsoluteLayoutFlags.All);
 				
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_cancelGruppiSanguigniSelezionabiliAbsoluteLayout, new Rectangle(
+			_containerAllergieSelezionabiliNavigationBar.Children.Add(_cancelAllergieSelezionabiliAbsoluteLayout, new Rectangle(
 				0.0, 
 				0.0, 
 				0.25,
 				1.0), AbsoluteLayoutFlags.All);
 				
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_cancelGruppiSanguigniSelezionabiliLabel, new Rectangle(
+			_containerAllergieSelezionabiliNavigationBar.Children.Add(_confirmAllergieSelezionabiliLabel, new Rectangle(
 				0.96, 
 				0.725, 
 				0.15,
 				0.3), AbsoluteLayoutFlags.All);
 				
-			_containerGruppiSanguigniSelezionabiliNavigationBar.Children.Add(_confirmGruppiSanguigniSelezionabiliLabelContainer, new Rectangle(
+			_containerAllergieSelezionabiliNavigationBar.Children.Add(_confirmAllergieSelezionabiliLabelContainer, new Rectangle(
 				1.0, 
 				0.0, 
 				0.25,
 				1.0), AbsoluteLayoutFlags.All);
 				
         	// Contenitore dell'elenco delle allergie selezionate
-			var _sintomatologieSelezionateContainer3 = new StackLayout
+			var _allergieSelezionateContainer = new StackLayout
 			{
 				Orientation = StackOrientation.Vertical,
 				Spacing     = 15.0,
 				Padding     = new Thickness(16.0, 10.0, 16.0, 10.0)
 			};
 			
-			var _sintomatologieSelezionabiliLabelContainer3 = new StackLayout 
+			var _allergieSelezionateLabelContainer = new StackLayout 
 			{ 
 				Spacing     = 5.0, 
 				Orientation = StackOrientation.Vertical 
 			};
 			
-			var _sintomatologiePassateSelezionateLabel = new CustomLabel 
+			var _allergieSelezionateLabel = new CustomLabel 
 			{ 
 				Text       = "Allergie Selezionate", 
 				TextColor  = Color.White,
@@ -2339,7 +2339,7 @@ namespace TorvaDor.Ux.Pages
         		XAlign     = TextAlignment.Center
 			};
 			
-			var _sintomatologiePassateSelezionabiliLabel = new CustomLabel 
+			var _allergieSelezionateHintLabel = new CustomLabel 
 			{ 
 				Text       = "Clicca per eliminare", 
 				TextColor  = Color.White,
@@ -2348,8 +2348,8 @@ namespace TorvaDor.Ux.Pages
         		XAlign     = TextAlignment.Center
 			};
 			
-			_sintomatologieSelezionabiliLabelContainer3.Children.Add(_sintomatologiePassateSelezionateLabel);
-			_sintomatologieSelezionabiliLabelContainer3.Children.Add(_sintomatologiePassateSelezionabiliLabel);
+			_allergieSelezionateLabelContainer.Children.Add(_allergieSelezionateLabel);
+			_allergieSelezionateLabelContainer.Children.Add(_allergieSelezionateHintLabel);
 			
         	_allergieSelezionate = new ListView
         	{
@@ -2364,18 +2364,18 @@ namespace TorvaDor.Ux.Pages
 			// ViewModel can remove it.
 			_allergieSelezionate.SetBinding(ListView.SelectedItemProperty, "SostanzaAllergizzanteDaEscludere", BindingMode.TwoWay);
 			
-			_sintomatologieSelezionateContainer3.Children.Add(_sintomatologieSelezionabiliLabelContainer3);
-			_sintomatologieSelezionateContainer3.Children.Add(_allergieSelezionate);
+			_allergieSelezionateContainer.Children.Add(_allergieSelezionateLabelContainer);
+			_allergieSelezionateContainer.Children.Add(_allergieSelezionate);
 			
 			// Contenitore dell'elenco delle allergie selezionabili
-			var _sintomatologieSelezionabiliContainer3 = new StackLayout
+			var _allergieSelezionabiliContainer = new StackLayout
 			{
 				Orientation = StackOrientation.Vertical,
 				Spacing     = 15.0,
 				Padding     = new Thickness(16.0, 10.0, 16.0, 10.0)
 			};
 				
-			var _sintomatologieSelezionabiliContainerLabel = new CustomLabel 
+			var _allergieSelezionabiliContainerLabel = new CustomLabel 
 			{ 
 				Text       = "Allergie Selezionabili", 
 				TextColor  = Color.White,
@@ -2397,25 +2397,25 @@ namespace TorvaDor.Ux.Pages
 			// Tapping an available allergy writes it to SostanzaAllergizzanteSelezionata.
 			_allergieSelezionabili.SetBinding(ListView.SelectedItemProperty, "SostanzaAllergizzanteSelezionata", BindingMode.TwoWay);
 			
-			_sintomatologieSelezionabiliContainer3.Children.Add(_sintomatologieSelezionabiliContainerLabel);
-			_sintomatologieSelezionabiliContainer3.Children.Add(_allergieSelezionabili);
+			_allergieSelezionabiliContainer.Children.Add(_allergieSelezionabiliContainerLabel);
+			_allergieSelezionabiliContainer.Children.Add(_allergieSelezionabili);
 			
 			var _allergieSelezionabiliCompleteContainer = new AbsoluteLayout();
 			
 			// Same 35/65 split: chosen allergies on top, available allergies below.
-			_allergieSelezionabiliCompleteContainer.Children.Add(_sintomatologieSelezionateContainer3, new Rectangle(
+			_allergieSelezionabiliCompleteContainer.Children.Add(_allergieSelezionateContainer, new Rectangle(
 				0.0,
 				0.0, 
 				1.0, 
 				0.35), AbsoluteLayoutFlags.All);
 				
-			_allergieSelezionabiliCompleteContainer.Children.Add(_sintomatologieSelezionabiliContainer3, new Rectangle(
+			_allergieSelezionabiliCompleteContainer.Children.Add(_allergieSelezionabiliContainer, new Rectangle(
 				0.0, 
 				1.0,
 				1.0,
 				.65), AbsoluteLayoutFlags.All);
         	
-        	_containerAllergieSelezionabili.Children.Add(_containerGruppiSanguigniSelezionabiliNavigationBar, new Rectangle(
+        	_containerAllergieSelezionabili.Children.Add(_containerAllergieSelezionabiliNavigationBar, new Rectangle(
         		0.0,
         		0.0,
         		1.0,
