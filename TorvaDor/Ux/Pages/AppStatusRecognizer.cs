@@ -14,7 +14,7 @@ namespace TorvaDor.Ux.Pages
 
             var absoluteLayout = new AbsoluteLayout();
 
-            var imgLabel = new Image() { Aspect = Aspect.AspectFill };
+            var splashImage = new Image() { Aspect = Aspect.AspectFill };
 
             var phoneLyt = string.Empty;
             var tabLyt = string.Empty;
@@ -55,13 +55,13 @@ namespace TorvaDor.Ux.Pages
             // OnPlatform takes the iOS, Android and Windows Phone values in that order, so the
             // height-based name only reaches iOS, Android always gets the same file, and Windows
             // Phone gets no source and shows nothing.
-            imgLabel.Source = Device.OnPlatform<ImageSource>(ImageSource.FromFile(phoneLyt),
+            splashImage.Source = Device.OnPlatform<ImageSource>(ImageSource.FromFile(phoneLyt),
                                                             ImageSource.FromFile(tabLyt),
                                                             null);
 
             // Proportional bounds (0, 0, 1, 1) with all flags stretch the image over the whole
             // page, and AspectFill crops rather than letterboxes.
-            absoluteLayout.Children.Add(imgLabel, new Rectangle(0, 0, 1, 1), AbsoluteLayoutFlags.All);
+            absoluteLayout.Children.Add(splashImage, new Rectangle(0, 0, 1, 1), AbsoluteLayoutFlags.All);
 
             Content = absoluteLayout;
         }

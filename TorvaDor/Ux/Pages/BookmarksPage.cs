@@ -188,7 +188,7 @@ namespace TorvaDor.Ux.Pages
 
             // HasUnevenRows lets each row size itself to its four labels instead of using one
             // fixed row height.
-            var searchPageList = new ListView
+            var preferitiList = new ListView
             {
                 HasUnevenRows = true,
                 BackgroundColor = Color.Transparent,
@@ -199,14 +199,14 @@ namespace TorvaDor.Ux.Pages
 
             // "Preferiti" should be a collection that raises change notifications, so removed
             // favourites disappear from the list.
-            searchPageList.SetBinding(ItemsView<Cell>.ItemsSourceProperty, "Preferiti");
+            preferitiList.SetBinding(ItemsView<Cell>.ItemsSourceProperty, "Preferiti");
             // Two-way binding sends the tapped favourite to PreferitoSelezionato, and the delete
             // command acts on that item. If the view model sets the value back to null, the
             // highlight in the list is cleared.
-            searchPageList.SetBinding(ListView.SelectedItemProperty, "PreferitoSelezionato",BindingMode.TwoWay);
+            preferitiList.SetBinding(ListView.SelectedItemProperty, "PreferitoSelezionato",BindingMode.TwoWay);
 
             firstElementStackLayout.Children.Add(titlePageLabel);
-            firstElementStackLayout.Children.Add(searchPageList);
+            firstElementStackLayout.Children.Add(preferitiList);
             scrollView.Content = firstElementStackLayout;
 
             centerLayout.Children.Add(scrollView, new Rectangle(0, 0, 1, 1), AbsoluteLayoutFlags.All);

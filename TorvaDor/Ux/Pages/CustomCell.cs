@@ -64,15 +64,14 @@ namespace TorvaDor.Ux.Pages
 			anteprimaNotaLabel.SetBinding(Label.TextProperty, "AnteprimaNotaUtente");
 
 
-			// Despite the variable's name, the stack is vertical, so the four labels sit one below
-			// another.
-			var stackLayoutHorizontal = new StackLayout { Orientation = StackOrientation.Vertical, Spacing = 1, Padding = new Thickness(0, 8) };
+			// The stack is vertical, so the four labels sit one below another.
+			var stackLayoutVertical = new StackLayout { Orientation = StackOrientation.Vertical, Spacing = 1, Padding = new Thickness(0, 8) };
 
-			stackLayoutHorizontal.Children.Add(nomeFarmacoLabel);
-			stackLayoutHorizontal.Children.Add(cosaELabel);
-			stackLayoutHorizontal.Children.Add(cosaContieneLabel);
-			stackLayoutHorizontal.Children.Add(anteprimaNotaLabel);
-			View = stackLayoutHorizontal;
+			stackLayoutVertical.Children.Add(nomeFarmacoLabel);
+			stackLayoutVertical.Children.Add(cosaELabel);
+			stackLayoutVertical.Children.Add(cosaContieneLabel);
+			stackLayoutVertical.Children.Add(anteprimaNotaLabel);
+			View = stackLayoutVertical;
 		}
 	}
 }

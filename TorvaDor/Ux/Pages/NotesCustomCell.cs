@@ -20,23 +20,23 @@ namespace TorvaDor.Ux.Pages
             int imageWidthHeight = 40;
             // The 20 matches the page's horizontal padding of 10 on each side. With a 360-wide
             // display this gives 340.
-            int widthIfImage = screenWidth - 20;
+            int rowWidth = screenWidth - 20;
             // This reserves 40 for an image beside the text, so the 340 from the example above
             // becomes 300.
-            int widthIfNoImage = widthIfImage - imageWidthHeight;
+            int textWidth = rowWidth - imageWidthHeight;
 
             StackLayout mainStack = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
                 Spacing = 0,
-                WidthRequest = widthIfImage
+                WidthRequest = rowWidth
             };
 
             StackLayout viewStack = new StackLayout()
             {
                 Orientation = StackOrientation.Vertical,
                 Spacing = 1,
-                WidthRequest = widthIfNoImage,
+                WidthRequest = textWidth,
             };
 
             CustomLabel nomeFarmacoLabel = new CustomLabel()
@@ -80,7 +80,7 @@ namespace TorvaDor.Ux.Pages
                 FontFamily = "EncodeSans-Regular",
                 FontSize = 15,
                 TextColor = Color.FromHex("#855842"),
-                WidthRequest = widthIfImage
+                WidthRequest = rowWidth
             };
             //intercettato campo Nota
             noteLabel.SetBinding(Label.TextProperty, "Nota", BindingMode.TwoWay);

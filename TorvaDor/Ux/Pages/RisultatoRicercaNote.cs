@@ -54,7 +54,7 @@ namespace TorvaDor.Ux.Pages
 
             // OnPlatform takes the iOS, Android and Windows Phone sources in that order. Passing
             // null for the third shows no image on that platform.
-            var image = new Image
+            var imgGoBackBtn = new Image
             {
                 Source = Device.OnPlatform<ImageSource>(ImageSource.FromFile("Icons/GoBackToHome.png"), ImageSource.FromFile("GoBackToHome.png"), null)
             };
@@ -128,7 +128,7 @@ namespace TorvaDor.Ux.Pages
             // for the logo.
             layoutTopBar.Children.Add(alGoDirectlyToHome, new Rectangle(0.5, 0.725, 0.45, 1),
                 AbsoluteLayoutFlags.All);
-            layoutTopBar.Children.Add(image, new Rectangle(0.04, 0.725, 0.2, 0.3),
+            layoutTopBar.Children.Add(imgGoBackBtn, new Rectangle(0.04, 0.725, 0.2, 0.3),
                 AbsoluteLayoutFlags.All);
             layoutTopBar.Children.Add(alGoBackBtn, new Rectangle(0, 0, 0.3, 1),
                 AbsoluteLayoutFlags.All);
