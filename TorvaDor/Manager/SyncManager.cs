@@ -108,7 +108,7 @@ namespace TorvaDor.Manager
             try
             {
                 AppSync remoteStatus =
-                    await AppSyncRemoteProvider.Instance.RetrieveAppStatus();
+                    await AppSyncRemoteProvider.Instance.RetrieveAppSync();
                 AppSync localStatus =
                     await AppSyncProvider.Instance.RetrieveAppSync();
 

@@ -25,7 +25,7 @@ namespace TorvaDor.Provider.Remote
 		/// <summary>
 		/// Fetches the appsync resource and yields one AppSync, or null on a 404 or an empty array.
 		/// </summary>
-		public Task<AppSync> RetrieveAppStatus()
+		public Task<AppSync> RetrieveAppSync()
 		{
 			var tcs = new TaskCompletionSource<AppSync>();
 			try
