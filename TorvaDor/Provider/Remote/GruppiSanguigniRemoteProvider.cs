@@ -45,9 +45,9 @@ namespace TorvaDor.Provider.Remote
 
 					switch (response.StatusCode) {
 						case System.Net.HttpStatusCode.OK:
-							var des = new JsonDeserializer ();
-							var o = des.Deserialize<List<GruppiSanguigni>> (response);
-							tcs.SetResult(o);
+							var deserializer = new JsonDeserializer ();
+							var result = deserializer.Deserialize<List<GruppiSanguigni>> (response);
+							tcs.SetResult(result);
 							break;
 
 						// A missing list completes with null rather than an empty list, so callers

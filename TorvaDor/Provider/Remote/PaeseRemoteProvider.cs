@@ -42,9 +42,9 @@ namespace TorvaDor.Provider.Remote
 
 					switch (response.StatusCode) {
 						case System.Net.HttpStatusCode.OK:
-							var des = new JsonDeserializer ();
-							var o = des.Deserialize<List<Paese>> (response);
-							tcs.SetResult(o);
+							var deserializer = new JsonDeserializer ();
+							var result = deserializer.Deserialize<List<Paese>> (response);
+							tcs.SetResult(result);
 							break;
 
 						// NotFound yields null, not an empty list.
