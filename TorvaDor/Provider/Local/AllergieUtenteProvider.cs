@@ -54,8 +54,7 @@ namespace TorvaDor.Provider.Local
 				{
 					sostanze.Add(new StorableSostanzeAllergizzanti() { nome = s.nome });
 				}
-				List<SostanzaAllergizzante> allergie = sostanze.Select(s => transformer.TransformFromStorable(s)).ToList();
-				return allergie;
+				return sostanze.Select(s => transformer.TransformFromStorable(s)).ToList();
 			}
 			catch (System.Exception ex)
 			{

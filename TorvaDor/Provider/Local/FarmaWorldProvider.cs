@@ -33,8 +33,7 @@ namespace TorvaDor.Provider.Local
         /// </summary>
         public async Task<bool> InitProvider(ISQLitePlatform sqlitePlatform, string dbFilepath, bool needToRebuild)
         {
-            var sqliteFilename = dbFilepath;
-            var connectionString = new SQLiteConnectionString(sqliteFilename, false);
+            var connectionString = new SQLiteConnectionString(dbFilepath, false);
             var connectionWithLock = new SQLiteConnectionWithLock(sqlitePlatform, connectionString);
             // The factory always returns the same locked connection, so every async call shares
             // one SQLite connection and is serialized by its lock.

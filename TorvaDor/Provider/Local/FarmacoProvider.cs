@@ -51,7 +51,7 @@ namespace TorvaDor.Provider.Local
             // below then recreates it empty.
             if (needToRebuild)
             {
-                int cleared = await Connection.DropTableAsync<StorableFarmaco>();
+                await Connection.DropTableAsync<StorableFarmaco>();
             }
 
             await Connection.CreateTableAsync<StorableFarmaco>();
@@ -74,7 +74,7 @@ namespace TorvaDor.Provider.Local
                     localStorableFarmaco = await Connection.Table<StorableFarmaco>().Where(s => s.nome == localFarmaco.nome).FirstOrDefaultAsync().ConfigureAwait(false);
                     if (localStorableFarmaco != null)
                     {
-                        int intDel = await Connection.DeleteAsync(localStorableFarmaco).ConfigureAwait(false);
+                        await Connection.DeleteAsync(localStorableFarmaco).ConfigureAwait(false);
                     }
                 }
 
@@ -129,8 +129,7 @@ namespace TorvaDor.Provider.Local
                 // This sort runs in memory with the default string comparer, while the queries
                 // that order in SQL use SQLite's own collation, so the order can differ between
                 // methods.
-                List<Farmaco> farmacos = storableFarmacos.Select(s => transformer.TransformFromStorable(s)).OrderBy(o => o.nome).ToList();
-                return farmacos;
+                return storableFarmacos.Select(s => transformer.TransformFromStorable(s)).OrderBy(o => o.nome).ToList();
 
             }
             catch (Exception ex)
@@ -146,8 +145,7 @@ namespace TorvaDor.Provider.Local
             {
                 List<StorableFarmaco> storableFarmacos = await Connection.Table<StorableFarmaco>().ToListAsync().ConfigureAwait(false);
                 // Reads only the names, so these rows skip the transformer entirely.
-                List<string> farmacos = storableFarmacos.OrderBy(o => o.nome).Select(s => s.nome).ToList();
-                return farmacos;
+                return storableFarmacos.OrderBy(o => o.nome).Select(s => s.nome).ToList();
 
             }
             catch (Exception ex)
@@ -165,8 +163,7 @@ namespace TorvaDor.Provider.Local
                 nome = nome.Trim();
                 List<StorableFarmaco> storableFarmacos = await Connection.Table<StorableFarmaco>().Where(s => s.nome.ToLower().Contains(nome.ToLower())).ToListAsync().ConfigureAwait(false);
                 FarmacoTransformer transformer = new FarmacoTransformer();
-                List<Farmaco> farmacos = storableFarmacos.Select(s => transformer.TransformFromStorable(s)).OrderBy(o => o.nome).ToList();
-                return farmacos;
+                return storableFarmacos.Select(s => transformer.TransformFromStorable(s)).OrderBy(o => o.nome).ToList();
 
             }
             catch (Exception ex)
@@ -209,8 +206,7 @@ namespace TorvaDor.Provider.Local
                 type = type.Trim();
                 List<StorableFarmaco> storableFarmacos = await Connection.Table<StorableFarmaco>().Where(s => s.cosaE.ToLower().Contains(type.ToLower())).ToListAsync().ConfigureAwait(false);
                 FarmacoTransformer transformer = new FarmacoTransformer();
-                List<Farmaco> farmacos = storableFarmacos.Select(s => transformer.TransformFromStorable(s)).OrderBy(o => o.nome).ToList();
-                return farmacos;
+                return storableFarmacos.Select(s => transformer.TransformFromStorable(s)).OrderBy(o => o.nome).ToList();
 
             }
             catch (Exception ex)
@@ -226,8 +222,7 @@ namespace TorvaDor.Provider.Local
                 molecola = molecola.Trim();
                 List<StorableFarmaco> storableFarmacos = await Connection.Table<StorableFarmaco>().Where(s => s.cosaContiene.ToLower().Contains(molecola.ToLower())).ToListAsync().ConfigureAwait(false);
                 FarmacoTransformer transformer = new FarmacoTransformer();
-                List<Farmaco> farmacos = storableFarmacos.Select(s => transformer.TransformFromStorable(s)).OrderBy(o => o.nome).ToList();
-                return farmacos;
+                return storableFarmacos.Select(s => transformer.TransformFromStorable(s)).OrderBy(o => o.nome).ToList();
 
             }
             catch (Exception ex)
@@ -245,8 +240,7 @@ namespace TorvaDor.Provider.Local
                 // This matches the text against the name and returns only the names, sorted by
                 // SQLite.
                 List<StorableFarmaco> storableFarmacos = await Connection.Table<StorableFarmaco>().Where(s => s.nome.ToLower().Contains(name.ToLower())).OrderBy(o => o.nome).ToListAsync().ConfigureAwait(false);
-                List<string> farmacos = storableFarmacos.Select(s => s.nome).ToList();
-                return farmacos;
+                return storableFarmacos.Select(s => s.nome).ToList();
 
             }
             catch (Exception ex)
@@ -262,8 +256,7 @@ namespace TorvaDor.Provider.Local
             {
                 List<StorableFarmaco> storableFarmacos = await Connection.Table<StorableFarmaco>().OrderBy(o => o.nome).ToListAsync().ConfigureAwait(false);
                 // Only the name is copied into each list item.
-                List<VmFarmaWorldListItem> vmFarmaWorldListItems = storableFarmacos.Select(s => new VmFarmaWorldListItem { Name = s.nome }).ToList();
-                return vmFarmaWorldListItems;
+                return storableFarmacos.Select(s => new VmFarmaWorldListItem { Name = s.nome }).ToList();
 
             }
             catch (Exception ex)

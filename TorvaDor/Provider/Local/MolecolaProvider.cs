@@ -91,9 +91,7 @@ namespace TorvaDor.Provider.Local
                 var transformer = new Transformer.MolecolaTransformer();
 
                 // Sorting by name happens in memory, after conversion to the model.
-                var results = storableMolecole.Select(s => { return transformer.TransformFromStorable(s); }).OrderBy(o => o.nome).ToList();
-
-                return results;
+                return storableMolecole.Select(s => { return transformer.TransformFromStorable(s); }).OrderBy(o => o.nome).ToList();
             }
             catch (System.Exception ex)
             {
@@ -142,9 +140,7 @@ namespace TorvaDor.Provider.Local
 
                 var transformer = new Transformer.MolecolaTransformer();
 
-                var results = storableMolecole.Select(s => { return transformer.TransformFromStorable(s); }).OrderBy(o => o.nome).ToList(); 
-
-                return results;               
+                return storableMolecole.Select(s => { return transformer.TransformFromStorable(s); }).OrderBy(o => o.nome).ToList(); 
             }
             catch (System.Exception ex)
             {
@@ -160,9 +156,7 @@ namespace TorvaDor.Provider.Local
                 storableMolecole = await Connection.Table<Storable.StorableMolecola>()
                                             .ToListAsync().ConfigureAwait(false);
 
-                var results = storableMolecole.OrderBy(o => o.nome).Select(s => { return s.nome; }).ToList();
-
-                return results;
+                return storableMolecole.OrderBy(o => o.nome).Select(s => { return s.nome; }).ToList();
             }
             catch (System.Exception ex)
             {

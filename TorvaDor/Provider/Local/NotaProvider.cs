@@ -68,7 +68,7 @@ namespace TorvaDor.Provider.Local
 				{
 					// The old row is removed before the new one is inserted, and the two steps do
 					// not share a transaction.
-					int deleteResult = await Connection.DeleteAsync(s).ConfigureAwait(false);
+					await Connection.DeleteAsync(s).ConfigureAwait(false);
 				}
 
 				var transformer = new NotaTransformer();

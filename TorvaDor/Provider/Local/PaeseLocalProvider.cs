@@ -45,7 +45,7 @@ namespace TorvaDor.Provider.Local
 
             // The create result is ignored, so this always returns true once the table call
             // succeeds.
-            var createTablesResult = await Connection.CreateTableAsync<StorablePaese>();
+            await Connection.CreateTableAsync<StorablePaese>();
 
             return true;
         }

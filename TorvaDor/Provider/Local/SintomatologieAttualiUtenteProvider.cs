@@ -53,9 +53,8 @@ namespace TorvaDor.Provider.Local
 						nome = o.nome
 					});
 				// An empty table yields an empty list.
-				var finalList = storableSintomatologie.Select(s => transformer.TransformFromStorable(s)).
+				return storableSintomatologie.Select(s => transformer.TransformFromStorable(s)).
 					OrderBy(o => o.nome).ToList();
-				return finalList;
 			}
 			catch (Exception ex)
 			{
@@ -68,8 +67,7 @@ namespace TorvaDor.Provider.Local
 			// One awaited write per item; a failure midway keeps the items already written.
 			for (int i = 0; i < sintomatologie.Count; i++)
 			{
-				var o0 = sintomatologie[i];
-				var sintomatologieTagliata = o0;
+				var sintomatologieTagliata = sintomatologie[i];
 				var o = new StorableSintomatologieAttualiUtente
 				{
 					nome = sintomatologieTagliata.nome
@@ -82,11 +80,11 @@ namespace TorvaDor.Provider.Local
 				StorableSintomatologieAttualiUtente storableSintomatologieAttualiUtente = o2.FirstOrDefault();
 				if (storableSintomatologieAttualiUtente != null)
 				{
-					var o4 = await Connection.UpdateAsync(o).ConfigureAwait(false);
+					await Connection.UpdateAsync(o).ConfigureAwait(false);
 				}
 				else
 				{
-					var o5 = await Connection.InsertAsync(o).ConfigureAwait(false);
+					await Connection.InsertAsync(o).ConfigureAwait(false);
 				}
 			}
 			return true;

@@ -34,7 +34,6 @@ namespace TorvaDor.Provider.Local
 		/// </summary>
 		public async Task<bool> InitProvider(ISQLitePlatform sqlitePlatform, string dbFilepath, bool needToRebuild)
 		{
-			bool result = false;
 			var connectionString = new SQLiteConnectionString(dbFilepath, false);
 			SQLiteConnectionWithLock connectionWithLock = new SQLiteConnectionWithLock(sqlitePlatform, connectionString);
 			Connection = new SQLiteAsyncConnection(() => connectionWithLock);
@@ -45,8 +44,7 @@ namespace TorvaDor.Provider.Local
 				await Connection.DropTableAsync<StorableTipoFarmaco>();
 			}
 			await Connection.CreateTableAsync<StorableTipoFarmaco>();
-			result = true;
-			return result;
+			return true;
 		}
 		public async Task<List<TipoFarmaco>> RetrieveTipoFarmacoThatContainsName(string nome)
 		{
@@ -116,7 +114,7 @@ namespace TorvaDor.Provider.Local
 
 					if (storedTipoFarmaco != null)
 					{
-						int deletedRows = await Connection.DeleteAsync(storedTipoFarmaco).ConfigureAwait(false);
+						await Connection.DeleteAsync(storedTipoFarmaco).ConfigureAwait(false);
 					}
 				}
 
