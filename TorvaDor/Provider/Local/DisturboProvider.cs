@@ -50,9 +50,9 @@ namespace TorvaDor.Provider.Local
         {
             try
             {
-                var StorableDisturbi = await Connection.Table<StorableDisturbo>().ToListAsync().ConfigureAwait(false);
-                var xfm = new DisturboTransformer();
-                return StorableDisturbi.Select(s => xfm.TransformFromStorable(s)).ToList();
+                var storableDisturbi = await Connection.Table<StorableDisturbo>().ToListAsync().ConfigureAwait(false);
+                var transformer = new DisturboTransformer();
+                return storableDisturbi.Select(s => transformer.TransformFromStorable(s)).ToList();
 
             }
             catch (Exception ex)
@@ -73,7 +73,7 @@ namespace TorvaDor.Provider.Local
                 // Matches the first row whose disturboIta contains the trimmed input, ignoring
                 // case, so a partial name also matches; no ordering is applied when several rows
                 // match.
-                var StorableDisturbo = await Connection.Table<StorableDisturbo>().
+                var storableDisturbo = await Connection.Table<StorableDisturbo>().
                     Where(
                     Expression.Lambda<Func<StorableDisturbo, bool>>(
                                     Expression.Call(Expression.Call(Expression.Property(s, "disturboIta"), "ToLower", null), "Contains", null, Expression.Call(Expression.Constant(disturbo), "ToLower", null)),
@@ -81,13 +81,13 @@ namespace TorvaDor.Provider.Local
                     ).
                     FirstOrDefaultAsync().ConfigureAwait(false);
 
-                var xfm = new DisturboTransformer();
+                var transformer = new DisturboTransformer();
                 // A missing match yields a Disturbo with id -1 instead of null, so callers test
                 // the id.
-                if (ReferenceEquals(StorableDisturbo, null))
+                if (ReferenceEquals(storableDisturbo, null))
                     disturboModel = new Disturbo() { id = -1 };
                 else
-                    disturboModel = xfm.TransformFromStorable(StorableDisturbo);
+                    disturboModel = transformer.TransformFromStorable(storableDisturbo);
 
                 return disturboModel;
             }
@@ -107,7 +107,7 @@ namespace TorvaDor.Provider.Local
                 if (!ReferenceEquals(localDisturbo, null))
                 {
                     var s = Expression.Parameter(typeof(StorableDisturbo), "s");
-                    var StorableLocalDisturbo = await Connection.Table<StorableDisturbo>().
+                    var storableLocalDisturbo = await Connection.Table<StorableDisturbo>().
                         Where(
                         Expression.Lambda<Func<StorableDisturbo, bool>>(
                           Expression.Equal(Expression.Property(s, "id"), Expression.Property(Expression.Constant(localDisturbo), "id")), s))
@@ -115,14 +115,14 @@ namespace TorvaDor.Provider.Local
 
                     // The delete runs only when a row with the local id exists, so the insert
                     // below never meets that old row.
-                    if (!ReferenceEquals(StorableLocalDisturbo, null))
+                    if (!ReferenceEquals(storableLocalDisturbo, null))
                     {
-                        await Connection.DeleteAsync(StorableLocalDisturbo).ConfigureAwait(false);
+                        await Connection.DeleteAsync(storableLocalDisturbo).ConfigureAwait(false);
                     }
                 }
-                var xfm = new DisturboTransformer();
-                var StorableRemoteDisturbo = xfm.TransformToStorable(remoteDisturbo);
-                var result = await Connection.InsertAsync(StorableRemoteDisturbo).ConfigureAwait(false);
+                var transformer = new DisturboTransformer();
+                var storableRemoteDisturbo = transformer.TransformToStorable(remoteDisturbo);
+                var result = await Connection.InsertAsync(storableRemoteDisturbo).ConfigureAwait(false);
                 if (result > 0)
                 {
                     res = true;
@@ -140,11 +140,11 @@ namespace TorvaDor.Provider.Local
             var res = false;
             try
             {
-                var xfm = new DisturboTransformer();
-                var StorableDisturbo = xfm.TransformToStorable(disturbo);
+                var transformer = new DisturboTransformer();
+                var storableDisturbo = transformer.TransformToStorable(disturbo);
                 // SQLite.Net deletes by primary key, so only the converted id has to match; 0 rows
                 // affected means false.
-                var result = await Connection.DeleteAsync(StorableDisturbo).ConfigureAwait(false);
+                var result = await Connection.DeleteAsync(storableDisturbo).ConfigureAwait(false);
                 if (result > 0)
                 {
                     res = true;

@@ -55,10 +55,10 @@ namespace TorvaDor.Provider.Local
 				// Exception.
 				nome = nome.Trim();
 				// Both sides are lowered, so "ANTI" also matches "antibiotico".
-				List<StorableTipoFarmaco> validStorable = await Connection.Table<StorableTipoFarmaco>().Where(s => s.nome.ToLower().Contains(nome.ToLower())).ToListAsync().ConfigureAwait(false);
+				List<StorableTipoFarmaco> storableTipiFarmaco = await Connection.Table<StorableTipoFarmaco>().Where(s => s.nome.ToLower().Contains(nome.ToLower())).ToListAsync().ConfigureAwait(false);
 
-				TipoFarmacoTransformer xfm = new TipoFarmacoTransformer();
-				result = validStorable.Select(s => xfm.TransformFromStorable(s)).ToList();
+				TipoFarmacoTransformer transformer = new TipoFarmacoTransformer();
+				result = storableTipiFarmaco.Select(s => transformer.TransformFromStorable(s)).ToList();
 			}
 			catch (Exception ex)
 			{
@@ -72,10 +72,10 @@ namespace TorvaDor.Provider.Local
 			List<TipoFarmaco> result = new List<TipoFarmaco>();
 			try
 			{
-				List<StorableTipoFarmaco> validStorable = await Connection.Table<StorableTipoFarmaco>().ToListAsync().ConfigureAwait(false);
+				List<StorableTipoFarmaco> storableTipiFarmaco = await Connection.Table<StorableTipoFarmaco>().ToListAsync().ConfigureAwait(false);
 
-				TipoFarmacoTransformer xfm = new TipoFarmacoTransformer();
-				result = validStorable.Select(s => xfm.TransformFromStorable(s)).ToList();
+				TipoFarmacoTransformer transformer = new TipoFarmacoTransformer();
+				result = storableTipiFarmaco.Select(s => transformer.TransformFromStorable(s)).ToList();
 			}
 			catch (Exception ex)
 			{
@@ -89,9 +89,9 @@ namespace TorvaDor.Provider.Local
 			List<string> result = new List<string>();
 			try
 			{
-				List<StorableTipoFarmaco> validStorable = await Connection.Table<StorableTipoFarmaco>().ToListAsync().ConfigureAwait(false);
+				List<StorableTipoFarmaco> storableTipiFarmaco = await Connection.Table<StorableTipoFarmaco>().ToListAsync().ConfigureAwait(false);
 
-				result = validStorable.Select(s => s.nome).ToList();
+				result = storableTipiFarmaco.Select(s => s.nome).ToList();
 			}
 			catch (Exception ex)
 			{
@@ -118,8 +118,8 @@ namespace TorvaDor.Provider.Local
 					}
 				}
 
-				TipoFarmacoTransformer xfm = new TipoFarmacoTransformer();
-				StorableTipoFarmaco storable = xfm.TransformToStorable(remoteTipoFarmaco);
+				TipoFarmacoTransformer transformer = new TipoFarmacoTransformer();
+				StorableTipoFarmaco storable = transformer.TransformToStorable(remoteTipoFarmaco);
 				int inserted = await Connection.InsertAsync(storable).ConfigureAwait(false);
 
 				// The result reflects only the insert; a missed delete does not make it false.
@@ -139,8 +139,8 @@ namespace TorvaDor.Provider.Local
 			bool result = false;
 			try
 			{
-				TipoFarmacoTransformer xfm = new TipoFarmacoTransformer();
-				StorableTipoFarmaco storable = xfm.TransformToStorable(tipoFarmaco);
+				TipoFarmacoTransformer transformer = new TipoFarmacoTransformer();
+				StorableTipoFarmaco storable = transformer.TransformToStorable(tipoFarmaco);
 				// Deletion is by primary key, so it returns false when no stored row has that key.
 				int deletedRows = await Connection.DeleteAsync(storable).ConfigureAwait(false);
 
