@@ -47,10 +47,10 @@ namespace TorvaDor.Provider.Local
 					.ConfigureAwait(false);
 				var transformer = new SintomatologieTransformer();
 				var storableSintomatologie = new List<StorableSintomatologie>();
-				foreach (var o in list)
+				foreach (var sintomatologiaUtente in list)
 					storableSintomatologie.Add(new StorableSintomatologie
 					{
-						nome = o.nome
+						nome = sintomatologiaUtente.nome
 					});
 				// An empty table yields an empty list.
 				return storableSintomatologie.Select(s => transformer.TransformFromStorable(s)).
@@ -67,24 +67,24 @@ namespace TorvaDor.Provider.Local
 			// One awaited write per item; a failure midway keeps the items already written.
 			for (int i = 0; i < sintomatologie.Count; i++)
 			{
-				var sintomatologieTagliata = sintomatologie[i];
-				var o = new StorableSintomatologieAttualiUtente
+				var sintomatologia = sintomatologie[i];
+				var storable = new StorableSintomatologieAttualiUtente
 				{
-					nome = sintomatologieTagliata.nome
+					nome = sintomatologia.nome
 				};
 				// The name lookup decides update versus insert, so a repeated name in the input
 				// updates the row inserted earlier.
-				var o2 = await Connection.Table<StorableSintomatologieAttualiUtente>().
-					Where(o3 => o3.nome == sintomatologieTagliata.nome).ToListAsync().
+				var stored = await Connection.Table<StorableSintomatologieAttualiUtente>().
+					Where(s => s.nome == sintomatologia.nome).ToListAsync().
 						ConfigureAwait(false);
-				StorableSintomatologieAttualiUtente storableSintomatologieAttualiUtente = o2.FirstOrDefault();
+				StorableSintomatologieAttualiUtente storableSintomatologieAttualiUtente = stored.FirstOrDefault();
 				if (storableSintomatologieAttualiUtente != null)
 				{
-					await Connection.UpdateAsync(o).ConfigureAwait(false);
+					await Connection.UpdateAsync(storable).ConfigureAwait(false);
 				}
 				else
 				{
-					await Connection.InsertAsync(o).ConfigureAwait(false);
+					await Connection.InsertAsync(storable).ConfigureAwait(false);
 				}
 			}
 			return true;
