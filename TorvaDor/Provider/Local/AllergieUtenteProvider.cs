@@ -31,8 +31,8 @@ namespace TorvaDor.Provider.Local
 
 		public async Task<bool> InitProvider(ISQLitePlatform sqlitePlatform, string dbFilepath)
 		{
-			var connectionString2 = new SQLiteConnectionString(dbFilepath, false);
-			SQLiteConnectionWithLock connectionWithLock = new SQLiteConnectionWithLock(sqlitePlatform, connectionString2);
+			var connectionString = new SQLiteConnectionString(dbFilepath, false);
+			SQLiteConnectionWithLock connectionWithLock = new SQLiteConnectionWithLock(sqlitePlatform, connectionString);
 
 			this.Connection = new SQLiteAsyncConnection(() => connectionWithLock);
 			await this.Connection.CreateTableAsync<StorableAllergieUtente>();

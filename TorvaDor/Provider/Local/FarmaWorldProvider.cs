@@ -283,15 +283,15 @@ namespace TorvaDor.Provider.Local
                 {
                     // This looks up the row by id only. The rest of the local entry is not
                     // compared.
-                    var rows = await Connection.Table<StorableFarmaWorld>().Where(s => s.id == localFarmaWorld.id).FirstOrDefaultAsync().ConfigureAwait(false);
-                    if (!ReferenceEquals(rows, null)) await Connection.DeleteAsync(rows).ConfigureAwait(false);
+                    var storableLocalFarmaWorld = await Connection.Table<StorableFarmaWorld>().Where(s => s.id == localFarmaWorld.id).FirstOrDefaultAsync().ConfigureAwait(false);
+                    if (!ReferenceEquals(storableLocalFarmaWorld, null)) await Connection.DeleteAsync(storableLocalFarmaWorld).ConfigureAwait(false);
                 }
                 var transformer = new FarmaWorldTransformer();
                 var storableRemoteFarmaWorld = transformer.TransformToStorable(remoteFarmaWorld);
                 // InsertAsync returns the count of rows inserted, so true means the remote entry
                 // is now stored.
-                var requests = await Connection.InsertAsync(storableRemoteFarmaWorld).ConfigureAwait(false);
-                if (requests > 0) result = true;
+                var insertedRows = await Connection.InsertAsync(storableRemoteFarmaWorld).ConfigureAwait(false);
+                if (insertedRows > 0) result = true;
             }
             catch (Exception ex)
             {
@@ -308,11 +308,11 @@ namespace TorvaDor.Provider.Local
             try
             {
                 var transformer = new FarmaWorldTransformer();
-                var storableRemoteFarmaWorld = transformer.TransformToStorable(farmaWorld);
+                var storableFarmaWorld = transformer.TransformToStorable(farmaWorld);
                 // DeleteAsync removes the row whose primary key matches the transformed object.
                 // Its other field values play no part.
-                int requests = await Connection.DeleteAsync(storableRemoteFarmaWorld).ConfigureAwait(false);
-                if (requests > 0) result = true;
+                int deletedRows = await Connection.DeleteAsync(storableFarmaWorld).ConfigureAwait(false);
+                if (deletedRows > 0) result = true;
             }
             catch (Exception ex)
             {

@@ -82,9 +82,9 @@ namespace TorvaDor.Provider.Local
                 StorableFarmaco remoteStorableFarmaco = transformer.TransformToStorable(remoteFarmaco);
                 // The delete above and this insert are separate statements, so if this insert
                 // throws, the deleted row stays deleted.
-                int intIns = await Connection.InsertAsync(remoteStorableFarmaco).ConfigureAwait(false);
+                int insertedRows = await Connection.InsertAsync(remoteStorableFarmaco).ConfigureAwait(false);
 
-                if (intIns > 0)
+                if (insertedRows > 0)
                     result = true;
 
                 return result;
@@ -103,12 +103,12 @@ namespace TorvaDor.Provider.Local
             try
             {
                 FarmacoTransformer transformer = new FarmacoTransformer();
-                StorableFarmaco remoteStorableFarmaco = transformer.TransformToStorable(farmaco);
+                StorableFarmaco storableFarmaco = transformer.TransformToStorable(farmaco);
                 // The record is rebuilt from the Farmaco passed in, so the row is found only if
                 // the transformed object carries the stored key.
-                int intDel = await Connection.DeleteAsync(remoteStorableFarmaco).ConfigureAwait(false);
+                int deletedRows = await Connection.DeleteAsync(storableFarmaco).ConfigureAwait(false);
 
-                if (intDel > 0)
+                if (deletedRows > 0)
                     result = true;
 
                 return result;

@@ -77,8 +77,8 @@ namespace TorvaDor.Provider.Local {
 					id = localStorableGruppoSanguigno.id,
 					gruppo = localStorableGruppoSanguigno.gruppo
 				};
-				int n = await Connection.InsertAsync(tempStorableGruppoSanguignoUtente).ConfigureAwait(false);
-				if (n > 0) result = true;
+				int insertedRows = await Connection.InsertAsync(tempStorableGruppoSanguignoUtente).ConfigureAwait(false);
+				if (insertedRows > 0) result = true;
 				return result;
 			} catch (Exception e) {
 				throw new Exception(e.Message);
@@ -100,9 +100,9 @@ namespace TorvaDor.Provider.Local {
 				}
 
 				GruppiSanguigniTransformer localTransformer = new GruppiSanguigniTransformer();
-				StorableGruppiSanguigni localStorableGruppoSanguigno = localTransformer.TransformToStorable(remoteGruppoSanguigno);
-				int n = await Connection.InsertAsync(localStorableGruppoSanguigno).ConfigureAwait(false);
-				if (n > 0) result = true;
+				StorableGruppiSanguigni remoteStorableGruppoSanguigno = localTransformer.TransformToStorable(remoteGruppoSanguigno);
+				int insertedRows = await Connection.InsertAsync(remoteStorableGruppoSanguigno).ConfigureAwait(false);
+				if (insertedRows > 0) result = true;
 				return result;
 			} catch (Exception e) {
 				throw new Exception(e.Message);
@@ -118,8 +118,8 @@ namespace TorvaDor.Provider.Local {
 				StorableGruppiSanguigni localStorableGruppoSanguigno = localTransformer.TransformToStorable(gruppoSanguigno);
 				// SQLite.Net deletes by primary key, so only the id of the converted object
 				// matters; zero rows matched yields false.
-				int n = await Connection.DeleteAsync(localStorableGruppoSanguigno).ConfigureAwait(false);
-				if (n > 0) result = true;
+				int deletedRows = await Connection.DeleteAsync(localStorableGruppoSanguigno).ConfigureAwait(false);
+				if (deletedRows > 0) result = true;
 				return result;
 			} catch (Exception e) {
 				throw new Exception(e.Message);

@@ -83,21 +83,21 @@ namespace TorvaDor.Provider.Local
             bool hasBeenPersisted = false;
             try
             {
-                StorableGruppoSanguignoUtente oldUser = await Connection.Table<StorableGruppoSanguignoUtente>().FirstOrDefaultAsync().ConfigureAwait(false);
+                StorableGruppoSanguignoUtente storedGruppo = await Connection.Table<StorableGruppoSanguignoUtente>().FirstOrDefaultAsync().ConfigureAwait(false);
                 // Deleting every row before the insert keeps at most one row, so FirstOrDefault in
                 // RetrieveGruppoSanguigno reads the latest value. The delete is not undone if the
                 // insert then fails.
-                if (oldUser != null) await Connection.DeleteAllAsync<StorableGruppoSanguignoUtente>().ConfigureAwait(false);
+                if (storedGruppo != null) await Connection.DeleteAllAsync<StorableGruppoSanguignoUtente>().ConfigureAwait(false);
 
                 GruppiSanguigniTransformer transformer = new GruppiSanguigniTransformer();
                 StorableGruppiSanguigni storableGruppoSanguigno = transformer.TransformToStorable(gruppoSanguigno);
 
                 // Only gruppo is copied, so the id of the incoming object is not saved.
-                StorableGruppoSanguignoUtente sgsu = new StorableGruppoSanguignoUtente{
+                StorableGruppoSanguignoUtente storableGruppoSanguignoUtente = new StorableGruppoSanguignoUtente{
                     gruppo = storableGruppoSanguigno.gruppo
                 };
 
-                int inserted = await Connection.InsertAsync(sgsu).ConfigureAwait(false);
+                int inserted = await Connection.InsertAsync(storableGruppoSanguignoUtente).ConfigureAwait(false);
 
                 // InsertAsync returns the number of rows added, so zero means false.
                 if (inserted > 0) hasBeenPersisted = true;

@@ -87,17 +87,17 @@ namespace TorvaDor.Provider.Local
         {
             try
             {
-                var element = await Connection.Table<StorableLocalDbTableStatus>().FirstOrDefaultAsync().ConfigureAwait(false);
+                var storedTableStatus = await Connection.Table<StorableLocalDbTableStatus>().FirstOrDefaultAsync().ConfigureAwait(false);
                 // Existing rows are removed first, so after the insert the table holds only this
                 // record.
-                if (element != null)
+                if (storedTableStatus != null)
                     await Connection.DeleteAllAsync<StorableLocalDbTableStatus>().ConfigureAwait(false);
 
-                var queryAux = await Connection.InsertAsync(tableStatus).ConfigureAwait(false);
+                var insertedRows = await Connection.InsertAsync(tableStatus).ConfigureAwait(false);
 
                 // An insert that reports no affected rows returns the same id -1 marker as an
                 // empty table.
-                return queryAux > 0 ? tableStatus : new StorableLocalDbTableStatus { id = -1 };
+                return insertedRows > 0 ? tableStatus : new StorableLocalDbTableStatus { id = -1 };
             }
             catch (Exception e)
             {

@@ -47,8 +47,8 @@ namespace TorvaDor.Provider.Local
         public async Task<bool> InitProvider(SQLite.Net.Interop.ISQLitePlatform sqlitePlatform, string dbFilepath,
                                              bool needToRebuild)
 		 {
-             var dbConnection = new SQLite.Net.SQLiteConnectionString(dbFilepath, false);
-             var connectionWithLock = new SQLite.Net.SQLiteConnectionWithLock(sqlitePlatform, dbConnection);
+             var connectionString = new SQLite.Net.SQLiteConnectionString(dbFilepath, false);
+             var connectionWithLock = new SQLite.Net.SQLiteConnectionWithLock(sqlitePlatform, connectionString);
              // Every call of the factory hands back the same locked connection, so all async
              // operations share one database connection.
              Connection = new SQLite.Net.Async.SQLiteAsyncConnection(() => connectionWithLock);

@@ -62,13 +62,13 @@ namespace TorvaDor.Provider.Local
 			{
 				// Medicines match ignoring case, so saving "Aspirina" replaces a stored
 				// "aspirina", keeping at most one note per medicine.
-				StorableNota s = await Connection.Table<StorableNota>().Where(n => n.nomeFarmaco.ToLower() == nota.nomeFarmaco.ToLower()).FirstOrDefaultAsync().ConfigureAwait(false);
+				StorableNota storableNota = await Connection.Table<StorableNota>().Where(n => n.nomeFarmaco.ToLower() == nota.nomeFarmaco.ToLower()).FirstOrDefaultAsync().ConfigureAwait(false);
 				
-				if (!ReferenceEquals(s, null))
+				if (!ReferenceEquals(storableNota, null))
 				{
 					// The old row is removed before the new one is inserted, and the two steps do
 					// not share a transaction.
-					await Connection.DeleteAsync(s).ConfigureAwait(false);
+					await Connection.DeleteAsync(storableNota).ConfigureAwait(false);
 				}
 
 				var transformer = new NotaTransformer();
@@ -95,12 +95,12 @@ namespace TorvaDor.Provider.Local
 
 			try
 			{
-				StorableNota s = await Connection.Table<StorableNota>().Where(n => n.nomeFarmaco.ToLower() == nota.nomeFarmaco.ToLower()).FirstOrDefaultAsync().ConfigureAwait(false);
+				StorableNota storableNota = await Connection.Table<StorableNota>().Where(n => n.nomeFarmaco.ToLower() == nota.nomeFarmaco.ToLower()).FirstOrDefaultAsync().ConfigureAwait(false);
 				
 				// The method returns false when no note matches the name.
-				if (!ReferenceEquals(s, null))
+				if (!ReferenceEquals(storableNota, null))
 				{
-					int deleteResult = await Connection.DeleteAsync(s).ConfigureAwait(false);
+					int deleteResult = await Connection.DeleteAsync(storableNota).ConfigureAwait(false);
 					if (deleteResult > 0)
 					{
 						result = true;

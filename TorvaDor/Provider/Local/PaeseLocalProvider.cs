@@ -58,11 +58,11 @@ namespace TorvaDor.Provider.Local
             try
             {
                 // Only rows with isActive equal to 1 are listed.
-                var l = await Connection.Table<StorablePaese>().Where
+                var storablePaesi = await Connection.Table<StorablePaese>().Where
                     (w => w.isActive == 1
                 ).ToListAsync().ConfigureAwait(false);
                 PaeseTransformer transformer = new PaeseTransformer();
-                collectionPaesi = l.Select((s) => transformer.TransformFromStorable(s)).ToList();
+                collectionPaesi = storablePaesi.Select((s) => transformer.TransformFromStorable(s)).ToList();
             }
             catch(Exception ex)
             {
@@ -81,9 +81,9 @@ namespace TorvaDor.Provider.Local
             List<Paese> collectionPaesi = null;
             try
             {
-                var l = await Connection.Table<StorablePaese>().ToListAsync().ConfigureAwait(false);
+                var storablePaesi = await Connection.Table<StorablePaese>().ToListAsync().ConfigureAwait(false);
                 PaeseTransformer transformer = new PaeseTransformer();
-                collectionPaesi = l.Select((s) => transformer.TransformFromStorable(s)).ToList();
+                collectionPaesi = storablePaesi.Select((s) => transformer.TransformFromStorable(s)).ToList();
             }
             catch (Exception ex)
             {
@@ -98,11 +98,11 @@ namespace TorvaDor.Provider.Local
             List<String> collectionStringPaesi = null;
             try
             {
-                var l = await Connection.Table<StorablePaese>().Where
+                var storablePaesi = await Connection.Table<StorablePaese>().Where
                     (w => w.isActive == 1
                 ).ToListAsync().ConfigureAwait(false);
                 // Underscores in stored names become spaces for display.
-                collectionStringPaesi = l.Select(s => s.nome.Replace('_',' ')).ToList();
+                collectionStringPaesi = storablePaesi.Select(s => s.nome.Replace('_',' ')).ToList();
             }
             catch (Exception ex)
             {
@@ -124,11 +124,11 @@ namespace TorvaDor.Provider.Local
                 {
                     // Lookup is by id, and the delete comes before the insert so the remote copy
                     // replaces the row instead of sitting beside it.
-                    var s = await Connection.Table<StorablePaese>().Where
+                    var storedPaese = await Connection.Table<StorablePaese>().Where
                         (w => w.id == localPaese.id
                     ).FirstOrDefaultAsync().ConfigureAwait(false);
-                    if (s != null)
-                        await Connection.DeleteAsync(s).ConfigureAwait(false);
+                    if (storedPaese != null)
+                        await Connection.DeleteAsync(storedPaese).ConfigureAwait(false);
                 }
 
                 PaeseTransformer transformer = new PaeseTransformer();
@@ -177,11 +177,11 @@ namespace TorvaDor.Provider.Local
             {
                 // Names match case-insensitively, and only the first match is removed before
                 // inserting, so other entries with the same name stay.
-                var s = await Connection.Table<StorablePaese>().Where
+                var storedPaese = await Connection.Table<StorablePaese>().Where
                     (w => w.nome.ToLower() == paese.nome.ToLower()
                 ).FirstOrDefaultAsync().ConfigureAwait(false);
-                if (s != null)
-                    await Connection.DeleteAsync(s).ConfigureAwait(false);
+                if (storedPaese != null)
+                    await Connection.DeleteAsync(storedPaese).ConfigureAwait(false);
 
                 PaeseTransformer transformer = new PaeseTransformer();
                 StorablePaese paeseSalvato = transformer.TransformToStorable(paese);

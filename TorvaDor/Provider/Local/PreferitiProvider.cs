@@ -89,12 +89,12 @@ namespace TorvaDor.Provider.Local
 
             try
             {
-                var data2 = await Connection.Table<StorablePreferiti>()
+                var storablePreferiti = await Connection.Table<StorablePreferiti>()
                             .ToListAsync().ConfigureAwait(false);
 
                 var transformer = new PreferitiTransformer();
                 // Sorting happens in memory after conversion, ordered by name.
-                data = data2.Select(s => transformer.TransformFromStorable(s)).OrderBy(o => o.nomeFarmaco).ToList();
+                data = storablePreferiti.Select(s => transformer.TransformFromStorable(s)).OrderBy(o => o.nomeFarmaco).ToList();
                 
             }
             catch (Exception e)

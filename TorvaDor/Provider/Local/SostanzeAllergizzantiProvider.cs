@@ -49,9 +49,9 @@ namespace TorvaDor.Provider.Local
 		{
 			try
 			{
-				var l = await Connection.Table<StorableSostanzeAllergizzanti>().ToListAsync().ConfigureAwait(false);
+				var storableSostanze = await Connection.Table<StorableSostanzeAllergizzanti>().ToListAsync().ConfigureAwait(false);
 				var transformer = new SostanzaAllergizzanteTransformer();
-				return l.Select(s => transformer.TransformFromStorable(s)).ToList();
+				return storableSostanze.Select(s => transformer.TransformFromStorable(s)).ToList();
 			}
 			catch (Exception ex)
 			{

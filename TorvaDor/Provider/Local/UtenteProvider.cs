@@ -44,22 +44,22 @@ namespace TorvaDor.Provider.Local
 
         public async Task<UserProfile> RetrieveUserProfile()
         {
-            UserProfile _userProfile = new UserProfile();
+            UserProfile userProfile = new UserProfile();
             try
             {
-                StorableUtente userProfile = await this.Connection.Table<StorableUtente>().FirstOrDefaultAsync().ConfigureAwait(false);
+                StorableUtente storableUtente = await this.Connection.Table<StorableUtente>().FirstOrDefaultAsync().ConfigureAwait(false);
                 UserProfileTransformer transformer = new UserProfileTransformer();
-                if (ReferenceEquals(userProfile, null))
+                if (ReferenceEquals(storableUtente, null))
                 {
-                    _userProfile = new UserProfile();
+                    userProfile = new UserProfile();
                     // An id of -1 tells callers that no profile has been stored yet.
-                    _userProfile.id = -1;
+                    userProfile.id = -1;
                 }
                 else
                 {
-                    _userProfile = transformer.TransformFromStorable(userProfile);
+                    userProfile = transformer.TransformFromStorable(storableUtente);
                 }
-                return _userProfile;
+                return userProfile;
             }
             catch (Exception ex)
             {
@@ -84,9 +84,9 @@ namespace TorvaDor.Provider.Local
 
                 UserProfileTransformer transformer = new UserProfileTransformer();
                 StorableUtente storableCompleted = transformer.TransformToStorable(userProfile);
-                int i = await this.Connection.InsertAsync(storableCompleted);
+                int insertedRows = await this.Connection.InsertAsync(storableCompleted);
                 // InsertAsync reports the number of rows added, so zero means nothing was saved.
-                if (i > 0)
+                if (insertedRows > 0)
                 {
                     result = true;
                 }
